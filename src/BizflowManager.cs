@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using Pelleren.DataAccess;
+using System.Data;
+namespace  Pelleren.Business
+{
+    /// <summary>
+    /// Facade for business-process definitions arranged as a tree; unlike WorkflowManager it has no
+    /// SetContext, so the backend works without a context set through this class.
+    /// </summary>
+    public class BizflowManager : ITreeManager<Bizflow>
+    {
+        private IBizflowManager wf = BusinessFactory.CreateBizflowManager();        
+
+
+        public string Insert(Bizflow Bizflow, string parentID)
+        {
+            return this.wf.Insert(Bizflow, parentID);
+        }
+
+        public bool Update(Bizflow Bizflow)
+        {
+            return this.wf.Update(Bizflow);
+        }
+
+        public bool Delete(string id)
+        {
+            return this.wf.Delete(id);
+        }
+
+        public bool Copy(string originalID, string distID)
+        {
+            return this.wf.Copy(originalID, distID);
+        }
+
+        public IList<Bizflow> GetAll()
+        {
+            return this.wf.GetAll();
+        }
+
+        public DataTable GetAllView()
+        {
+            return this.wf.GetAllView();
+        }
+
+        public Bizflow Get(string id)
+        {
+            return this.wf.Get(id);
+        }
+
+        /// <summary>
+        /// Single-result lookup; use GetBizflowsFromBizEntity when an entity may be bound to
+        /// several bizflows.
+        /// </summary>
+        public Bizflow GetBizflowFromBizEntity(string bizEntityID)
+        {
+            return this.wf.GetBizflowFromBizEntity(bizEntityID);
+        }
+
+        public List<Bizflow> GetBizflowsFromBizEntity(string bizEntityID)
+        {
+            return this.wf.GetBizflowsFromBizEntity(bizEntityID);
+        }
+
+        public string CheckAdd(Bizflow Bizflow)
+        {
+            return this.wf.CheckAdd(Bizflow);
+        }
+
+        public string CheckUpdate(Bizflow Bizflow)
+        {
+            return this.wf.CheckUpdate(Bizflow);
+        }
+
+        public string CheckDelete(string id)
+        {
+            return this.wf.CheckDelete(id);
+        }
+
+        public IList<BizEntity> GetAllBizEntity(string bizflowID)
+        {
+            return wf.GetAllBizEntity(bizflowID);
+        }
+
+
+        /// <summary>
+        /// First and last actions are resolved by the backend from the bizflow definition, not by
+        /// order in this class.
+        /// </summary>
+        public BizflowAction GetFirstAction(Bizflow bizflow)
+        {
+            return wf.GetFirstAction(bizflow);
+        }
+        /// <summary>
+        /// bizEntityID is passed because the auto-complete decision for the first step is evaluated
+        /// against that entity.
+        /// </summary>
+        public bool FirstActionAutoComplete(Bizflow bizflow, string bizEntityID)
+        {
+            return this.wf.FirstActionAutoComplete( bizflow,  bizEntityID);
+        }
+
+
+        public BizflowAction GetLastAction(Bizflow bizflow)
+        {
+            return this.wf.GetLastAction(bizflow);
+        }
+
+        public string GetFirstActionID(Bizflow bizflow)
+        {
+            return this.wf.GetFirstActionID(bizflow);
+        }
+        #region ITreeManager<Bizflow> 成员
+
+
+        /// <summary>
+        /// The cast requires the backend to implement ITreeManager&lt;Bizflow&gt;; otherwise it
+        /// throws InvalidCastException.
+        /// </summary>
+        public IList<Bizflow> GetChild(DataTable dt, string id)
+        {
+            return ((ITreeManager<Bizflow>)(this.wf)).GetChild(dt, id);
+        }
+
+        public bool HasChild(string id)
+        {
+            return ((ITreeManager<Bizflow>)(this.wf)).HasChild(id);
+        }
+
+        public Bizflow GetParent(Bizflow t)
+        {
+            return ((ITreeManager<Bizflow>)(this.wf)).GetParent(t);
+        }
+
+        public bool SaveXoml(string xoml, string id)
+        {
+            return this.wf.SaveXoml(xoml, id);
+        }
+
+        public string NewID(string id)
+        {
+            return ((ITreeManager<Bizflow>)this.wf).NewID(id);
+        }
+
+        /// <summary>
+        /// Always throws; tree paste is not supported for bizflows.
+        /// </summary>
+        public void PasteNode(string fromID, string toID)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        #endregion
+    }
+}
