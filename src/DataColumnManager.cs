@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Pelleren.DataAccess;
+using DataColumn = Pelleren.DataAccess.DataColumn;
+using DataRow = System.Data.DataRow;
 
 namespace Pelleren.Business
 {

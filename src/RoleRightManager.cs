@@ -3,6 +3,7 @@ using System.Text;
 using Pelleren.Business;
 using Pelleren.DataAccess;
 using System.Data;
+using DataRow = System.Data.DataRow;
 
 namespace Pelleren.Business
 {

@@ -6,6 +6,7 @@ using Pelleren.DataAccess;
 using Pelleren.SqlServer;
 using System.Data.SqlClient;
 using DataColumn = Pelleren.DataAccess.DataColumn;
+using DataRow = System.Data.DataRow;
 
 
 namespace Pelleren.Business

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Pelleren.DataAccess
+{
+    public class BizEntity
+    {
+        public string ID { get; set; }
+        public string Name { get; set; }
+        public EntityClasses EntityClass { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Pelleren.DataAccess
+{
+    public class DataEntity
+    {
+        public string ID { get; set; }
+        public string Name { get; set; }
+        public string Code { get; set; }
+        public EntityClasses EntityClass { get; set; }
+    }
+}

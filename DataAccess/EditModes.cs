@@ -1,0 +1,8 @@
+namespace Pelleren.DataAccess
+{
+    public enum EditModes
+    {
+        ADDNEW,
+        EDIT
+    }
+}

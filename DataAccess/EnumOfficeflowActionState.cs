@@ -1,0 +1,12 @@
+namespace Pelleren.DataAccess
+{
+    public enum EnumOfficeflowActionState
+    {
+        Untreated,
+        Agreed,
+        Backed,
+        Suspended,
+        Vicariate,
+        stop
+    }
+}

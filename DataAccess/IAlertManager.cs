@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+
+namespace Pelleren.DataAccess
+{
+    public interface IAlertManager
+    {
+        void SetContext(CurrentContext Context);
+        IList<AlertInfo> GetAlertInfo();
+        IList<AlertInfo> GetAlertInfo(int count);
+        string GetLoginAlert(out int alertCount, out int announceCount);
+        int GetAlertCount();
+        DataTable Get(string name);
+        string GetAlertCondition(string id);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pelleren.DataAccess
+{
+    public interface IBizContext
+    {
+        void CloseConnection();
+        bool TransationSupport { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+
+namespace Pelleren.DataAccess
+{
+    public interface IExtendComponentManager
+    {
+        ExtentComponent Get(string bizEntityID);
+        bool Insert(ExtentComponent extendComponent);
+        bool Update(ExtentComponent extendComponent);
+        bool Delete(string bizEntityID);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+
+namespace Pelleren.DataAccess
+{
+    public interface ISysParaManager
+    {
+        Dictionary<string, object> GetAll();
+        void Save(SysPara sysPara);
+        IList<SysPara> GetAllPara();
+        string GetLastUpdateSqlDate();
+        void SetLastUpdateSqlDate(string value);
+        void Register(Register reg);
+        Register GetRegister();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelleren.DataAccess
+{
+    public enum MessageType
+    {
+        SMS
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pelleren.DataAccess
+{
+    public enum RSDisplayTypes
+    {
+        Text,
+        List,
+        Tree
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Pelleren.DataAccess
+{
+    public class RoleDataRight
+    {
+        public string RoleID { get; set; }
+        public string BizColumnID { get; set; }
+        public bool AllowRead { get; set; }
+        public bool AllowWrite { get; set; }
+    }
+}

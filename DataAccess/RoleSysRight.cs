@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Pelleren.DataAccess
+{
+    public class RoleSysRight
+    {
+        public string RoleID { get; set; }
+        public bool AllowRead { get; set; }
+        public bool AllowWrite { get; set; }
+    }
+}

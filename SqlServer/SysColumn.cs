@@ -1,0 +1,24 @@
+// AUTO-STUB
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using Pelleren.DataAccess;
+using DataColumn = Pelleren.DataAccess.DataColumn;
+using DataRow = Pelleren.DataAccess.DataRow;
+
+namespace Pelleren.SqlServer
+{
+    public class SysColumn : ISysColumn
+    {
+        public void SetContext(CurrentContext Context)
+        {
+            throw new NotImplementedException();
+        }
+        public string GetValue(DataColumn dc)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
