@@ -384,7 +384,7 @@ namespace Pelleren.SqlServer
         }
         public DataSet Query(string sql)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Query(sql);
         }
         public bool Execute(ArrayList array)
         {
@@ -400,7 +400,8 @@ namespace Pelleren.SqlServer
         }
         public bool Execute(string sql)
         {
-            throw new NotImplementedException();
+            SqlCommon.Execute(sql);
+            return true;
         }
         public string ExecuteWithException(string sql)
         {

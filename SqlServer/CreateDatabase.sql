@@ -1,0 +1,175 @@
+-- 新数据库的结构与初始数据. DatabaseManager.CreateNewDatabase 在新库中执行, 以 GO 行分批.
+-- 系统表以 Base_ 开头. 各部分的表写在各自的段落中.
+
+-- ==== 系统参数与注册 ====
+CREATE TABLE Base_SysPara (
+    Name nvarchar(100) NOT NULL PRIMARY KEY,
+    Value nvarchar(2000) NULL,
+    Memo nvarchar(500) NULL
+)
+GO
+CREATE TABLE Base_Register (
+    ID int NOT NULL PRIMARY KEY,
+    CompanyName nvarchar(200) NULL,
+    SerialNo nvarchar(200) NULL,
+    RegisterCode nvarchar(500) NULL,
+    UserQty int NULL,
+    RegisterDate datetime NULL
+)
+GO
+INSERT INTO Base_SysPara (Name, Value, Memo) VALUES ('ApproveMustNotEqualsCreator', '否', '审核人不能是制单人')
+GO
+INSERT INTO Base_SysPara (Name, Value, Memo) VALUES ('CancelMustEqualsApprover', '否', '取消审核必须是审核人')
+GO
+INSERT INTO Base_SysPara (Name, Value, Memo) VALUES ('UpdateMustEqualsCreator', '否', '修改必须是制单人')
+GO
+
+-- ==== 组织与用户 ====
+CREATE TABLE base_org (
+    id nvarchar(50) NOT NULL PRIMARY KEY,
+    orgname nvarchar(100) NOT NULL,
+    orgid nvarchar(50) NOT NULL
+)
+GO
+INSERT INTO base_org (id, orgname, orgid) VALUES ('001', '总部', '001')
+GO
+CREATE TABLE Base_User (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(50) NOT NULL,
+    Password nvarchar(200) NULL,
+    RealName nvarchar(50) NULL,
+    ORG nvarchar(50) NULL,
+    Mobile nvarchar(50) NULL,
+    Email nvarchar(100) NULL,
+    WeixinUserID nvarchar(100) NULL,
+    IsManager bit NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_Role (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    RoleName nvarchar(50) NOT NULL,
+    RoleNo nvarchar(50) NULL
+)
+GO
+CREATE TABLE Base_UserRole (
+    UserID nvarchar(50) NOT NULL,
+    RoleID nvarchar(50) NOT NULL,
+    PRIMARY KEY (UserID, RoleID)
+)
+GO
+
+-- ==== 数据实体与数据列 ====
+CREATE TABLE Base_DataEntity (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    ParentID nvarchar(50) NULL,
+    Name nvarchar(100) NOT NULL,
+    Code nvarchar(100) NULL,
+    EntityClass nvarchar(20) NOT NULL,
+    Memo nvarchar(500) NULL
+)
+GO
+CREATE TABLE Base_DataColumn (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    DataEntityID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NOT NULL,
+    Code nvarchar(100) NOT NULL,
+    DataType nvarchar(20) NOT NULL,
+    MaxLength int NOT NULL DEFAULT 0,
+    MaxValue float NOT NULL DEFAULT 0,
+    MinValue float NOT NULL DEFAULT 0,
+    AllowNull bit NOT NULL DEFAULT 1,
+    AutoIncrease bit NOT NULL DEFAULT 0,
+    IsUnique bit NOT NULL DEFAULT 0,
+    OnlyDigit bit NOT NULL DEFAULT 0,
+    SysColumn bit NOT NULL DEFAULT 0,
+    DateFormat nvarchar(50) NULL,
+    Formula nvarchar(2000) NULL,
+    RegexExp nvarchar(500) NULL,
+    RegexDesc nvarchar(500) NULL,
+    DefaultValue nvarchar(500) NULL,
+    RsEntity nvarchar(50) NULL,
+    RsColumn nvarchar(50) NULL,
+    RsDisplayColumn nvarchar(50) NULL,
+    RsDisplayType nvarchar(20) NULL,
+    RsMultiSelect bit NOT NULL DEFAULT 0,
+    RSFilter nvarchar(2000) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+
+-- ==== 业务实体, 业务数据, 业务列 ====
+CREATE TABLE Base_BizEntity (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    ParentID nvarchar(50) NULL,
+    Name nvarchar(100) NOT NULL,
+    EntityClass nvarchar(20) NOT NULL,
+    Memo nvarchar(500) NULL
+)
+GO
+CREATE TABLE Base_BizData (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataEntityID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    IsPrimary bit NOT NULL DEFAULT 0,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizColumn (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    BizDataID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    InCard bit NOT NULL DEFAULT 1,
+    InList bit NOT NULL DEFAULT 1,
+    PageGroup nvarchar(50) NULL,
+    OrderNo int NOT NULL DEFAULT 0,
+    DefaultValue nvarchar(500) NULL
+)
+GO
+
+-- ==== 系统实体的初始数据 ====
+INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000010', '', '数据实体', 'Base_DataEntity', 'BusinessEntity')
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000010001', '000010', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000010002', '000010', '实体编码', 'Code', 'VarChar', 100, 1, 1)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000010003', '000010', '实体名称', 'Name', 'VarChar', 100, 0, 2)
+GO
+INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000011', '', '角色', 'Base_Role', 'BusinessEntity')
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000011001', '000011', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000011002', '000011', '角色名称', 'RoleName', 'VarChar', 50, 0, 1)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000011003', '000011', '角色编号', 'RoleNo', 'VarChar', 50, 1, 2)
+GO
+INSERT INTO Base_BizEntity (ID, ParentID, Name, EntityClass) VALUES ('000002', '', '角色', 'BusinessEntity')
+GO
+INSERT INTO Base_BizData (ID, BizEntityID, DataEntityID, Name, IsPrimary, OrderNo) VALUES ('000002001', '000002', '000011', '角色', 1, 0)
+GO
+INSERT INTO Base_BizColumn (ID, BizEntityID, BizDataID, DataColumnID, OrderNo) VALUES ('000002001001', '000002', '000002001', '000011002', 1)
+GO
+INSERT INTO Base_BizColumn (ID, BizEntityID, BizDataID, DataColumnID, OrderNo) VALUES ('000002001002', '000002', '000002001', '000011003', 2)
+GO
+CREATE TABLE Base_SMSReceive (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    SMSNumber nvarchar(50) NULL,
+    Mobile nvarchar(50) NULL,
+    ReceiveDate datetime NULL,
+    Content nvarchar(1000) NULL
+)
+GO
+INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000018', '', '短信接收', 'Base_SMSReceive', 'BusinessEntity')
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000018001', '000018', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018002', '000018', '短信编号', 'SMSNumber', 'VarChar', 50, 1)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018003', '000018', '手机号码', 'Mobile', 'VarChar', 50, 2)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, DateFormat, OrderNo) VALUES ('000018004', '000018', '接收日期', 'ReceiveDate', 'DATE', 'yyyy-MM-dd HH:mm:ss', 3)
+GO
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018005', '000018', '短信内容', 'Content', 'VarChar', 1000, 4)
+GO

@@ -1,44 +1,52 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 系统参数与注册信息.
+    /// </summary>
     public class SysParaManager : ISysParaManager
     {
+        private const string lastUpdateSqlDate = "LastUpdateSqlDate";
+
         public Dictionary<string, object> GetAll()
         {
-            throw new NotImplementedException();
+            Dictionary<string, object> paras = new Dictionary<string, object>();
+            foreach (SysPara para in GetAllPara()) paras[para.Name] = para.Value ?? "";
+            return paras;
         }
+
         public void Save(SysPara sysPara)
         {
-            throw new NotImplementedException();
+            if (!SqlCommon.Update("Base_SysPara", sysPara, "Name")) SqlCommon.Insert("Base_SysPara", sysPara);
         }
+
         public IList<SysPara> GetAllPara()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<SysPara>("SELECT Name, Value, Memo FROM Base_SysPara ORDER BY Name");
         }
+
         public string GetLastUpdateSqlDate()
         {
-            throw new NotImplementedException();
+            object value = SqlCommon.ExecuteScalar("SELECT Value FROM Base_SysPara WHERE Name=@p0", lastUpdateSqlDate);
+            return value == null ? "" : value.ToString();
         }
+
         public void SetLastUpdateSqlDate(string value)
         {
-            throw new NotImplementedException();
+            Save(new SysPara { Name = lastUpdateSqlDate, Value = value, Memo = "最后更新SQL资源的日期" });
         }
+
         public void Register(Register reg)
         {
-            throw new NotImplementedException();
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_Register", "INSERT INTO Base_Register (ID, CompanyName, SerialNo, RegisterCode, UserQty, RegisterDate) VALUES (1, @p0, @p1, @p2, @p3, @p4)" },
+                new[] { null, new object[] { reg.CompanyName, reg.SerialNo, reg.RegisterCode, reg.UserQty, reg.RegisterDate } });
         }
+
         public Register GetRegister()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<Register>("SELECT CompanyName, SerialNo, RegisterCode, UserQty, RegisterDate FROM Base_Register WHERE ID=1");
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Pelleren.Business
             set
             {
                 IBizContext ibc = BusinessFactory.CreateBizContext();
-                ibc.TransationSupport =false;
+                ibc.TransationSupport = value;
             }
         }
 	}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using Pelleren.Business;
+using Pelleren.DataAccess;
+
+namespace Pelleren.Example
+{
+    /// <summary>
+    /// A short tour of the business layer: creates a new database on the server of gmis.config,
+    /// points gmis.config at it and runs a few business calls.
+    /// </summary>
+    class Program
+    {
+        static void Main()
+        {
+            DatabaseManager dm = new DatabaseManager();
+            ConnectionPara conn = dm.GetConnectionPara();
+            string name = "gmis_example_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            dm.CreateNewDatabase(conn.ServerName, conn.UserName, conn.Password, name, "", "admin", "admin");
+            conn.DatabaseName = name;
+            dm.SaveConnectionPara(conn);
+            Console.WriteLine("数据库: " + dm.GetDatabaseName());
+
+            // ==== 系统参数 ====
+            SysParaManager spm = new SysParaManager();
+            spm.Save(new SysPara { Name = "CompanyTitle", Value = "示例公司" });
+            spm.Save(new SysPara { Name = "UpdateMustEqualsCreator", Value = "是" });
+            foreach (KeyValuePair<string, object> para in spm.GetAll())
+                Console.WriteLine("参数 " + para.Key + " = " + para.Value);
+        }
+    }
+}
