@@ -173,3 +173,23 @@ INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, DateFormat,
 GO
 INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018005', '000018', '短信内容', 'Content', 'VarChar', 1000, 4)
 GO
+
+-- ==== 数据库管理 (DatabaseManager) ====
+
+-- ==== 用户、角色与权限 (UserManager, RoleRightManager) ====
+
+-- ==== 记录: 附件、关注、修改标记、单据编号 (BizInstance) ====
+
+-- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
+
+-- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
+
+-- ==== 日志、提醒与公告 (LogManager, AlertManager, AnnounceManager) ====
+
+-- ==== 短信与用户消息 (MessageSendManager, UserMessageManager) ====
+
+-- ==== 工作流 (WorkflowManager, WorkflowActionManager, WorkflowRightManager, WorkflowInstanceManager) ====
+
+-- ==== 业务流 (BizflowManager, BizflowActionManager, BizflowRightManager, BizflowInstanceManager) ====
+
+-- ==== 公文流 (OfficeflowManager, OfficeflowActionManager, OfficeflowInstanceManager) ====

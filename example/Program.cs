@@ -27,6 +27,34 @@ namespace Pelleren.Example
             spm.Save(new SysPara { Name = "UpdateMustEqualsCreator", Value = "是" });
             foreach (KeyValuePair<string, object> para in spm.GetAll())
                 Console.WriteLine("参数 " + para.Key + " = " + para.Value);
+
+            // ==== 数据库备份 ====
+
+            // ==== 数据实体 ====
+
+            // ==== 业务实体 ====
+
+            // ==== 读取记录 ====
+
+            // ==== 编辑记录 ====
+
+            // ==== 登录 ====
+
+            // ==== 附件 ====
+
+            // ==== 业务查询 ====
+
+            // ==== 触发器 ====
+
+            // ==== 日志 ====
+
+            // ==== 消息 ====
+
+            // ==== 工作流 ====
+
+            // ==== 业务流 ====
+
+            // ==== 公文流 ====
         }
     }
 }
