@@ -77,7 +77,7 @@ namespace SqlServerStandIn
         {
             if (database != "master" && !File.Exists(DataSource))
                 throw new StandInException("Cannot open database \"" + database + "\" requested by the login.");
-            Inner = new SqliteConnection("Data Source=" + DataSource + ";Version=3;");
+            Inner = new SqliteConnection("Data Source=" + DataSource + ";Version=3;Synchronous=Off;");
             Inner.Open();
         }
         public override void Close()
