@@ -3,6 +3,7 @@ namespace Pelleren.DataAccess
     public enum EntityClasses
     {
         Folder,
-        BusinessEntity
+        BusinessEntity,
+        View
     }
 }

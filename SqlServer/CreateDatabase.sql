@@ -59,13 +59,13 @@ CREATE TABLE Base_UserRole (
 GO
 
 -- ==== 数据实体与数据列 ====
+-- 数据实体的树由 ParentID 表示(根下为 ''), ID 按层级分配. 数据列的 ID 为数据实体ID加3位序号.
 CREATE TABLE Base_DataEntity (
     ID nvarchar(50) NOT NULL PRIMARY KEY,
-    ParentID nvarchar(50) NULL,
+    ParentID nvarchar(50) NOT NULL,
     Name nvarchar(100) NOT NULL,
     Code nvarchar(100) NULL,
-    EntityClass nvarchar(20) NOT NULL,
-    Memo nvarchar(500) NULL
+    EntityClass nvarchar(20) NOT NULL
 )
 GO
 CREATE TABLE Base_DataColumn (
@@ -86,24 +86,34 @@ CREATE TABLE Base_DataColumn (
     Formula nvarchar(2000) NULL,
     RegexExp nvarchar(500) NULL,
     RegexDesc nvarchar(500) NULL,
-    DefaultValue nvarchar(500) NULL,
     RsEntity nvarchar(50) NULL,
     RsColumn nvarchar(50) NULL,
     RsDisplayColumn nvarchar(50) NULL,
     RsDisplayType nvarchar(20) NULL,
     RsMultiSelect bit NOT NULL DEFAULT 0,
-    RSFilter nvarchar(2000) NULL,
-    OrderNo int NOT NULL DEFAULT 0
+    RSFilter nvarchar(2000) NULL
+)
+GO
+-- 编码规则: 依 OrderNo 拼接各段; RuleType 为 Text(固定文字 RuleValue), Date(日期, 格式 RuleValue),
+-- Column(同一数据实体中名称为 RuleValue 的列的值), Serial(流水号, 位数 RuleValue).
+CREATE TABLE Base_DataColumnCodeRule (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    DataColumnID nvarchar(50) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0,
+    RuleType nvarchar(20) NOT NULL,
+    RuleValue nvarchar(200) NULL
 )
 GO
 
 -- ==== 业务实体, 业务数据, 业务列 ====
 CREATE TABLE Base_BizEntity (
     ID nvarchar(50) NOT NULL PRIMARY KEY,
-    ParentID nvarchar(50) NULL,
+    ParentID nvarchar(50) NOT NULL,
     Name nvarchar(100) NOT NULL,
     EntityClass nvarchar(20) NOT NULL,
-    Memo nvarchar(500) NULL
+    Filter nvarchar(2000) NULL,
+    GraphSet ntext NULL,
+    Templete image NULL
 )
 GO
 CREATE TABLE Base_BizData (
@@ -112,7 +122,8 @@ CREATE TABLE Base_BizData (
     DataEntityID nvarchar(50) NOT NULL,
     Name nvarchar(100) NULL,
     IsPrimary bit NOT NULL DEFAULT 0,
-    OrderNo int NOT NULL DEFAULT 0
+    OrderNo int NOT NULL DEFAULT 0,
+    OrderBy nvarchar(500) NULL
 )
 GO
 CREATE TABLE Base_BizColumn (
@@ -124,26 +135,79 @@ CREATE TABLE Base_BizColumn (
     InList bit NOT NULL DEFAULT 1,
     PageGroup nvarchar(50) NULL,
     OrderNo int NOT NULL DEFAULT 0,
-    DefaultValue nvarchar(500) NULL
+    DefaultValue nvarchar(500) NULL,
+    IsNavigate bit NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizColumnCustom (
+    UserID nvarchar(50) NOT NULL,
+    BizColumnID nvarchar(50) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    InCard bit NOT NULL,
+    InList bit NOT NULL,
+    PageGroup nvarchar(50) NULL,
+    OrderNo int NOT NULL,
+    PRIMARY KEY (UserID, BizColumnID)
+)
+GO
+CREATE TABLE Base_BizEntityUI (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    BizDataID nvarchar(50) NULL,
+    ControlID nvarchar(100) NOT NULL,
+    ControlType nvarchar(200) NULL,
+    ParentControlID nvarchar(100) NULL,
+    Visible bit NOT NULL DEFAULT 1,
+    Property image NULL
+)
+GO
+CREATE TABLE Base_BizEntityCustom (
+    BizEntityID nvarchar(50) NOT NULL,
+    PropertyName nvarchar(100) NOT NULL,
+    PropertyValue ntext NULL,
+    PRIMARY KEY (BizEntityID, PropertyName)
+)
+GO
+CREATE TABLE Base_PrintTemplate (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NOT NULL,
+    Template image NULL
+)
+GO
+CREATE TABLE Base_PersonalFilter (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    Filter nvarchar(2000) NULL,
+    IsCurrent bit NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_ColumnEvent (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    Script nvarchar(2000) NULL
 )
 GO
 
 -- ==== 系统实体的初始数据 ====
 INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000010', '', '数据实体', 'Base_DataEntity', 'BusinessEntity')
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000010001', '000010', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn) VALUES ('000010001', '000010', 'ID', 'ID', 'VarChar', 50, 0, 1)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000010002', '000010', '实体编码', 'Code', 'VarChar', 100, 1, 1)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull) VALUES ('000010002', '000010', '实体编码', 'Code', 'VarChar', 100, 1)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000010003', '000010', '实体名称', 'Name', 'VarChar', 100, 0, 2)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull) VALUES ('000010003', '000010', '实体名称', 'Name', 'VarChar', 100, 0)
 GO
 INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000011', '', '角色', 'Base_Role', 'BusinessEntity')
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000011001', '000011', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn) VALUES ('000011001', '000011', 'ID', 'ID', 'VarChar', 50, 0, 1)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000011002', '000011', '角色名称', 'RoleName', 'VarChar', 50, 0, 1)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull) VALUES ('000011002', '000011', '角色名称', 'RoleName', 'VarChar', 50, 0)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, OrderNo) VALUES ('000011003', '000011', '角色编号', 'RoleNo', 'VarChar', 50, 1, 2)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull) VALUES ('000011003', '000011', '角色编号', 'RoleNo', 'VarChar', 50, 1)
 GO
 INSERT INTO Base_BizEntity (ID, ParentID, Name, EntityClass) VALUES ('000002', '', '角色', 'BusinessEntity')
 GO
@@ -163,15 +227,15 @@ CREATE TABLE Base_SMSReceive (
 GO
 INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('000018', '', '短信接收', 'Base_SMSReceive', 'BusinessEntity')
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn, OrderNo) VALUES ('000018001', '000018', 'ID', 'ID', 'VarChar', 50, 0, 1, 0)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, AllowNull, SysColumn) VALUES ('000018001', '000018', 'ID', 'ID', 'VarChar', 50, 0, 1)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018002', '000018', '短信编号', 'SMSNumber', 'VarChar', 50, 1)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength) VALUES ('000018002', '000018', '短信编号', 'SMSNumber', 'VarChar', 50)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018003', '000018', '手机号码', 'Mobile', 'VarChar', 50, 2)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength) VALUES ('000018003', '000018', '手机号码', 'Mobile', 'VarChar', 50)
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, DateFormat, OrderNo) VALUES ('000018004', '000018', '接收日期', 'ReceiveDate', 'DATE', 'yyyy-MM-dd HH:mm:ss', 3)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, DateFormat) VALUES ('000018004', '000018', '接收日期', 'ReceiveDate', 'DATE', 'yyyy-MM-dd HH:mm:ss')
 GO
-INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength, OrderNo) VALUES ('000018005', '000018', '短信内容', 'Content', 'VarChar', 1000, 4)
+INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType, MaxLength) VALUES ('000018005', '000018', '短信内容', 'Content', 'VarChar', 1000)
 GO
 
 -- ==== 数据库管理 (DatabaseManager) ====

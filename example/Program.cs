@@ -31,6 +31,8 @@ namespace Pelleren.Example
             // ==== 数据库备份 ====
 
             // ==== 数据实体 ====
+            DataColumnManager dcm = new DataColumnManager(); string deID = new DataEntityManager().Insert(new DataEntity { Name = "客户", Code = "Customer", EntityClass = EntityClasses.BusinessEntity }, "");
+            foreach (string c in new[] { "CName", "Phone" }) dcm.Insert(new DataColumn { DataEntityID = deID, Name = c, Code = c, DataType = DataTypes.VarChar, MaxLength = 50, AllowNull = true }); foreach (DataColumn dc in dcm.GetAll(deID)) Console.WriteLine("数据列 " + dcm.GetColumnInfo(dc.ID));
 
             // ==== 业务实体 ====
 

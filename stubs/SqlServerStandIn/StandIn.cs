@@ -143,6 +143,8 @@ namespace SqlServerStandIn
         private static readonly Regex backupDatabase = new Regex(@"^\s*BACKUP\s+DATABASE\s+\[?(\w+)\]?\s+TO\s+DISK\s*=\s*(@\w+|'[^']*')", RegexOptions.IgnoreCase);
         private static readonly Regex restoreDatabase = new Regex(@"^\s*RESTORE\s+DATABASE\s+\[?(\w+)\]?\s+FROM\s+DISK\s*=\s*(@\w+|'[^']*')", RegexOptions.IgnoreCase);
         private static readonly Regex datePart = new Regex(@"\bdatediff\s*\(\s*(\w+)\s*,", RegexOptions.IgnoreCase);
+        private static readonly Regex spRename = new Regex(@"^\s*EXEC\s+sp_rename\s+(@\w+|'[^']*')\s*,\s*(@\w+|'[^']*')(\s*,\s*'COLUMN')?", RegexOptions.IgnoreCase);
+        private static readonly Regex alterColumn = new Regex(@"^\s*ALTER\s+TABLE\s+.+\s+ALTER\s+COLUMN\s", RegexOptions.IgnoreCase);
         private static readonly Regex selectTop = new Regex(@"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?", RegexOptions.IgnoreCase);
 
         /// <summary>
@@ -189,12 +191,22 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// Rewrites the T-SQL forms that SQLite rejects: SELECT TOP n becomes LIMIT n, and the
-        /// bare date part of datediff becomes a string.
+        /// Rewrites the T-SQL forms that SQLite rejects: SELECT TOP n becomes LIMIT n, the
+        /// bare date part of datediff becomes a string, INFORMATION_SCHEMA.TABLES lists
+        /// sqlite_master, sp_rename becomes ALTER TABLE ... RENAME, and ALTER COLUMN does nothing
+        /// (SQLite keeps any value in any column).
         /// </summary>
         private SqliteCommand Prepared()
         {
-            string sql = datePart.Replace(CommandText, "datediff('$1',");
+            string sql = datePart.Replace(CommandText, "datediff('$1',").Replace("INFORMATION_SCHEMA.TABLES", "(SELECT name AS TABLE_NAME FROM sqlite_master WHERE type IN ('table','view'))");
+            Match r = spRename.Match(sql);
+            if (r.Success)
+            {
+                string from = Value(r.Groups[1].Value), to = Value(r.Groups[2].Value);
+                int dot = from.LastIndexOf('.');
+                sql = r.Groups[3].Success ? "ALTER TABLE [" + from.Substring(0, dot) + "] RENAME COLUMN [" + from.Substring(dot + 1) + "] TO [" + to + "]" : "ALTER TABLE [" + from + "] RENAME TO [" + to + "]";
+            }
+            if (alterColumn.IsMatch(sql)) sql = "SELECT 0";
             Match m = selectTop.Match(sql);
             if (m.Success)
                 sql = m.Groups[1].Value + sql.Substring(m.Length).TrimEnd().TrimEnd(';') + " LIMIT " + m.Groups[2].Value;
