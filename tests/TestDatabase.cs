@@ -17,7 +17,8 @@ namespace Pelleren.Tests
         /// Under Mono the xunit console runner's test AppDomain has a base directory without the
         /// trailing separator that the business layer's "BaseDirectory + gmis.config" expects.
         /// </summary>
-        static TestDatabase()
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void FixBaseDirectory()
         {
             System.Reflection.PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             if (pi != null && !AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
@@ -38,4 +39,10 @@ namespace Pelleren.Tests
             return name;
         }
     }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
 }
