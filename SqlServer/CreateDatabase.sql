@@ -42,7 +42,11 @@ CREATE TABLE Base_User (
     Mobile nvarchar(50) NULL,
     Email nvarchar(100) NULL,
     WeixinUserID nvarchar(100) NULL,
-    IsManager bit NOT NULL DEFAULT 0
+    IsManager bit NOT NULL DEFAULT 0,
+    PwdCount int NOT NULL DEFAULT 0,
+    LastLoginDate datetime NULL,
+    LastPCIP nvarchar(50) NULL,
+    NoteBook nvarchar(4000) NULL
 )
 GO
 CREATE TABLE Base_Role (
@@ -177,6 +181,60 @@ GO
 -- ==== 数据库管理 (DatabaseManager) ====
 
 -- ==== 用户、角色与权限 (UserManager, RoleRightManager) ====
+CREATE TABLE Base_SysFunction (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL
+)
+GO
+INSERT INTO Base_SysFunction (ID, Name) VALUES ('001', '系统参数'), ('002', '数据库管理'), ('003', '用户管理'), ('004', '角色与权限'), ('005', '数据实体'), ('006', '业务实体'), ('007', '业务查询'), ('008', '触发器'), ('009', '日志'), ('010', '工作流'), ('011', '业务流'), ('012', '公文流')
+GO
+CREATE TABLE Base_RoleSysRight (
+    RoleID nvarchar(50) NOT NULL,
+    SysFunctionID nvarchar(50) NOT NULL,
+    AllowRead bit NOT NULL DEFAULT 0,
+    AllowWrite bit NOT NULL DEFAULT 0,
+    PRIMARY KEY (RoleID, SysFunctionID)
+)
+GO
+CREATE TABLE Base_RoleRight (
+    RoleID nvarchar(50) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    AllowAdd bit NOT NULL DEFAULT 0,
+    AllowEdit bit NOT NULL DEFAULT 0,
+    AllowDelete bit NOT NULL DEFAULT 0,
+    AllowRead bit NOT NULL DEFAULT 0,
+    AllowOutput bit NOT NULL DEFAULT 0,
+    OutputToExcel bit NOT NULL DEFAULT 0,
+    ImportFromExcel bit NOT NULL DEFAULT 0,
+    UpdateFromExcel bit NOT NULL DEFAULT 0,
+    AllowApprove bit NOT NULL DEFAULT 0,
+    UiDesign bit NOT NULL DEFAULT 0,
+    OrgSecurity bit NOT NULL DEFAULT 0,
+    RoleSecurity bit NOT NULL DEFAULT 0,
+    UserSecurity bit NOT NULL DEFAULT 0,
+    PRIMARY KEY (RoleID, BizEntityID)
+)
+GO
+CREATE TABLE Base_RoleDataRight (
+    RoleID nvarchar(50) NOT NULL,
+    BizColumnID nvarchar(50) NOT NULL,
+    AllowRead bit NOT NULL DEFAULT 1,
+    AllowWrite bit NOT NULL DEFAULT 1,
+    PRIMARY KEY (RoleID, BizColumnID)
+)
+GO
+CREATE TABLE Base_RoleAccredit (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    UserID nvarchar(50) NOT NULL,
+    AccreditUserID nvarchar(50) NOT NULL,
+    StartDate datetime NOT NULL,
+    EndDate datetime NULL
+)
+GO
+INSERT INTO Base_Role (ID, RoleName, RoleNo) VALUES ('000001', '系统管理员', '001')
+GO
+INSERT INTO Base_RoleSysRight (RoleID, SysFunctionID, AllowRead, AllowWrite) SELECT '000001', ID, 1, 1 FROM Base_SysFunction
+GO
 
 -- ==== 记录: 附件、关注、修改标记、单据编号 (BizInstance) ====
 

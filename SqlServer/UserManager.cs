@@ -1,148 +1,219 @@
-// AUTO-STUB
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 用户账号: 资料、角色、密码、登录记录、记事本与微信绑定. 密码按调用者给出的值保存.
+    /// </summary>
     public class UserManager : IUserManager
     {
+        private const string select = "SELECT * FROM Base_User ";
+        // 各用户的自定义布局与设置所在的表(每行有 UserID 列), 由 CopyCustom 复制
+        private static readonly string[] customTables = { };
+        private CurrentContext context = new CurrentContext();
+
         public void SetContext(CurrentContext Context)
         {
-            throw new NotImplementedException();
+            context = Context;
         }
         public bool Insert(User user)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(user.ID)) user.ID = NewID();
+            bool ok = SqlCommon.Insert("Base_User", user) > 0;
+            if (ok) SaveRoles(user);
+            return ok;
         }
+        /// <summary>
+        /// 更新资料(不含密码、登录记录与微信绑定), RoleIDs 不为 null 时替换角色.
+        /// </summary>
         public bool Update(User user)
         {
-            throw new NotImplementedException();
+            bool ok = SqlCommon.Execute("UPDATE Base_User SET Name=@p1, RealName=@p2, ORG=@p3, Mobile=@p4, Email=@p5, IsManager=@p6 WHERE ID=@p0",
+                user.ID, user.Name, user.RealName, user.ORG, user.Mobile, user.Email, user.IsManager) > 0;
+            if (ok) SaveRoles(user);
+            return ok;
+        }
+        private static void SaveRoles(User user)
+        {
+            if (user.RoleIDs == null) return;
+            List<string> sqls = new List<string> { "DELETE FROM Base_UserRole WHERE UserID=@p0" };
+            List<object> paras = new List<object> { new object[] { user.ID } };
+            foreach (string roleID in user.RoleIDs)
+            {
+                sqls.Add("INSERT INTO Base_UserRole (UserID, RoleID) VALUES (@p0, @p1)");
+                paras.Add(new object[] { user.ID, roleID });
+            }
+            SqlCommon.ExecuteInTransaction(sqls, paras);
         }
         public bool Delete(string id)
         {
-            throw new NotImplementedException();
+            object[] p = { id };
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_UserRole WHERE UserID=@p0", "DELETE FROM Base_RoleAccredit WHERE UserID=@p0 OR AccreditUserID=@p0", "DELETE FROM Base_User WHERE ID=@p0" }, new[] { p, p, p });
+            return true;
         }
         public string GetLastPCIP(string userID)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(SqlCommon.ExecuteScalar("SELECT LastPCIP FROM Base_User WHERE ID=@p0", userID));
         }
         public void SaveLastPCIP(string userID, string ip)
         {
-            throw new NotImplementedException();
+            Set(userID, "LastPCIP", ip);
         }
         public IList<User> GetAll()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<User>(select + "ORDER BY ID");
         }
         public IList<User> GetAllByRole(string roleID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<User>(select + "WHERE ID IN (SELECT UserID FROM Base_UserRole WHERE RoleID=@p0) ORDER BY Name", roleID);
         }
         public IList<User> GetAllOrderName()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<User>(select + "ORDER BY Name");
         }
         public IList<User> GetAll(string org)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<User>(select + "WHERE ORG=@p0 ORDER BY Name", org);
         }
         public IList<User> GetByCondition(string condition)
         {
-            throw new NotImplementedException();
+            return string.IsNullOrEmpty(condition) ? GetAll() : SqlCommon.GetList<User>(select + "WHERE " + condition);
         }
         public User Get(string id)
         {
-            throw new NotImplementedException();
+            return GetBy("ID", id);
         }
         public User GetByName(string name)
         {
-            throw new NotImplementedException();
+            return GetBy("Name", name);
         }
         public User GetByMobile(string mobile)
         {
-            throw new NotImplementedException();
+            return GetBy("Mobile", mobile);
         }
         public User GetByEmail(string email)
         {
-            throw new NotImplementedException();
+            return GetBy("Email", email);
         }
         public User GetByWeixinUserID(string weixinUserID)
         {
-            throw new NotImplementedException();
+            return GetBy("WeixinUserID", weixinUserID);
         }
+        private static User GetBy(string column, string value)
+        {
+            return SqlCommon.GetOne<User>(select + "WHERE " + column + "=@p0", value);
+        }
+        /// <summary>
+        /// 允许时返回 "", 否则返回原因.
+        /// </summary>
         public string CheckAdd(User user)
         {
-            throw new NotImplementedException();
+            return CheckName(user, "");
         }
         public string CheckUpdate(User user)
         {
-            throw new NotImplementedException();
+            return CheckName(user, user.ID);
+        }
+        private static string CheckName(User user, string id)
+        {
+            if (string.IsNullOrEmpty(user.Name)) return "用户名不能为空";
+            return Exists("Name=@p0 AND ID<>@p1", user.Name, id) ? "用户名[" + user.Name + "]已存在" : "";
         }
         public string CheckDelete(string id)
         {
-            throw new NotImplementedException();
+            if (IsManager(id)) return "不能删除系统管理员";
+            return id == context.UserID ? "不能删除当前登录的用户" : "";
         }
         public string NewID()
         {
-            throw new NotImplementedException();
+            return SqlCommon.NewID();
         }
+        /// <summary>
+        /// 今天登录过的用户.
+        /// </summary>
         public IList<User> GetAllOnline()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<User>(select + "WHERE LastLoginDate>=@p0 ORDER BY Name", DateTime.Today);
         }
         public bool IsManager(string userID)
         {
-            throw new NotImplementedException();
+            return Exists("ID=@p0 AND IsManager=1", userID);
+        }
+        private static bool Exists(string where, params object[] paras)
+        {
+            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_User WHERE " + where, paras)) > 0;
         }
         public bool UpdatePassword(string id, string password)
         {
-            throw new NotImplementedException();
+            return Set(id, "Password", password);
         }
+        /// <summary>
+        /// 重设密码并清除登录失败次数.
+        /// </summary>
         public bool ResetPassword(string id, string password)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("UPDATE Base_User SET Password=@p1, PwdCount=0 WHERE ID=@p0", id, password) > 0;
         }
         public User GetManager()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<User>(select + "WHERE IsManager=1 ORDER BY Name");
         }
         public string GetNoteBook(string userID)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(SqlCommon.ExecuteScalar("SELECT NoteBook FROM Base_User WHERE ID=@p0", userID));
         }
         public void UpdateNoteBook(string userID, string notebook)
         {
-            throw new NotImplementedException();
+            Set(userID, "NoteBook", notebook);
         }
         public int GetUserQty()
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_User"));
         }
+        /// <summary>
+        /// 以 fromUserID 的自定义布局与设置替换 toUserID 的(有 ID 列的表每行取新ID).
+        /// </summary>
         public void CopyCustom(string fromUserID, string toUserID)
         {
-            throw new NotImplementedException();
+            foreach (string table in customTables)
+            {
+                List<string> cols = SqlCommon.GetTableColumns(table);
+                SqlCommon.Execute("DELETE FROM " + table + " WHERE UserID=@p0", toUserID);
+                foreach (System.Data.DataRow dr in SqlCommon.GetTable("SELECT * FROM " + table + " WHERE UserID=@p0", fromUserID).Rows)
+                {
+                    object[] values = dr.ItemArray;
+                    string[] ps = new string[cols.Count];
+                    for (int i = 0; i < cols.Count; i++)
+                    {
+                        ps[i] = "@p" + i;
+                        if (cols[i] == "UserID") values[i] = toUserID;
+                        if (cols[i] == "ID") values[i] = SqlCommon.NewID();
+                    }
+                    SqlCommon.Execute("INSERT INTO " + table + " (" + string.Join(",", cols.ToArray()) + ") VALUES (" + string.Join(",", ps) + ")", values);
+                }
+            }
         }
         public void UpdatePwdCount(string userID)
         {
-            throw new NotImplementedException();
+            SqlCommon.Execute("UPDATE Base_User SET PwdCount=PwdCount+1 WHERE ID=@p0", userID);
         }
         public void LoginSuccess(string userID)
         {
-            throw new NotImplementedException();
+            SqlCommon.Execute("UPDATE Base_User SET PwdCount=0, LastLoginDate=@p1 WHERE ID=@p0", userID, DateTime.Now);
         }
         public void BindWxUser(string userID, string weixinUserID)
         {
-            throw new NotImplementedException();
+            Set(userID, "WeixinUserID", weixinUserID);
         }
         public void UnBindWxUser(string userID)
         {
-            throw new NotImplementedException();
+            Set(userID, "WeixinUserID", null);
+        }
+        private static bool Set(string id, string column, object value)
+        {
+            return SqlCommon.Execute("UPDATE Base_User SET " + column + "=@p1 WHERE ID=@p0", id, value) > 0;
         }
     }
 }

@@ -39,6 +39,8 @@ namespace Pelleren.Example
             // ==== 编辑记录 ====
 
             // ==== 登录 ====
+            User admin = new UserManager().GetByName("admin"); admin.RoleIDs = new List<string> { "000001" }; new UserManager().Update(admin);
+            Context.UserID = admin.ID; Context.UserName = admin.Name; Login.InitContext(); Console.WriteLine("登录 " + Context.UserName + " 角色: " + string.Join(", ", Context.RoleList.ConvertAll(r => r.RoleName)));
 
             // ==== 附件 ====
 
