@@ -1,20 +1,16 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 公告(Base_Announce).
+    /// </summary>
     public class AnnounceManager : IAnnounceManager
     {
         public IList<Announce> GetAll()
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<Announce>("SELECT * FROM Base_Announce ORDER BY PublishDate DESC");
         }
     }
 }

@@ -185,6 +185,42 @@ GO
 -- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
 
 -- ==== 日志、提醒与公告 (LogManager, AlertManager, AnnounceManager) ====
+CREATE TABLE Base_Log (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    UserName nvarchar(50) NULL,
+    LogDate datetime NOT NULL,
+    ModuleName nvarchar(100) NULL,
+    OperateType nvarchar(50) NULL,
+    Remark nvarchar(2000) NULL,
+    IP nvarchar(50) NULL
+)
+GO
+CREATE TABLE Base_UpdateMark (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NULL,
+    KeyValue nvarchar(50) NULL,
+    UserName nvarchar(50) NULL,
+    MarkDate datetime NOT NULL,
+    Remark nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_Alert (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    Condition nvarchar(2000) NULL,
+    UserID nvarchar(50) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_Announce (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Title nvarchar(200) NOT NULL,
+    Content nvarchar(4000) NULL,
+    Publisher nvarchar(50) NULL,
+    PublishDate datetime NOT NULL
+)
+GO
 
 -- ==== 短信与用户消息 (MessageSendManager, UserMessageManager) ====
 

@@ -47,6 +47,8 @@ namespace Pelleren.Example
             // ==== 触发器 ====
 
             // ==== 日志 ====
+            LogManager lm = new LogManager(); lm.RegisterLog("admin", DateTime.Now.ToString(), "角色", "打开", "", "127.0.0.1");
+            foreach (BizEntity e in lm.GetRecentlyLogByDate("admin")) Console.WriteLine("最近用过的模块: " + e.Name);
 
             // ==== 消息 ====
 
