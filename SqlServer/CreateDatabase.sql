@@ -223,6 +223,52 @@ CREATE TABLE Base_Announce (
 GO
 
 -- ==== 短信与用户消息 (MessageSendManager, UserMessageManager) ====
+CREATE TABLE Base_MessageSend (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    MessageType nvarchar(20) NOT NULL,
+    UserName nvarchar(50) NULL,
+    Mobile nvarchar(100) NULL,
+    Content nvarchar(2000) NULL,
+    CreateDate datetime NOT NULL,
+    SendDate datetime NULL,
+    State int NOT NULL DEFAULT 0,
+    ErrorInfo nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_UserMessage (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    UserID nvarchar(50) NULL,
+    Content nvarchar(2000) NULL,
+    BizEntityID nvarchar(50) NULL,
+    KeyValue nvarchar(50) NULL,
+    Sender nvarchar(50) NULL,
+    SendDate datetime NOT NULL,
+    IsRead bit NOT NULL DEFAULT 0,
+    ReadDate datetime NULL
+)
+GO
+CREATE TABLE Base_UserMessageSet (
+    UserID nvarchar(50) NOT NULL,
+    MessageCode nvarchar(50) NOT NULL,
+    ByMail bit NOT NULL DEFAULT 0,
+    BySMS bit NOT NULL DEFAULT 0,
+    ByWeixin bit NOT NULL DEFAULT 0,
+    PRIMARY KEY (UserID, MessageCode)
+)
+GO
+CREATE TABLE Base_MessageServerPara (
+    MailServer nvarchar(100) NULL,
+    MailPort int NOT NULL DEFAULT 25,
+    MailUser nvarchar(100) NULL,
+    MailPassword nvarchar(100) NULL,
+    MailFrom nvarchar(100) NULL,
+    MailSSL bit NOT NULL DEFAULT 0,
+    WeixinUrl nvarchar(200) NULL,
+    WeixinCorpID nvarchar(100) NULL,
+    WeixinSecret nvarchar(200) NULL,
+    WeixinAgentID int NOT NULL DEFAULT 0
+)
+GO
 
 -- ==== 工作流 (WorkflowManager, WorkflowActionManager, WorkflowRightManager, WorkflowInstanceManager) ====
 

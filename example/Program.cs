@@ -51,6 +51,8 @@ namespace Pelleren.Example
             foreach (BizEntity e in lm.GetRecentlyLogByDate("admin")) Console.WriteLine("最近用过的模块: " + e.Name);
 
             // ==== 消息 ====
+            UserMessageManager um = new UserMessageManager(); um.SendMessage(Context.UserID, "示例消息", "000002", "", Context.Current);
+            Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
 
