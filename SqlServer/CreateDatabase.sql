@@ -243,8 +243,90 @@ GO
 -- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
 
 -- ==== 日志、提醒与公告 (LogManager, AlertManager, AnnounceManager) ====
+CREATE TABLE Base_Log (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    UserName nvarchar(50) NULL,
+    LogDate datetime NOT NULL,
+    ModuleName nvarchar(100) NULL,
+    OperateType nvarchar(50) NULL,
+    Remark nvarchar(2000) NULL,
+    IP nvarchar(50) NULL
+)
+GO
+CREATE TABLE Base_UpdateMark (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NULL,
+    KeyValue nvarchar(50) NULL,
+    UserName nvarchar(50) NULL,
+    MarkDate datetime NOT NULL,
+    Remark nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_Alert (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    Condition nvarchar(2000) NULL,
+    UserID nvarchar(50) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_Announce (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Title nvarchar(200) NOT NULL,
+    Content nvarchar(4000) NULL,
+    Publisher nvarchar(50) NULL,
+    PublishDate datetime NOT NULL
+)
+GO
 
 -- ==== 短信与用户消息 (MessageSendManager, UserMessageManager) ====
+CREATE TABLE Base_MessageSend (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    MessageType nvarchar(20) NOT NULL,
+    UserName nvarchar(50) NULL,
+    Mobile nvarchar(100) NULL,
+    Content nvarchar(2000) NULL,
+    CreateDate datetime NOT NULL,
+    SendDate datetime NULL,
+    State int NOT NULL DEFAULT 0,
+    ErrorInfo nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_UserMessage (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    UserID nvarchar(50) NULL,
+    Content nvarchar(2000) NULL,
+    BizEntityID nvarchar(50) NULL,
+    KeyValue nvarchar(50) NULL,
+    Sender nvarchar(50) NULL,
+    SendDate datetime NOT NULL,
+    IsRead bit NOT NULL DEFAULT 0,
+    ReadDate datetime NULL
+)
+GO
+CREATE TABLE Base_UserMessageSet (
+    UserID nvarchar(50) NOT NULL,
+    MessageCode nvarchar(50) NOT NULL,
+    ByMail bit NOT NULL DEFAULT 0,
+    BySMS bit NOT NULL DEFAULT 0,
+    ByWeixin bit NOT NULL DEFAULT 0,
+    PRIMARY KEY (UserID, MessageCode)
+)
+GO
+CREATE TABLE Base_MessageServerPara (
+    MailServer nvarchar(100) NULL,
+    MailPort int NOT NULL DEFAULT 25,
+    MailUser nvarchar(100) NULL,
+    MailPassword nvarchar(100) NULL,
+    MailFrom nvarchar(100) NULL,
+    MailSSL bit NOT NULL DEFAULT 0,
+    WeixinUrl nvarchar(200) NULL,
+    WeixinCorpID nvarchar(100) NULL,
+    WeixinSecret nvarchar(200) NULL,
+    WeixinAgentID int NOT NULL DEFAULT 0
+)
+GO
 
 -- ==== 工作流 (WorkflowManager, WorkflowActionManager, WorkflowRightManager, WorkflowInstanceManager) ====
 

@@ -49,8 +49,12 @@ namespace Pelleren.Example
             // ==== 触发器 ====
 
             // ==== 日志 ====
+            LogManager lm = new LogManager(); lm.RegisterLog("admin", DateTime.Now.ToString(), "角色", "打开", "", "127.0.0.1");
+            foreach (BizEntity e in lm.GetRecentlyLogByDate("admin")) Console.WriteLine("最近用过的模块: " + e.Name);
 
             // ==== 消息 ====
+            UserMessageManager um = new UserMessageManager(); um.SendMessage(Context.UserID, "示例消息", "000002", "", Context.Current);
+            Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
 
