@@ -41,6 +41,8 @@ namespace Pelleren.Example
             // ==== 编辑记录 ====
 
             // ==== 登录 ====
+            User admin = new UserManager().GetByName("admin"); admin.RoleIDs = new List<string> { "000001" }; new UserManager().Update(admin);
+            Context.UserID = admin.ID; Context.UserName = admin.Name; Login.InitContext(); Console.WriteLine("登录 " + Context.UserName + " 角色: " + string.Join(", ", Context.RoleList.ConvertAll(r => r.RoleName)));
 
             // ==== 附件 ====
 
@@ -49,8 +51,12 @@ namespace Pelleren.Example
             // ==== 触发器 ====
 
             // ==== 日志 ====
+            LogManager lm = new LogManager(); lm.RegisterLog("admin", DateTime.Now.ToString(), "角色", "打开", "", "127.0.0.1");
+            foreach (BizEntity e in lm.GetRecentlyLogByDate("admin")) Console.WriteLine("最近用过的模块: " + e.Name);
 
             // ==== 消息 ====
+            UserMessageManager um = new UserMessageManager(); um.SendMessage(Context.UserID, "示例消息", "000002", "", Context.Current);
+            Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
 
