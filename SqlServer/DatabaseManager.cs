@@ -12,29 +12,61 @@ namespace Pelleren.SqlServer
     /// </summary>
     public class DatabaseManager : IDatabaseManager
     {
+        /// <summary>
+        /// 在本机服务器上把当前数据库备份到 fileName.
+        /// </summary>
         public bool BackupDatabase(string fileName)
         {
-            throw new NotImplementedException();
+            SqlCommon.Execute("BACKUP DATABASE [" + GetDatabaseName() + "] TO DISK = @p0", fileName);
+            return true;
         }
+
+        /// <summary>
+        /// 在服务器 serverName 上备份到其可写的临时目录, 再把备份文件取到 fileName.
+        /// </summary>
         public bool BackupDatabase(string fileName, string serverName)
         {
-            throw new NotImplementedException();
+            string temp = Path.Combine(TempPath, SqlCommon.NewID() + ".bak");
+            BackupDatabase(temp);
+            File.Copy(temp, fileName, true);
+            File.Delete(temp);
+            return true;
         }
+
+        /// <summary>
+        /// 在指定服务器上从备份文件还原 gmis.config 中的数据库(先关闭共享连接).
+        /// </summary>
         public bool RestoreDatabase(string fileName, string serverName, string userName, string password)
         {
-            throw new NotImplementedException();
+            ConnectionPara p = SqlCommon.GetConnectionPara();
+            SqlCommon.CloseConnection();
+            RunOn(serverName, userName, password, "master", conn =>
+                Run(conn, "RESTORE DATABASE [" + p.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", fileName), serverName == p.ServerName ? p.Port : 0);
+            return true;
         }
         public bool RestoreDatabase(string fileName)
         {
-            throw new NotImplementedException();
+            ConnectionPara p = SqlCommon.GetConnectionPara();
+            return RestoreDatabase(fileName, p.ServerName, p.UserName, p.Password);
         }
         public string GetDatabaseName()
         {
             return SqlCommon.Connection.Database;
         }
+
+        /// <summary>
+        /// 以参数 fieldPara 把文件的内容存入 sql 所指的字段.
+        /// </summary>
         public void FileToField(string sql, string fileName, string fieldPara)
         {
-            throw new NotImplementedException();
+            using (DbCommand cmd = SqlCommon.CreateCommand(sql))
+            {
+                DbParameter p = cmd.CreateParameter();
+                p.ParameterName = fieldPara;
+                p.Value = File.ReadAllBytes(fileName);
+                cmd.Parameters.Add(p);
+                cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
@@ -71,9 +103,9 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 在指定服务器的数据库上打开一个独立连接执行操作.
         /// </summary>
-        private static void RunOn(string serverName, string userID, string password, string databaseName, Action<DbConnection> action)
+        private static void RunOn(string serverName, string userID, string password, string databaseName, Action<DbConnection> action, int port = 0)
         {
-            using (DbConnection conn = SqlCommon.CreateConnection(SqlCommon.GetConnectionString(serverName, databaseName, userID, password, 0)))
+            using (DbConnection conn = SqlCommon.CreateConnection(SqlCommon.GetConnectionString(serverName, databaseName, userID, password, port)))
             {
                 conn.Open();
                 action(conn);
@@ -98,13 +130,29 @@ namespace Pelleren.SqlServer
         {
             SqlCommon.CloseConnection();
         }
+
+        /// <summary>
+        /// 数据层的临时目录: 程序目录下的 Temp.
+        /// </summary>
+        public static string TempPath
+        {
+            get { return Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp")).FullName; }
+        }
+
+        /// <summary>
+        /// 清空临时目录.
+        /// </summary>
         public void ClearTempPath()
         {
-            throw new NotImplementedException();
+            Directory.Delete(TempPath, true);
         }
+
+        /// <summary>
+        /// 数据库服务器的当前时间.
+        /// </summary>
         public DateTime GetNow()
         {
-            throw new NotImplementedException();
+            return (DateTime)SqlCommon.ChangeType(SqlCommon.ExecuteScalar("SELECT getdate()"), typeof(DateTime));
         }
     }
 }

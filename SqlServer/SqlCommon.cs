@@ -387,7 +387,16 @@ namespace Pelleren.SqlServer
         /// </summary>
         public static string GetPinyin(string s)
         {
-            return s;
+            int[] starts = { 0xB0A1, 0xB0C5, 0xB2C1, 0xB4EE, 0xB6EA, 0xB7A2, 0xB8C1, 0xB9FE, 0xBBF7, 0xBFA6, 0xC0AC, 0xC2E8, 0xC4C3, 0xC5B6, 0xC5BE, 0xC6DA, 0xC8BB, 0xC8F6, 0xCBFA, 0xCDDA, 0xCEF4, 0xD1B9, 0xD4D1, 0xD7FA };
+            Encoding gb = Encoding.GetEncoding("GB2312");
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in s ?? "")
+            {
+                byte[] b = gb.GetBytes(c.ToString());
+                int i = b.Length == 2 ? Array.FindLastIndex(starts, x => b[0] * 256 + b[1] >= x) : -1;
+                sb.Append(i >= 0 && i < 23 ? "ABCDEFGHJKLMNOPQRSTWXYZ"[i] : c);
+            }
+            return sb.ToString();
         }
 
         /// <summary>

@@ -165,6 +165,7 @@ namespace Pelleren.Business
             string password = xmlNode[4].Attributes["value"].Value.ToString();
             password = crypt.Decrypto(password);
             conn.Password = password;
+            if (xmlNode.Count > 5 && xmlNode[5].Attributes["value"].Value != "") conn.Port = int.Parse(xmlNode[5].Attributes["value"].Value);
             return conn;
         }
 
