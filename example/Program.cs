@@ -29,6 +29,8 @@ namespace Pelleren.Example
                 Console.WriteLine("参数 " + para.Key + " = " + para.Value);
 
             // ==== 数据库备份 ====
+            dm.BackupDatabase(AppDomain.CurrentDomain.BaseDirectory + name + ".bak");
+            Console.WriteLine("备份文件: " + new System.IO.FileInfo(AppDomain.CurrentDomain.BaseDirectory + name + ".bak").Length + " 字节");
 
             // ==== 数据实体 ====
 

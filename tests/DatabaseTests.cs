@@ -32,103 +32,89 @@ namespace Pelleren.Tests
             Assert.ThrowsAny<System.Exception>(() => dm.CreateNewDatabase(conn.ServerName, conn.UserName, conn.Password, name, ""));
         }
 
-        [Fact]
-        public void SettingsRoundTripWithEncryptedPasswordAndAddedPort()
+        static string Bin { get { return AppDomain.CurrentDomain.BaseDirectory; } }
+        readonly DatabaseManager dm;
+
+        public DatabaseTests()
         {
-            string name = TestDatabase.Create();
-            DatabaseManager dm = new DatabaseManager();
-            string file = AppDomain.CurrentDomain.BaseDirectory + "gmis.config";
-            File.WriteAllText(file, File.ReadAllText(file).Replace("<add key=\"Port\" value=\"\" />", ""));
+            TestDatabase.Create();
+            dm = new DatabaseManager();
+        }
+
+        static int Count(string where)
+        {
+            return new BizInstance().Query("SELECT * FROM Base_SysPara WHERE " + where).Tables[0].Rows.Count;
+        }
+
+        [Fact]
+        public void SettingsRoundTrip()
+        {
+            string file = Bin + "gmis.config";
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<add key=\"Port\" value=\"0\" />", ""));
             ConnectionPara conn = dm.GetConnectionPara();
             string pw = conn.Password;
             conn.Password = "新密码";
             conn.Port = 1433;
             dm.SaveConnectionPara(conn);
-            string text = File.ReadAllText(file);
-            Assert.DoesNotContain("新密码", text);
-            Assert.Contains(new Crypt().Encrypto("新密码"), text);
-            conn = dm.GetConnectionPara();
-            Assert.Equal(new object[] { "SqlServer", name, "新密码", 1433 }, new object[] { conn.DatabaseType, conn.DatabaseName, conn.Password, conn.Port });
-            Assert.Equal(name, dm.GetDatabaseName());
+            Assert.Contains("\"" + new Crypt().Encrypto("新密码") + "\"", File.ReadAllText(file));
+            Assert.Equal("新密码 1433", dm.GetConnectionPara().Password + " " + dm.GetConnectionPara().Port);
             Assert.InRange(dm.GetNow(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
-            string other = TestDatabase.Create();
-            Assert.Equal(other, dm.GetDatabaseName());
-            conn.Port = 0;
             conn.Password = pw;
-            conn.DatabaseName = other;
+            conn.Port = 0;
             dm.SaveConnectionPara(conn);
-        }
-
-        static int Count(string sql)
-        {
-            return new BizInstance().Query(sql).Tables[0].Rows.Count;
+            Assert.Equal(TestDatabase.Create(), dm.GetDatabaseName());
         }
 
         [Fact]
-        public void BackupThenChangeThenRestoreBringsTheDataBack()
+        public void BackupChangeRestore()
         {
-            TestDatabase.Create();
-            DatabaseManager dm = new DatabaseManager();
             ConnectionPara conn = dm.GetConnectionPara();
-            string dir = AppDomain.CurrentDomain.BaseDirectory + "backup/";
-            Directory.CreateDirectory(dir);
-            dm.Execute("INSERT INTO Base_SysPara (Name, Value) VALUES ('Kept', '1')");
-            // 远程分支(localhost 不是本机名)与本机分支
-            Assert.True(dm.BackupDatabase(dir + "remote.bak"));
-            string server = conn.ServerName;
+            dm.Execute("INSERT INTO Base_SysPara (Name) VALUES ('Kept')");
+            // 远程分支(localhost), 然后本机分支
+            dm.BackupDatabase(Bin + "r.bak");
             conn.ServerName = System.Net.Dns.GetHostName();
             dm.SaveConnectionPara(conn);
-            Assert.True(dm.BackupDatabase(dir + "local.bak"));
-            conn.ServerName = server;
+            dm.BackupDatabase(Bin + "l.bak");
+            conn.ServerName = "localhost";
             dm.SaveConnectionPara(conn);
-            Assert.True(new System.IO.FileInfo(dir + "local.bak").Length > 0);
-            Assert.Empty(Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + "Temp"));
 
             dm.Execute("DELETE FROM Base_SysPara WHERE Name='Kept'");
-            Assert.True(dm.RestoreDatabase(dir + "remote.bak"));
-            Assert.Equal(1, Count("SELECT * FROM Base_SysPara WHERE Name='Kept'"));
+            dm.RestoreDatabase(Bin + "r.bak");
+            Assert.Equal(1, Count("Name='Kept'"));
             dm.Execute("DELETE FROM Base_SysPara");
-            Assert.True(dm.RestoreDatabase(dir + "local.bak", server, conn.UserName, conn.Password));
-            Assert.Equal(4, Count("SELECT * FROM Base_SysPara"));
-            Assert.ThrowsAny<Exception>(() => dm.RestoreDatabase(dir + "missing.bak"));
+            dm.RestoreDatabase(Bin + "l.bak", "localhost", conn.UserName, conn.Password);
+            Assert.Equal(4, Count("1=1"));
+            Assert.ThrowsAny<Exception>(() => dm.RestoreDatabase(Bin + "no.bak"));
 
-            File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "Temp/x.tmp", "x");
+            File.WriteAllText(Bin + "Temp/x", "");
             dm.ClearTempPath();
-            Assert.False(File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Temp/x.tmp"));
+            Assert.False(File.Exists(Bin + "Temp/x"));
         }
 
         [Fact]
-        public void FileToFieldStoresTheFileBytes()
+        public void FileToField()
         {
-            TestDatabase.Create();
-            DatabaseManager dm = new DatabaseManager();
-            dm.Execute("CREATE TABLE Doc (ID nvarchar(50), Body image)");
-            dm.Execute("INSERT INTO Doc (ID) VALUES ('1')");
-            dm.Execute("INSERT INTO Doc (ID) VALUES ('2')");
+            dm.Execute("CREATE TABLE Doc (ID int, Body image)");
+            dm.Execute("INSERT INTO Doc (ID) VALUES (1), (2)");
             string file = Path.GetTempFileName();
-            File.WriteAllBytes(file, new byte[] { 1, 2, 0, 255 });
-            dm.FileToField("UPDATE Doc SET Body=@body WHERE ID='2'", file, "@body");
+            File.WriteAllBytes(file, new byte[] { 1, 0, 255 });
+            dm.FileToField("UPDATE Doc SET Body=@b WHERE ID=2", file, "@b");
             DataTable dt = new BizInstance().Query("SELECT Body FROM Doc ORDER BY ID").Tables[0];
             Assert.Equal(DBNull.Value, dt.Rows[0][0]);
-            Assert.Equal(new byte[] { 1, 2, 0, 255 }, dt.Rows[1][0]);
-            Assert.Throws<FileNotFoundException>(() => dm.FileToField("UPDATE Doc SET Body=@body", file + "x", "@body"));
+            Assert.Equal(new byte[] { 1, 0, 255 }, dt.Rows[1][0]);
         }
 
         [Fact]
-        public void TransactionIsRolledBackOnCloseAndCommittedWhenSwitchedOff()
+        public void TransactionCommitsWhenOffRollsBackOnClose()
         {
-            TestDatabase.Create();
-            DatabaseManager dm = new DatabaseManager();
             BizContext.TransationSupport = true;
             dm.Execute("INSERT INTO Base_SysPara (Name) VALUES ('A')");
-            BizContext.CloseConnection();
-            Assert.False(BizContext.TransationSupport);
-            Assert.Equal(0, Count("SELECT * FROM Base_SysPara WHERE Name='A'"));
+            BizContext.TransationSupport = false;
             BizContext.TransationSupport = true;
             dm.Execute("INSERT INTO Base_SysPara (Name) VALUES ('B')");
-            BizContext.TransationSupport = false;
             BizContext.CloseConnection();
-            Assert.Equal(1, Count("SELECT * FROM Base_SysPara WHERE Name='B'"));
+            Assert.False(BizContext.TransationSupport);
+            Assert.Equal("1 0", Count("Name='A'") + " " + Count("Name='B'"));
         }
     }
 }

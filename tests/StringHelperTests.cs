@@ -1,0 +1,19 @@
+using Pelleren.Business;
+using Xunit;
+
+namespace Pelleren.Tests
+{
+    public class StringHelperTests
+    {
+        [Fact]
+        public void LevenshteinAndPinyin()
+        {
+            StringHelper sh = StringHelper.Instance;
+            Assert.Equal(3, sh.Levenshtein_Distance("kitten", "sitting"));
+            Assert.Equal(0.5m, sh.LevenshteinDistancePercent("abcd", "abxy"));
+            Assert.Equal(1m, sh.LevenshteinDistancePercent("", ""));
+            // 亍 为二级汉字, 不变
+            Assert.Equal("ZHRMGHG AZ-1b，亍", StringHelper.GetPinyin("中华人民共和国 啊座-1b，亍"));
+        }
+    }
+}
