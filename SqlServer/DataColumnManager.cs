@@ -7,28 +7,18 @@ using DataColumn = Pelleren.DataAccess.DataColumn;
 namespace Pelleren.SqlServer
 {
     /// <summary>
-    /// 数据列: Base_DataColumn 的行, 同时是数据实体表的物理列(增删改列同步 ALTER TABLE).
-    /// 公式与过滤条件以 [数据实体名称].[数据列名称] 引用数据列.
+    /// 数据列: Base_DataColumn 的行(ID 为数据实体ID加3位序号), 也是数据表的物理列(ALTER TABLE 随之增删改).
+    /// 公式与参照过滤条件以 [数据实体名称].[数据列名称] 引用数据列.
     /// </summary>
     public class DataColumnManager : IDataColumnManager
     {
         private const string select = "SELECT c.*, e.Code AS RsEntityCode, e.Name AS RsEntityName, r.Code AS RsColumnCode, d.Code AS RsDisplayColumnCode FROM Base_DataColumn c LEFT JOIN Base_DataEntity e ON e.ID=c.RsEntity LEFT JOIN Base_DataColumn r ON r.ID=c.RsColumn LEFT JOIN Base_DataColumn d ON d.ID=c.RsDisplayColumn ";
         private const string byEntityName = "WHERE c.DataEntityID IN (SELECT ID FROM Base_DataEntity WHERE Name=@p0) AND ";
 
-        private static List<DataColumn> List(string where, params object[] paras)
-        {
-            return SqlCommon.GetList<DataColumn>(select + where + " ORDER BY c.ID", paras);
-        }
+        private static List<DataColumn> List(string where, params object[] paras) => SqlCommon.GetList<DataColumn>(select + where + " ORDER BY c.ID", paras);
 
-        private static DataColumn One(string where, params object[] paras)
-        {
-            List<DataColumn> l = List(where, paras);
-            return l.Count > 0 ? l[0] : null;
-        }
+        private static DataColumn One(string where, params object[] paras) => List(where, paras).Find(c => true);
 
-        /// <summary>
-        /// 数据列的SQL类型.
-        /// </summary>
         public static string SqlType(DataColumn dc)
         {
             switch (dc.DataType)
@@ -43,22 +33,18 @@ namespace Pelleren.SqlServer
             }
         }
 
-        private static string Table(string dataEntityID)
-        {
-            return (string)SqlCommon.ExecuteScalar("SELECT Code FROM Base_DataEntity WHERE ID=@p0 AND EntityClass<>@p1", dataEntityID, EntityClasses.Folder);
-        }
+        private static string Entity(string id, string column) => (string)SqlCommon.ExecuteScalar("SELECT " + column + " FROM Base_DataEntity WHERE ID=@p0", id);
 
+        // 数据实体是数据表时改其结构, sql 中 {0} 为表名.
         private static void Alter(string dataEntityID, string sql, params object[] paras)
         {
-            string table = Table(dataEntityID);
-            if (string.IsNullOrEmpty(table)) return;
-            SqlCommon.Execute(sql.Replace("{0}", table), paras);
+            object table = SqlCommon.ExecuteScalar("SELECT Code FROM Base_DataEntity WHERE ID=@p0 AND EntityClass='BusinessEntity'", dataEntityID);
+            if (table == null) return;
+            SqlCommon.Execute(string.Format(sql, table), paras);
             SqlCommon.ClearTableColumns();
         }
 
-        /// <summary>
-        /// 只写入数据列的定义(ID为数据实体ID加3位序号), 不改物理表.
-        /// </summary>
+        // 只写入数据列的定义, 不改物理表.
         public static void InsertMeta(DataColumn dc)
         {
             dc.ID = SqlCommon.NewTreeID("Base_DataColumn", dc.DataEntityID);
@@ -75,7 +61,7 @@ namespace Pelleren.SqlServer
         public bool Update(DataColumn dataColumn, DataColumn dcOriginal)
         {
             if (!dataColumn.Code.Equals(dcOriginal.Code, StringComparison.OrdinalIgnoreCase))
-                Alter(dcOriginal.DataEntityID, "EXEC sp_rename @p0, @p1, 'COLUMN'", Table(dcOriginal.DataEntityID) + "." + dcOriginal.Code, dataColumn.Code);
+                Alter(dcOriginal.DataEntityID, "EXEC sp_rename @p0, @p1, 'COLUMN'", Entity(dcOriginal.DataEntityID, "Code") + "." + dcOriginal.Code, dataColumn.Code);
             if (SqlType(dataColumn) != SqlType(dcOriginal))
                 Alter(dcOriginal.DataEntityID, "ALTER TABLE [{0}] ALTER COLUMN [" + dataColumn.Code + "] " + SqlType(dataColumn) + " NULL");
             return SqlCommon.Update("Base_DataColumn", dataColumn, "ID");
@@ -90,39 +76,27 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("DELETE FROM Base_DataColumn WHERE ID=@p0", id) > 0;
         }
 
-        public IList<DataColumn> GetAll(string dataEntityID)
-        {
-            return List("WHERE c.DataEntityID=@p0", dataEntityID);
-        }
+        public IList<DataColumn> GetAll(string dataEntityID) => List("WHERE c.DataEntityID=@p0", dataEntityID);
 
-        public DataSet GetAllColumn(string dataEntityID)
-        {
-            return SqlCommon.Query(select + "WHERE c.DataEntityID=@p0 ORDER BY c.ID", dataEntityID);
-        }
+        public DataSet GetAllColumn(string dataEntityID) => SqlCommon.Query(select + "WHERE c.DataEntityID=@p0 ORDER BY c.ID", dataEntityID);
 
-        public DataColumn createDataColumn(System.Data.DataRow dr)
-        {
-            return SqlCommon.ToEntity<DataColumn>(dr);
-        }
+        public DataColumn createDataColumn(System.Data.DataRow dr) => SqlCommon.ToEntity<DataColumn>(dr);
 
-        public DataColumn Get(string id)
-        {
-            return One("WHERE c.ID=@p0", id);
-        }
+        public DataColumn Get(string id) => One("WHERE c.ID=@p0", id);
 
         public string CheckAdd(DataColumn dataColumn)
         {
             if (string.IsNullOrEmpty(dataColumn.Name) || string.IsNullOrEmpty(dataColumn.Code)) return "数据列的名称和编码不能为空";
-            if (One("WHERE c.DataEntityID=@p0 AND c.ID<>@p1 AND c.Name=@p2", dataColumn.DataEntityID, dataColumn.ID ?? "", dataColumn.Name) != null) return "数据列名称已存在";
-            if (One("WHERE c.DataEntityID=@p0 AND c.ID<>@p1 AND lower(c.Code)=lower(@p2)", dataColumn.DataEntityID, dataColumn.ID ?? "", dataColumn.Code) != null) return "数据列编码已存在";
-            return "";
+            string where = "WHERE c.DataEntityID=@p0 AND c.ID<>@p1 AND ";
+            if (One(where + "c.Name=@p2", dataColumn.DataEntityID, dataColumn.ID ?? "", dataColumn.Name) != null) return "数据列名称已存在";
+            return One(where + "lower(c.Code)=lower(@p2)", dataColumn.DataEntityID, dataColumn.ID ?? "", dataColumn.Code) != null ? "数据列编码已存在" : "";
         }
 
         public string CheckUpdate(DataColumn dataColumn, DataColumn dcOriginal)
         {
             if (dcOriginal.SysColumn && (dataColumn.Code != dcOriginal.Code || SqlType(dataColumn) != SqlType(dcOriginal))) return "系统列不能修改编码和类型";
-            if (dataColumn.Name != dcOriginal.Name && Used(dcOriginal) != "") return Used(dcOriginal) + ", 不能改名";
-            return CheckAdd(dataColumn);
+            string used = dataColumn.Name != dcOriginal.Name ? Used(dcOriginal) : "";
+            return used != "" ? used + ", 不能改名" : CheckAdd(dataColumn);
         }
 
         public string CheckDelete(string id)
@@ -130,54 +104,31 @@ namespace Pelleren.SqlServer
             DataColumn dc = Get(id);
             if (dc == null) return "数据列不存在";
             if (dc.SysColumn) return "系统列不能删除";
-            if (SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_BizColumn WHERE DataColumnID=@p0", id).ToString() != "0") return "数据列已被业务实体使用";
+            if (SqlCommon.ExecuteScalar("SELECT ID FROM Base_BizColumn WHERE DataColumnID=@p0", id) != null) return "数据列已被业务实体使用";
             if (One("WHERE c.RsColumn=@p0 OR c.RsDisplayColumn=@p0", id) != null) return "数据列已被其他数据列参照";
             return Used(dc);
         }
 
-        /// <summary>
-        /// 数据列是否被公式、参照过滤条件或编码规则使用.
-        /// </summary>
+        // 数据列是否被公式、参照过滤条件或编码规则使用.
         private string Used(DataColumn dc)
         {
-            string entity = (string)SqlCommon.ExecuteScalar("SELECT Name FROM Base_DataEntity WHERE ID=@p0", dc.DataEntityID);
+            string entity = Entity(dc.DataEntityID, "Name");
             if (UsedByFormula(dc)) return "数据列已被公式使用";
             if (GetByFilter(entity, dc.Name).Count > 0) return "数据列已被参照过滤条件使用";
-            if (GetByCodeRule(entity, dc.Name).Count > 0) return "数据列已被编码规则使用";
-            return "";
+            return GetByCodeRule(entity, dc.Name).Count > 0 ? "数据列已被编码规则使用" : "";
         }
 
-        public string GetColumnCodeByName(string dataEntityName, string columnName)
-        {
-            DataColumn dc = GetByName(dataEntityName, columnName);
-            return dc == null ? null : dc.Code;
-        }
+        public string GetColumnCodeByName(string dataEntityName, string columnName) => GetByName(dataEntityName, columnName)?.Code;
 
-        public string GetColumnIDByName(string dataEntityName, string columnName)
-        {
-            DataColumn dc = GetByName(dataEntityName, columnName);
-            return dc == null ? null : dc.ID;
-        }
+        public string GetColumnIDByName(string dataEntityName, string columnName) => GetByName(dataEntityName, columnName)?.ID;
 
-        public string GetColumnIDByCode(string dataEntityName, string columnCode)
-        {
-            DataColumn dc = One(byEntityName + "lower(c.Code)=lower(@p1)", dataEntityName, columnCode);
-            return dc == null ? null : dc.ID;
-        }
+        public string GetColumnIDByCode(string dataEntityName, string columnCode) => One(byEntityName + "lower(c.Code)=lower(@p1)", dataEntityName, columnCode)?.ID;
 
-        public DataColumn GetByName(string dataEntityName, string columnName)
-        {
-            return One(byEntityName + "c.Name=@p1", dataEntityName, columnName);
-        }
+        public DataColumn GetByName(string dataEntityName, string columnName) => One(byEntityName + "c.Name=@p1", dataEntityName, columnName);
 
-        public DataColumn GetByCode(string dataEntityID, string code)
-        {
-            return One("WHERE c.DataEntityID=@p0 AND lower(c.Code)=lower(@p1)", dataEntityID, code);
-        }
+        public DataColumn GetByCode(string dataEntityID, string code) => One("WHERE c.DataEntityID=@p0 AND lower(c.Code)=lower(@p1)", dataEntityID, code);
 
-        /// <summary>
-        /// 表(或视图) code 中尚未定义为数据列的物理列, 类型由列的.NET类型推得.
-        /// </summary>
+        // 表(视图) code 中尚未定义为数据列的物理列, 类型由列的.NET类型推得.
         public IList<DataColumn> GetAllForImport(string code)
         {
             List<DataColumn> list = new List<DataColumn>();
@@ -193,68 +144,30 @@ namespace Pelleren.SqlServer
             return list;
         }
 
-        private static string Ref(string dataEntityName, string columnName)
-        {
-            return "[" + dataEntityName + "].[" + columnName + "]";
-        }
+        // 公式中引用了该数据列的数据列.
+        public IList<DataColumn> GetByFormula(string dataEntityName, DataColumn dataColumn) => List("WHERE c.Formula<>''").FindAll(c => c.Formula.Contains("[" + dataEntityName + "].[" + dataColumn.Name + "]"));
 
-        /// <summary>
-        /// 公式中引用了该数据列的数据列.
-        /// </summary>
-        public IList<DataColumn> GetByFormula(string dataEntityName, DataColumn dataColumn)
-        {
-            return List("WHERE c.Formula IS NOT NULL").FindAll(c => c.Formula.Contains(Ref(dataEntityName, dataColumn.Name)));
-        }
+        // 子表的数据列是否被其他数据实体(主表)的公式引用.
+        public bool GetBySubFormula(string dataEntityName, DataColumn dataColumn) => ((List<DataColumn>)GetByFormula(dataEntityName, dataColumn)).Exists(c => Entity(c.DataEntityID, "Name") != dataEntityName);
 
-        /// <summary>
-        /// 子表的数据列是否被其他数据实体(主表)的公式引用.
-        /// </summary>
-        public bool GetBySubFormula(string dataEntityName, DataColumn dataColumn)
-        {
-            object id = SqlCommon.ExecuteScalar("SELECT ID FROM Base_DataEntity WHERE Name=@p0", dataEntityName);
-            return ((List<DataColumn>)GetByFormula(dataEntityName, dataColumn)).Exists(c => !c.DataEntityID.Equals(id));
-        }
-
-        /// <summary>
-        /// 数据实体中公式引用了另一个数据实体的数据列.
-        /// </summary>
-        public IList<DataColumn> GetByFormulaRef(string dataEntityName, string refDataEntityName)
-        {
-            return List(byEntityName + "c.Formula IS NOT NULL", dataEntityName).FindAll(c => c.Formula.Contains("[" + refDataEntityName + "]."));
-        }
+        // 数据实体中公式引用了另一个数据实体的数据列.
+        public IList<DataColumn> GetByFormulaRef(string dataEntityName, string refDataEntityName) => List(byEntityName + "c.Formula<>''", dataEntityName).FindAll(c => c.Formula.Contains("[" + refDataEntityName + "]."));
 
         public bool UsedByFormula(DataColumn dataColumn)
         {
             DataColumn dc = Get(dataColumn.ID);
-            string entity = (string)SqlCommon.ExecuteScalar("SELECT Name FROM Base_DataEntity WHERE ID=@p0", dc.DataEntityID);
-            return GetByFormula(entity, dc).Count > 0;
+            return GetByFormula(Entity(dc.DataEntityID, "Name"), dc).Count > 0;
         }
 
-        /// <summary>
-        /// 参照过滤条件中引用了该数据列的数据列.
-        /// </summary>
-        public IList<DataColumn> GetByFilter(string dataEntityName, string columnName)
-        {
-            return List("WHERE c.RSFilter IS NOT NULL").FindAll(c => c.RSFilter.Contains(Ref(dataEntityName, columnName)));
-        }
+        // 参照过滤条件中引用了该数据列的数据列.
+        public IList<DataColumn> GetByFilter(string dataEntityName, string columnName) => List("WHERE c.RSFilter<>''").FindAll(c => c.RSFilter.Contains("[" + dataEntityName + "].[" + columnName + "]"));
 
-        /// <summary>
-        /// 编码规则中使用了该数据列(Column 段)的同一数据实体的数据列.
-        /// </summary>
-        public IList<DataColumn> GetByCodeRule(string dataEntityName, string columnName)
-        {
-            return List(byEntityName + "c.ID IN (SELECT DataColumnID FROM Base_DataColumnCodeRule WHERE RuleType='Column' AND RuleValue=@p1)", dataEntityName, columnName);
-        }
+        // 编码规则中使用了该数据列(Column 段)的同一数据实体的数据列.
+        public IList<DataColumn> GetByCodeRule(string dataEntityName, string columnName) => List(byEntityName + "c.ID IN (SELECT DataColumnID FROM Base_DataColumnCodeRule WHERE RuleType='Column' AND RuleValue=@p1)", dataEntityName, columnName);
 
-        public IList<DataColumnCodeRule> GetCodeRule(string id)
-        {
-            return SqlCommon.GetList<DataColumnCodeRule>("SELECT * FROM Base_DataColumnCodeRule WHERE DataColumnID=@p0 ORDER BY OrderNo", id);
-        }
+        public IList<DataColumnCodeRule> GetCodeRule(string id) => SqlCommon.GetList<DataColumnCodeRule>("SELECT * FROM Base_DataColumnCodeRule WHERE DataColumnID=@p0 ORDER BY OrderNo", id);
 
-        public DataSet GetAllCodeRule(string dataEntityID)
-        {
-            return SqlCommon.Query("SELECT r.*, c.Name AS ColumnName, c.Code AS ColumnCode FROM Base_DataColumnCodeRule r JOIN Base_DataColumn c ON c.ID=r.DataColumnID WHERE c.DataEntityID=@p0 ORDER BY c.ID, r.OrderNo", dataEntityID);
-        }
+        public DataSet GetAllCodeRule(string dataEntityID) => SqlCommon.Query("SELECT r.*, c.Name AS ColumnName, c.Code AS ColumnCode FROM Base_DataColumnCodeRule r JOIN Base_DataColumn c ON c.ID=r.DataColumnID WHERE c.DataEntityID=@p0 ORDER BY c.ID, r.OrderNo", dataEntityID);
 
         public bool InsertCodeRule(DataColumnCodeRule codeRule)
         {
@@ -262,41 +175,21 @@ namespace Pelleren.SqlServer
             return SqlCommon.Insert("Base_DataColumnCodeRule", codeRule) > 0;
         }
 
-        public bool DeleteCodeRule(string dataColumnID)
-        {
-            return SqlCommon.Execute("DELETE FROM Base_DataColumnCodeRule WHERE DataColumnID=@p0", dataColumnID) > 0;
-        }
+        public bool DeleteCodeRule(string dataColumnID) => SqlCommon.Execute("DELETE FROM Base_DataColumnCodeRule WHERE DataColumnID=@p0", dataColumnID) > 0;
 
-        /// <summary>
-        /// 数据列的说明: 数据实体名称.数据列名称 [表].[列] SQL类型.
-        /// </summary>
+        // 数据列的说明: 数据实体名称.数据列名称 [表].[列] SQL类型.
         public string GetColumnInfo(string id)
         {
             DataColumn dc = Get(id);
-            if (dc == null) return "";
-            DataTable dt = SqlCommon.GetTable("SELECT Name, Code FROM Base_DataEntity WHERE ID=@p0", dc.DataEntityID);
-            return dt.Rows[0]["Name"] + "." + dc.Name + " [" + dt.Rows[0]["Code"] + "].[" + dc.Code + "] " + SqlType(dc);
+            return dc == null ? "" : Entity(dc.DataEntityID, "Name") + "." + dc.Name + " [" + Entity(dc.DataEntityID, "Code") + "].[" + dc.Code + "] " + SqlType(dc);
         }
 
-        /// <summary>
-        /// 数据实体中没有业务列使用的数据列.
-        /// </summary>
-        public IList<DataColumn> GetUnUse(string dataEntityID)
-        {
-            return List("WHERE c.DataEntityID=@p0 AND c.ID NOT IN (SELECT DataColumnID FROM Base_BizColumn)", dataEntityID);
-        }
+        // 数据实体中没有业务列使用的数据列.
+        public IList<DataColumn> GetUnUse(string dataEntityID) => List("WHERE c.DataEntityID=@p0 AND c.ID NOT IN (SELECT DataColumnID FROM Base_BizColumn)", dataEntityID);
 
-        /// <summary>
-        /// 子数据实体中参照主数据实体的数据列(其值为主表记录的ID).
-        /// </summary>
-        public DataColumn GetForMainSubJoin(string MainDataEntityID, string SubDataEntityID)
-        {
-            return One("WHERE c.DataEntityID=@p0 AND c.RsEntity=@p1", SubDataEntityID, MainDataEntityID);
-        }
+        // 子数据实体中参照主数据实体的数据列(其值为主表记录的ID).
+        public DataColumn GetForMainSubJoin(string MainDataEntityID, string SubDataEntityID) => One("WHERE c.DataEntityID=@p0 AND c.RsEntity=@p1", SubDataEntityID, MainDataEntityID);
 
-        public IList<ColumnEvent> GetColumnEvent(string beid)
-        {
-            return SqlCommon.GetList<ColumnEvent>("SELECT * FROM Base_ColumnEvent WHERE BizEntityID=@p0 ORDER BY DataColumnID", beid);
-        }
+        public IList<ColumnEvent> GetColumnEvent(string beid) => SqlCommon.GetList<ColumnEvent>("SELECT * FROM Base_ColumnEvent WHERE BizEntityID=@p0 ORDER BY DataColumnID", beid);
     }
 }

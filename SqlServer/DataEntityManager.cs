@@ -12,21 +12,14 @@ namespace Pelleren.SqlServer
     /// </summary>
     public class DataEntityManager : IDataEntityManager
     {
-        /// <summary>
-        /// 新建数据表的系统列(名称,编码,类型), 作为 SysColumn=1 的数据列记录, 其值由记录层维护:
-        /// ID 主键; CreateBy 制单人(用户名); CreateORG 制单部门(ORGID); CreateOn 制单日期;
-        /// UpdateVersion 修改版本(新增为0, 每次修改加1); ApproveBy 审核人(空为未审核); ApproveOn 审核日期.
-        /// </summary>
+        // 新建数据表的系统列(名称,编码,类型), 记为 SysColumn=1 的数据列, 其值由记录层维护: ID 主键;
+        // CreateBy 制单人(用户名); CreateORG 制单部门(ORGID); CreateOn 制单日期; UpdateVersion 修改版本
+        // (新增为0, 每次修改加1); ApproveBy 审核人(空为未审核); ApproveOn 审核日期.
         private const string sysColumns = "ID,ID,VarChar;制单人,CreateBy,VarChar;制单部门,CreateORG,VarChar;制单日期,CreateOn,DATE;修改版本,UpdateVersion,Integer;审核人,ApproveBy,VarChar;审核日期,ApproveOn,DATE";
 
-        public IList<DataEntity> GetChild(DataTable dt, string id)
-        {
-            return Children<DataEntity>(dt, id);
-        }
+        public IList<DataEntity> GetChild(DataTable dt, string id) => Children<DataEntity>(dt, id);
 
-        /// <summary>
-        /// 表 dt 中 ParentID 为 id 的行(id 为空时取根下的行).
-        /// </summary>
+        // 表 dt 中 ParentID 为 id 的行(id 为空时取根下的行).
         public static IList<T> Children<T>(DataTable dt, string id) where T : new()
         {
             List<T> list = new List<T>();
@@ -35,24 +28,13 @@ namespace Pelleren.SqlServer
             return list;
         }
 
-        public bool HasChild(string id)
-        {
-            return SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_DataEntity WHERE ParentID=@p0", id).ToString() != "0";
-        }
+        public bool HasChild(string id) => SqlCommon.ExecuteScalar("SELECT ID FROM Base_DataEntity WHERE ParentID=@p0", id) != null;
 
-        public DataEntity GetParent(DataEntity t)
-        {
-            return SqlCommon.GetOne<DataEntity>("SELECT p.* FROM Base_DataEntity p JOIN Base_DataEntity c ON c.ParentID=p.ID WHERE c.ID=@p0", t.ID);
-        }
+        public DataEntity GetParent(DataEntity t) => SqlCommon.GetOne<DataEntity>("SELECT p.* FROM Base_DataEntity p JOIN Base_DataEntity c ON c.ParentID=p.ID WHERE c.ID=@p0", t.ID);
 
-        public string NewID(string id)
-        {
-            return SqlCommon.NewTreeID("Base_DataEntity", id);
-        }
+        public string NewID(string id) => SqlCommon.NewTreeID("Base_DataEntity", id);
 
-        /// <summary>
-        /// 把节点 fromID 移到 toID 之下(toID 为空时移到根下); 不能移到自身或其下级之下.
-        /// </summary>
+        // 把 fromID 移到 toID 之下(空为根下), 不能移到自身或其下级之下.
         public void PasteNode(string fromID, string toID)
         {
             for (DataEntity p = Get(toID); p != null; p = GetParent(p)) if (p.ID == fromID) return;
@@ -63,7 +45,7 @@ namespace Pelleren.SqlServer
         {
             dataEntity.ID = NewID(parentID);
             dataEntity.ParentID = parentID ?? "";
-            bool table = dataEntity.EntityClass != EntityClasses.Folder, exists = table && TableExists(dataEntity.Code);
+            bool exists = dataEntity.EntityClass != EntityClasses.Folder && TableExists(dataEntity.Code), create = !exists && dataEntity.EntityClass == EntityClasses.BusinessEntity;
             List<DataColumn> cols = new List<DataColumn>();
             foreach (string s in sysColumns.Split(';'))
             {
@@ -71,20 +53,15 @@ namespace Pelleren.SqlServer
                 DataTypes type = (DataTypes)Enum.Parse(typeof(DataTypes), a[2]);
                 cols.Add(new DataColumn { DataEntityID = dataEntity.ID, Name = a[0], Code = a[1], DataType = type, MaxLength = type == DataTypes.VarChar ? 50 : 0, AllowNull = a[1] != "ID", SysColumn = true });
             }
-            if (table && !exists)
-            {
-                List<string> defs = cols.ConvertAll(c => "[" + c.Code + "] " + DataColumnManager.SqlType(c) + (c.AllowNull ? " NULL" : " NOT NULL PRIMARY KEY"));
-                SqlCommon.Execute("CREATE TABLE [" + dataEntity.Code + "] (" + string.Join(", ", defs.ToArray()) + ")");
-            }
+            if (create)
+                SqlCommon.Execute("CREATE TABLE [" + dataEntity.Code + "] (" + string.Join(", ", cols.ConvertAll(c => "[" + c.Code + "] " + DataColumnManager.SqlType(c) + (c.AllowNull ? " NULL" : " NOT NULL PRIMARY KEY")).ToArray()) + ")");
             SqlCommon.Insert("Base_DataEntity", dataEntity);
             if (exists) UpdateViewColumn(dataEntity);
-            else if (table) cols.ForEach(DataColumnManager.InsertMeta);
+            else if (create) cols.ForEach(DataColumnManager.InsertMeta);
             return dataEntity.ID;
         }
 
-        /// <summary>
-        /// 改名称与编码; 数据表的编码改变时表随之改名.
-        /// </summary>
+        // 改名称与编码, 数据表随编码改名.
         public bool Update(DataEntity dataEntity, DataEntity originalData)
         {
             if (originalData.EntityClass == EntityClasses.BusinessEntity && dataEntity.Code != originalData.Code)
@@ -95,9 +72,7 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("UPDATE Base_DataEntity SET Name=@p0, Code=@p1 WHERE ID=@p2", dataEntity.Name, dataEntity.Code, dataEntity.ID) > 0;
         }
 
-        /// <summary>
-        /// 删除数据实体及其数据列的定义; 数据表随之删除.
-        /// </summary>
+        // 删除数据实体与其数据列的定义, 数据表随之删除.
         public bool Delete(string id)
         {
             DataEntity de = Get(id);
@@ -109,25 +84,13 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("DELETE FROM Base_DataEntity WHERE ID=@p0", id) > 0;
         }
 
-        public IList<DataEntity> GetAll()
-        {
-            return SqlCommon.GetList<DataEntity>("SELECT * FROM Base_DataEntity ORDER BY ID");
-        }
+        public IList<DataEntity> GetAll() => SqlCommon.ToList<DataEntity>(GetAllView());
 
-        public DataTable GetAllView()
-        {
-            return SqlCommon.GetTable("SELECT * FROM Base_DataEntity ORDER BY ID");
-        }
+        public DataTable GetAllView() => SqlCommon.GetTable("SELECT * FROM Base_DataEntity ORDER BY ID");
 
-        public DataEntity Get(string id)
-        {
-            return SqlCommon.GetOne<DataEntity>("SELECT * FROM Base_DataEntity WHERE ID=@p0", id);
-        }
+        public DataEntity Get(string id) => SqlCommon.GetOne<DataEntity>("SELECT * FROM Base_DataEntity WHERE ID=@p0", id);
 
-        public DataEntity GetByName(string name)
-        {
-            return SqlCommon.GetOne<DataEntity>("SELECT * FROM Base_DataEntity WHERE Name=@p0", name);
-        }
+        public DataEntity GetByName(string name) => SqlCommon.GetOne<DataEntity>("SELECT * FROM Base_DataEntity WHERE Name=@p0", name);
 
         public string CheckAdd(DataEntity dataEntity)
         {
@@ -137,8 +100,7 @@ namespace Pelleren.SqlServer
             if (dataEntity.EntityClass == EntityClasses.Folder) return "";
             if (string.IsNullOrEmpty(dataEntity.Code)) return "数据实体编码不能为空";
             if (SqlCommon.ExecuteScalar("SELECT ID FROM Base_DataEntity WHERE ID<>@p0 AND lower(Code)=lower(@p1)", id, dataEntity.Code) != null) return "数据实体编码已存在";
-            if (dataEntity.EntityClass == EntityClasses.View && !TableExists(dataEntity.Code)) return "视图不存在";
-            return "";
+            return dataEntity.EntityClass == EntityClasses.View && !TableExists(dataEntity.Code) ? "视图不存在" : "";
         }
 
         public string CheckUpdate(DataEntity dataEntity, DataEntity originalData)
@@ -152,13 +114,10 @@ namespace Pelleren.SqlServer
             if (HasChild(id)) return "请先删除下级数据实体";
             object be = SqlCommon.ExecuteScalar("SELECT b.Name FROM Base_BizData d JOIN Base_BizEntity b ON b.ID=d.BizEntityID WHERE d.DataEntityID=@p0", id);
             if (be != null) return "数据实体已被业务实体[" + be + "]使用";
-            if (SqlCommon.ExecuteScalar("SELECT ID FROM Base_DataColumn WHERE RsEntity=@p0 AND DataEntityID<>@p0", id) != null) return "数据实体已被其他数据列参照";
-            return "";
+            return SqlCommon.ExecuteScalar("SELECT ID FROM Base_DataColumn WHERE RsEntity=@p0 AND DataEntityID<>@p0", id) != null ? "数据实体已被其他数据列参照" : "";
         }
 
-        /// <summary>
-        /// 数据库中的表与视图.
-        /// </summary>
+        // 数据库中的表与视图.
         private static List<string> GetTables()
         {
             List<string> list = new List<string>();
@@ -166,42 +125,26 @@ namespace Pelleren.SqlServer
             return list;
         }
 
-        private static bool TableExists(string code)
-        {
-            return GetTables().Exists(t => t.Equals(code, StringComparison.OrdinalIgnoreCase));
-        }
+        private static bool TableExists(string code) => GetTables().Exists(t => t.Equals(code, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>
-        /// 尚未定义为数据实体的表与视图(系统表 Base_ 除外).
-        /// </summary>
+        // 尚未定义为数据实体的表与视图(系统表 Base_ 除外).
         public IList<string> GetAllForImport()
         {
             List<string> codes = SqlCommon.GetList<DataEntity>("SELECT Code FROM Base_DataEntity WHERE Code IS NOT NULL").ConvertAll(e => e.Code.ToLower());
             return GetTables().FindAll(t => !codes.Contains(t.ToLower()) && !t.StartsWith("Base_", StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>
-        /// 数据列的定义跟随表(视图)的物理列: 新的列加入, 不再存在的列删去.
-        /// </summary>
+        // 数据列的定义跟随表(视图)的物理列: 加入新列, 删去不再存在的列.
         public void UpdateViewColumn(DataEntity dataEntity)
         {
             SqlCommon.ClearTableColumns();
             List<string> cols = SqlCommon.GetTableColumns(dataEntity.Code).ConvertAll(c => c.ToLower());
-            foreach (DataColumn dc in SqlCommon.GetList<DataColumn>("SELECT * FROM Base_DataColumn WHERE DataEntityID=@p0", dataEntity.ID))
+            foreach (DataColumn dc in SqlCommon.GetList<DataColumn>("SELECT ID, Code FROM Base_DataColumn WHERE DataEntityID=@p0", dataEntity.ID))
                 if (!cols.Contains(dc.Code.ToLower())) SqlCommon.Execute("DELETE FROM Base_DataColumn WHERE ID=@p0", dc.ID);
-            foreach (DataColumn dc in new DataColumnManager().GetAllForImport(dataEntity.Code))
-            {
-                dc.DataEntityID = dataEntity.ID;
-                DataColumnManager.InsertMeta(dc);
-            }
+            foreach (DataColumn dc in new DataColumnManager().GetAllForImport(dataEntity.Code)) DataColumnManager.InsertMeta(dc);
         }
 
-        /// <summary>
-        /// 没有业务数据使用的数据实体(目录除外).
-        /// </summary>
-        public IList<DataEntity> GetUnUse()
-        {
-            return SqlCommon.GetList<DataEntity>("SELECT * FROM Base_DataEntity WHERE EntityClass<>@p0 AND ID NOT IN (SELECT DataEntityID FROM Base_BizData) ORDER BY ID", EntityClasses.Folder);
-        }
+        // 没有业务数据使用的数据实体(目录除外).
+        public IList<DataEntity> GetUnUse() => SqlCommon.GetList<DataEntity>("SELECT * FROM Base_DataEntity WHERE EntityClass<>'Folder' AND ID NOT IN (SELECT DataEntityID FROM Base_BizData) ORDER BY ID");
     }
 }
