@@ -329,6 +329,75 @@ CREATE TABLE Base_MessageServerPara (
 GO
 
 -- ==== 工作流 (WorkflowManager, WorkflowActionManager, WorkflowRightManager, WorkflowInstanceManager) ====
+CREATE TABLE Base_Workflow (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    BizEntityID nvarchar(50) NULL,
+    Xoml ntext NULL
+)
+GO
+CREATE TABLE Base_WorkflowAction (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0,
+    Users nvarchar(2000) NULL,
+    Roles nvarchar(2000) NULL,
+    NextAction nvarchar(100) NULL,
+    ReturnAction nvarchar(100) NULL
+)
+GO
+CREATE TABLE Base_WorkflowRight (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    RoleID nvarchar(50) NULL,
+    RightLevel int NOT NULL DEFAULT 1
+)
+GO
+CREATE TABLE Base_WorkflowInstance (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowID nvarchar(50) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    KeyValue nvarchar(50) NOT NULL,
+    State nvarchar(20) NOT NULL,
+    CommitUser nvarchar(50) NULL,
+    CommitDate datetime NOT NULL,
+    Message nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_WorkflowInstanceDetail (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowInstanceID nvarchar(50) NOT NULL,
+    ActionID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NOT NULL,
+    WorkflowActionState nvarchar(20) NOT NULL,
+    Result nvarchar(2000) NULL,
+    CreateDate datetime NOT NULL,
+    ProcessDate datetime NULL
+)
+GO
+CREATE TABLE Base_WorkflowHurryInfo (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowInstanceID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    Content nvarchar(2000) NULL,
+    SendDate datetime NOT NULL
+)
+GO
+CREATE TABLE Base_WorkflowMessage (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    WorkflowInstanceID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    Content nvarchar(2000) NULL,
+    SendDate datetime NOT NULL
+)
+GO
+CREATE TABLE Base_WorkflowPhrase (
+    UserID nvarchar(50) NOT NULL,
+    Phrase nvarchar(500) NOT NULL
+)
+GO
 
 -- ==== 业务流 (BizflowManager, BizflowActionManager, BizflowRightManager, BizflowInstanceManager) ====
 

@@ -401,15 +401,16 @@ namespace Pelleren.SqlServer
 
         /// <summary>
         /// 分页: from 为表或带别名的子查询, 返回第 currentPage 页(从1起); totalRecord 为全部记录数,
-        /// realRecord 为满足 condition 的记录数. orderby 为空时按 defaultOrder 排序.
+        /// realRecord 为满足 condition 的记录数. orderby 为空时按 defaultOrder 排序. paras 为 from 中的参数 @p0 ...
         /// </summary>
-        public static DataSet GetPage(string from, string condition, string orderby, string defaultOrder, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public static DataSet GetPage(string from, string condition, string orderby, string defaultOrder, int pageSize, int currentPage, out int totalRecord, out int realRecord, params object[] paras)
         {
             string where = string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition;
-            totalRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from));
-            realRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from + where));
+            totalRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from, paras));
+            realRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from + where, paras));
+            List<object> ps = new List<object>(paras) { (currentPage - 1) * pageSize, currentPage * pageSize };
             return Query("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? defaultOrder : orderby) + ") AS RowNo FROM " + from + where
-                + ") p WHERE RowNo > @p0 AND RowNo <= @p1 ORDER BY RowNo", (currentPage - 1) * pageSize, currentPage * pageSize);
+                + ") p WHERE RowNo > @p" + paras.Length + " AND RowNo <= @p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
         }
     }
 }

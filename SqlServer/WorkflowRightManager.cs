@@ -1,36 +1,36 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>工作流的权限: 授予用户或角色, 级别 2 为所有者, 1 为查看者.</summary>
     public class WorkflowRightManager : IWorkflowRightManager
     {
+        private CurrentContext context;
         public void SetContext(CurrentContext Context)
         {
-            throw new NotImplementedException();
+            context = Context;
         }
         public IList<WorkflowRight> GetAll(string workflowID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<WorkflowRight>("SELECT * FROM Base_WorkflowRight WHERE WorkflowID=@p0", workflowID);
         }
         public bool Insert(WorkflowRight wr)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(wr.ID)) wr.ID = SqlCommon.NewID();
+            return SqlCommon.Insert("Base_WorkflowRight", wr) > 0;
         }
         public bool IsOwner(string id)
         {
-            throw new NotImplementedException();
+            return Level(id) == 2;
         }
         public bool IsViewer(string id)
         {
-            throw new NotImplementedException();
+            return Level(id) >= 1;
+        }
+        internal int Level(string id)
+        {
+            return WorkflowManager.Count("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_WorkflowRight WHERE WorkflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, context.UserID);
         }
     }
 }

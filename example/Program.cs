@@ -59,6 +59,8 @@ namespace Pelleren.Example
             Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
+            new WorkflowActionManager().Insert(new WorkflowAction { WorkflowID = new WorkflowManager().Insert(new Workflow { Name = "审批", BizEntityID = "000002" }, ""), Name = "审批", Users = Context.UserID });
+            WorkflowInstanceManager wim = new WorkflowInstanceManager(); wim.SetContext(Context.Current); wim.CommitRow("000002", "R1", ""); Console.WriteLine("工作流: " + wim.GetWorkflowResult("000002", "R1"));
 
             // ==== 业务流 ====
 
