@@ -402,3 +402,53 @@ GO
 -- ==== 业务流 (BizflowManager, BizflowActionManager, BizflowRightManager, BizflowInstanceManager) ====
 
 -- ==== 公文流 (OfficeflowManager, OfficeflowActionManager, OfficeflowInstanceManager) ====
+CREATE TABLE Base_Officeflow (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Title nvarchar(200) NOT NULL,
+    Content ntext NULL,
+    BizEntityID nvarchar(50) NULL,
+    KeyValue nvarchar(50) NULL,
+    Xoml ntext NULL,
+    State nvarchar(20) NOT NULL,
+    CreateUser nvarchar(50) NULL,
+    CreateDate datetime NOT NULL,
+    CommitDate datetime NULL
+)
+GO
+CREATE TABLE Base_OfficeflowAction (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    OfficeflowID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0,
+    Users nvarchar(2000) NULL,
+    Roles nvarchar(2000) NULL
+)
+GO
+CREATE TABLE Base_OfficeflowInstanceDetail (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    OfficeflowID nvarchar(50) NOT NULL,
+    ActionID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NOT NULL,
+    State nvarchar(20) NOT NULL,
+    Result nvarchar(2000) NULL,
+    SignOrder int NOT NULL DEFAULT 0,
+    CreateDate datetime NOT NULL,
+    ProcessDate datetime NULL
+)
+GO
+CREATE TABLE Base_OfficeflowAttach (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    OfficeflowID nvarchar(50) NOT NULL,
+    FileName nvarchar(200) NOT NULL,
+    Content image NULL,
+    CreateDate datetime NOT NULL
+)
+GO
+CREATE TABLE Base_OfficeflowHurryInfo (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    OfficeflowID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    Content nvarchar(2000) NULL,
+    SendDate datetime NOT NULL
+)
+GO

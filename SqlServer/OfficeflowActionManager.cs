@@ -1,12 +1,5 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
@@ -14,43 +7,51 @@ namespace Pelleren.SqlServer
     {
         public bool Insert(OfficeflowAction officeflowAction)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(officeflowAction.ID)) officeflowAction.ID = SqlCommon.NewID();
+            return SqlCommon.Insert("Base_OfficeflowAction", officeflowAction) > 0;
         }
         public bool Update(OfficeflowAction officeflowAction)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Update("Base_OfficeflowAction", officeflowAction, "ID");
         }
         public bool Delete(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("DELETE FROM Base_OfficeflowAction WHERE ID=@p0", id) > 0;
         }
         public IList<OfficeflowAction> GetAll(string BizflowID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE OfficeflowID=@p0 ORDER BY OrderNo", BizflowID);
         }
         public OfficeflowAction Get(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE ID=@p0", id);
         }
         public OfficeflowAction Get(string BizflowID, string actionName)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE OfficeflowID=@p0 AND Name=@p1", BizflowID, actionName);
+        }
+        internal OfficeflowAction Next(OfficeflowAction action)
+        {
+            return SqlCommon.GetOne<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE OfficeflowID=@p0 AND OrderNo>@p1 ORDER BY OrderNo", action.OfficeflowID, action.OrderNo);
         }
         public string CheckAdd(OfficeflowAction officeflowAction)
         {
-            throw new NotImplementedException();
+            return CheckUpdate(officeflowAction);
         }
         public string CheckUpdate(OfficeflowAction officeflowAction)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(officeflowAction.Name)) return "活动名称不能为空";
+            OfficeflowAction same = Get(officeflowAction.OfficeflowID, officeflowAction.Name);
+            return same != null && same.ID != officeflowAction.ID ? "活动名称已存在" : "";
         }
         public string CheckDelete(string id)
         {
-            throw new NotImplementedException();
+            return WorkflowManager.Count("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0 ? "该活动有待处理的明细, 不能删除" : "";
         }
         public bool Delete(string officeflowID, string actionName)
         {
-            throw new NotImplementedException();
+            OfficeflowAction a = Get(officeflowID, actionName);
+            return a != null && Delete(a.ID);
         }
     }
 }

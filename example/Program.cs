@@ -65,6 +65,8 @@ namespace Pelleren.Example
             // ==== 业务流 ====
 
             // ==== 公文流 ====
+            string of = new OfficeflowManager().Insert(new Officeflow { Title = "公文" }); new OfficeflowActionManager().Insert(new OfficeflowAction { OfficeflowID = of, Name = "审核", Users = Context.UserID });
+            new OfficeflowInstanceManager().Commit(of); Console.WriteLine("公文: " + new OfficeflowInstanceManager().GetOfficeflowInstance(of).State);
         }
     }
 }
