@@ -4,7 +4,7 @@ using Pelleren.DataAccess;
 namespace Pelleren.SqlServer
 {
     /// <summary>
-    /// 业务实体的界面设定(Base_BizEntityUI): 每个控件一行(ID 为业务实体ID加3位序号, 即保存的顺序), Property 为其属性值(ListStream)序列化后的字节.
+    /// 业务实体的界面设定(Base_BizEntityUI): 每个控件一行, ID 依保存的顺序, Property 为控件属性值(ListStream)序列化的字节.
     /// </summary>
     public class BizEntityUIManager : IBizEntityUIManager
     {

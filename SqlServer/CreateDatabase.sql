@@ -63,7 +63,6 @@ CREATE TABLE Base_UserRole (
 GO
 
 -- ==== 数据实体与数据列 ====
--- 数据实体的树由 ParentID 表示(根下为 ''), ID 按层级分配. 数据列的 ID 为数据实体ID加3位序号.
 CREATE TABLE Base_DataEntity (
     ID nvarchar(50) NOT NULL PRIMARY KEY,
     ParentID nvarchar(50) NOT NULL,

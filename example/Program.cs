@@ -38,7 +38,7 @@ namespace Pelleren.Example
 
             // ==== 业务实体 ====
             BizEntity be = new BizEntity { Name = "客户管理", EntityClass = EntityClasses.BusinessEntity }; new BizEntityManager().Insert(be, ""); BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = deID, Name = "客户", IsPrimary = true });
-            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
+            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : ""));
 
             // ==== 读取记录 ====
 
