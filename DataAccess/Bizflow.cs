@@ -1,11 +1,10 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-
 namespace Pelleren.DataAccess
 {
+    // 业务流定义(树形), Xoml 为设计器的文本
     public class Bizflow
     {
-
+        public string ID { get; set; }
+        public string Name { get; set; }
+        public string Xoml { get; set; }
     }
 }

@@ -7,6 +7,7 @@ namespace Pelleren.DataAccess
         拒绝,
         挂起,
         请求加操作人,
-        中止
+        中止,
+        未提交
     }
 }

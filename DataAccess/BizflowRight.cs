@@ -1,11 +1,12 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-
 namespace Pelleren.DataAccess
 {
     public class BizflowRight
     {
-
+        public string ID { get; set; }
+        public string BizflowID { get; set; }
+        public string UserID { get; set; }
+        public string RoleID { get; set; }
+        // 2 所有者, 1 查看者
+        public int RightLevel { get; set; }
     }
 }

@@ -2,6 +2,11 @@ namespace Pelleren.DataAccess
 {
     public enum BizflowState
     {
-        Processing
+        Processing,
+        Completed,
+        Suspended,
+        Aborted,
+        Refused,
+        None
     }
 }

@@ -1,68 +1,68 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    // 步骤名称在一个业务流内唯一
     public class BizflowActionManager : IBizflowActionManager
     {
+        private const string T = "Base_BizflowAction";
+
         public bool Insert(BizflowAction BizflowAction)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(BizflowAction.ID)) BizflowAction.ID = SqlCommon.NewID();
+            return SqlCommon.Insert(T, BizflowAction) > 0;
         }
         public bool Update(BizflowAction BizflowAction)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Update(T, BizflowAction, "ID");
         }
         public bool Delete(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("DELETE FROM Base_BizflowAction WHERE ID=@p0", id) > 0;
         }
         public IList<BizflowAction> GetAll(string BizflowID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizflowAction>("SELECT * FROM Base_BizflowAction WHERE BizflowID=@p0 ORDER BY OrderNo", BizflowID);
         }
         public BizflowAction Get(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizflowAction>("SELECT * FROM Base_BizflowAction WHERE ID=@p0", id);
         }
         public BizflowAction GetSimple(string id)
         {
-            throw new NotImplementedException();
+            return Get(id);
         }
         public BizflowAction Get(string BizflowID, string actionName)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizflowAction>("SELECT * FROM Base_BizflowAction WHERE BizflowID=@p0 AND Name=@p1", BizflowID, actionName);
         }
         public BizflowAction GetSimple(string BizflowID, string actionName)
         {
-            throw new NotImplementedException();
+            return Get(BizflowID, actionName);
         }
         public string CheckAdd(BizflowAction BizflowAction)
         {
-            throw new NotImplementedException();
+            return CheckUpdate(BizflowAction, null);
         }
         public string CheckUpdate(BizflowAction BizflowAction, string originalName)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(BizflowAction.Name)) return "步骤名称不能为空";
+            return BizflowAction.Name != originalName && Get(BizflowAction.BizflowID, BizflowAction.Name) != null ? "步骤名称已存在" : "";
         }
         public string CheckDelete(string id)
         {
-            throw new NotImplementedException();
+            return BizflowManager.Has("Base_BizflowInstanceDetail WHERE BizflowActionID=@p0", id) ? "该步骤已有实例, 不能删除" : "";
         }
         public bool Delete(string BizflowID, string actionName)
         {
-            throw new NotImplementedException();
+            BizflowAction a = Get(BizflowID, actionName);
+            return a != null && Delete(a.ID);
         }
         public string CheckDelete(string BizflowID, string actionName)
         {
-            throw new NotImplementedException();
+            BizflowAction a = Get(BizflowID, actionName);
+            return a == null ? "" : CheckDelete(a.ID);
         }
     }
 }

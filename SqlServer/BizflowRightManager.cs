@@ -1,32 +1,32 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    // 授予用户或角色, 级别 2 所有者, 1 查看者; 当前用户取自 Context (此类没有 SetContext)
     public class BizflowRightManager : IBizflowRightManager
     {
         public IList<BizflowRight> GetAll(string BizflowID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizflowRight>("SELECT * FROM Base_BizflowRight WHERE BizflowID=@p0", BizflowID);
         }
         public bool Insert(BizflowRight wr)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(wr.ID)) wr.ID = SqlCommon.NewID();
+            return SqlCommon.Insert("Base_BizflowRight", wr) > 0;
         }
         public bool IsOwner(string id)
         {
-            throw new NotImplementedException();
+            return Level(id) == 2;
         }
         public bool IsViewer(string id)
         {
-            throw new NotImplementedException();
+            return Level(id) >= 1;
+        }
+        // 当前用户(本人或其角色)的最高权限级别, 没有时为 0
+        private int Level(string id)
+        {
+            return System.Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_BizflowRight WHERE BizflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, Context.UserID));
         }
     }
 }

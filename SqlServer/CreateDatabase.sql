@@ -331,5 +331,29 @@ GO
 -- ==== 工作流 (WorkflowManager, WorkflowActionManager, WorkflowRightManager, WorkflowInstanceManager) ====
 
 -- ==== 业务流 (BizflowManager, BizflowActionManager, BizflowRightManager, BizflowInstanceManager) ====
+CREATE TABLE Base_Bizflow (ID nvarchar(50) PRIMARY KEY, Name nvarchar(100), Xoml ntext)
+GO
+CREATE TABLE Base_BizflowAction (
+    ID nvarchar(50) PRIMARY KEY, BizflowID nvarchar(50), Name nvarchar(100), OrderNo int, BizEntityID nvarchar(50),
+    NextAction nvarchar(100), Users nvarchar(2000), Roles nvarchar(2000), CompleteCondition nvarchar(2000), AutoComplete bit
+)
+GO
+CREATE TABLE Base_BizflowRight (ID nvarchar(50) PRIMARY KEY, BizflowID nvarchar(50), UserID nvarchar(50), RoleID nvarchar(50), RightLevel int)
+GO
+CREATE TABLE Base_BizflowInstance (
+    ID nvarchar(50) PRIMARY KEY, BizflowID nvarchar(50), BizEntityID nvarchar(50), KeyValue nvarchar(50),
+    State nvarchar(20), Result nvarchar(2000), Message nvarchar(500), CommitUser nvarchar(50), CommitDate datetime
+)
+GO
+CREATE TABLE Base_BizflowInstanceDetail (
+    ID nvarchar(50) PRIMARY KEY, BizflowInstanceID nvarchar(50), ActionID nvarchar(50), BizEntityID nvarchar(50), KeyValue nvarchar(50),
+    UserID nvarchar(50), BizflowActionState nvarchar(20), Result nvarchar(2000), ProcessingStatus nvarchar(50), Seq int,
+    CreateDate datetime, ProcessDate datetime
+)
+GO
+CREATE TABLE Base_BizflowHurryInfo (ID nvarchar(50) PRIMARY KEY, BizflowInstanceID nvarchar(50), UserID nvarchar(50), Content nvarchar(2000), SendDate datetime)
+GO
+CREATE TABLE Base_BizflowMessage (ID nvarchar(50) PRIMARY KEY, BizflowInstanceID nvarchar(50), UserID nvarchar(50), Content nvarchar(2000), SendDate datetime)
+GO
 
 -- ==== 公文流 (OfficeflowManager, OfficeflowActionManager, OfficeflowInstanceManager) ====

@@ -61,6 +61,8 @@ namespace Pelleren.Example
             // ==== 工作流 ====
 
             // ==== 业务流 ====
+            Bizflow bf = new Bizflow { Name = "角色审批" }; new BizflowManager().Insert(bf, null); new BizflowActionManager().Insert(new BizflowAction { BizflowID = bf.ID, Name = "审批", Roles = "000001" });
+            BizflowInstanceManager bim = new BizflowInstanceManager(); bim.CommitRow("000002", "000001", bf); Console.WriteLine("业务流状态: " + bim.GetBizflowState(bf.ID, "000002", "000001"));
 
             // ==== 公文流 ====
         }
