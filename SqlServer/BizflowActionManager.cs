@@ -52,7 +52,7 @@ namespace Pelleren.SqlServer
         }
         public string CheckDelete(string id)
         {
-            return BizflowManager.Has("Base_BizflowInstanceDetail WHERE BizflowActionID=@p0", id) ? "该步骤已有实例, 不能删除" : "";
+            return BizflowManager.Has("Base_BizflowInstanceDetail WHERE ActionID=@p0", id) ? "该步骤已有实例, 不能删除" : "";
         }
         public bool Delete(string BizflowID, string actionName)
         {
