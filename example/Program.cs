@@ -59,12 +59,16 @@ namespace Pelleren.Example
             Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
+            new WorkflowActionManager().Insert(new WorkflowAction { WorkflowID = new WorkflowManager().Insert(new Workflow { Name = "审批", BizEntityID = "000002" }, ""), Name = "审批", Users = Context.UserID });
+            WorkflowInstanceManager wim = new WorkflowInstanceManager(); wim.SetContext(Context.Current); wim.CommitRow("000002", "R1", ""); Console.WriteLine("工作流: " + wim.GetWorkflowResult("000002", "R1"));
 
             // ==== 业务流 ====
             Bizflow bf = new Bizflow { Name = "角色审批" }; new BizflowManager().Insert(bf, null); new BizflowActionManager().Insert(new BizflowAction { BizflowID = bf.ID, Name = "审批", Roles = "000001" });
             BizflowInstanceManager bim = new BizflowInstanceManager(); bim.CommitRow("000002", "000001", bf); Console.WriteLine("业务流状态: " + bim.GetBizflowState(bf.ID, "000002", "000001"));
 
             // ==== 公文流 ====
+            string of = new OfficeflowManager().Insert(new Officeflow { Title = "公文" }); new OfficeflowActionManager().Insert(new OfficeflowAction { OfficeflowID = of, Name = "审核", Users = Context.UserID });
+            new OfficeflowInstanceManager().Commit(of); Console.WriteLine("公文: " + new OfficeflowInstanceManager().GetOfficeflowInstance(of).State);
         }
     }
 }
