@@ -155,7 +155,7 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetProccessed(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return Page(V + Done + " AND BizEntityID=@p1", condition, orderby, pageSize, currentPage, out totalRecord, out realRecord, ctx.UserID, bizEntityID);
+            return SqlCommon.GetPage("(" + V + Done + " AND BizEntityID=@p1) t", condition, orderby, "ProcessDate DESC", pageSize, currentPage, out totalRecord, out realRecord, ctx.UserID, bizEntityID);
         }
         public BizflowInstanceDetail GetBizflowInstanceDetail(string id)
         {
@@ -237,7 +237,7 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetBizflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return Page("SELECT * FROM " + I + " WHERE BizEntityID=@p0", condition, orderby, pageSize, currentPage, out totalRecord, out realRecord, bizEntityID);
+            return SqlCommon.GetPage("(SELECT * FROM " + I + " WHERE BizEntityID=@p0) t", condition, orderby, "CommitDate DESC", pageSize, currentPage, out totalRecord, out realRecord, bizEntityID);
         }
         public bool InsertBizflowMessage(string bizflowInstanceID, string content, string userid)
         {
@@ -316,15 +316,11 @@ namespace Pelleren.SqlServer
             UpdateBizflowMessage(bizflow.ID, i.ID, bizEntityID, keyValue);
             return i.ID;
         }
-        // 每个操作人(用户, 角色中的用户)一条明细; 没有时一条, 操作人待选(UpdateBizflowOperator)
+        // 每个操作人(同工作流)一条明细; 没有时一条, 操作人待选(UpdateBizflowOperator)
         private void Start(string id, BizflowAction a, string bizEntityID, string keyValue)
         {
             int seq = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COALESCE(MAX(Seq),0)+1 FROM " + D + " WHERE BizflowInstanceID=@p0", id));
-            char[] comma = { ',' };
-            List<string> users = new List<string>((a.Users ?? "").Split(comma, StringSplitOptions.RemoveEmptyEntries));
-            foreach (string r in (a.Roles ?? "").Split(comma, StringSplitOptions.RemoveEmptyEntries))
-                foreach (System.Data.DataRow dr in SqlCommon.GetTable("SELECT UserID FROM Base_UserRole WHERE RoleID=@p0", r).Rows)
-                    if (!users.Contains(dr[0].ToString())) users.Add(dr[0].ToString());
+            List<string> users = WorkflowInstanceManager.Operators(a.Users, a.Roles, null);
             if (users.Count == 0) users.Add(null);
             foreach (string u in users)
                 SqlCommon.Insert(D, new BizflowInstanceDetail { ID = SqlCommon.NewID(), BizflowInstanceID = id, ActionID = a.ID, BizEntityID = bizEntityID, KeyValue = keyValue, UserID = u, Seq = seq, CreateDate = DateTime.Now });
@@ -364,15 +360,6 @@ namespace Pelleren.SqlServer
         private static string Quote(string s)
         {
             return "'" + (s ?? "").Replace("'", "''") + "'";
-        }
-        private static DataSet Page(string sql, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord, params object[] paras)
-        {
-            sql += Cond(condition);
-            totalRecord = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM (" + sql + ") c", paras));
-            List<object> ps = new List<object>(paras) { (currentPage - 1) * pageSize, currentPage * pageSize };
-            DataSet ds = SqlCommon.Query("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? "ID" : orderby) + ") AS RowNo, c.* FROM (" + sql + ") c) p WHERE RowNo>@p" + paras.Length + " AND RowNo<=@p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
-            realRecord = ds.Tables[0].Rows.Count;
-            return ds;
         }
     }
 }

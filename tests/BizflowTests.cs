@@ -67,7 +67,7 @@ namespace Pelleren.Tests
             Assert.Equal(S.完成, wi.GetBizflowState(bf.ID, "E1", "k1"));
             Assert.Equal("同意", wi.GetBizflowResult(id));
             int total, real;
-            wi.GetProccessed("E1", null, null, 1, 2, out total, out real);
+            Assert.Equal("同意", wi.GetProccessed("E1", "Result<>''", null, 1, 1, out total, out real).Tables[0].Rows[0]["Result"]);
             Assert.Equal(2, total);
             Assert.Equal(1, real);
 
