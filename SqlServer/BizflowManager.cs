@@ -52,12 +52,13 @@ namespace Pelleren.SqlServer
             SqlCommon.Execute("DELETE FROM Base_BizflowRight WHERE BizflowID=@p0", id);
             return SqlCommon.Execute("DELETE FROM Base_Bizflow WHERE ID=@p0", id) > 0;
         }
-        // 复制设计文本与步骤
+        // 复制设计文本与步骤(替换目标的步骤); 目标已有实例时不复制
         public bool Copy(string originalID, string distID)
         {
             Bizflow o = Get(originalID);
-            if (o == null || Get(distID) == null) return false;
+            if (o == null || Get(distID) == null || Has("Base_BizflowInstance WHERE BizflowID=@p0", distID)) return false;
             SaveXoml(o.Xoml, distID);
+            SqlCommon.Execute("DELETE FROM Base_BizflowAction WHERE BizflowID=@p0", distID);
             foreach (BizflowAction a in am.GetAll(originalID))
             {
                 a.ID = null;
