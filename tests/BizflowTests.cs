@@ -19,9 +19,9 @@ namespace Pelleren.Tests
         {
             TestDatabase.Create();
             foreach (string sql in new[] { "CREATE TABLE T_Order (ID nvarchar(50), Amount int)", "INSERT INTO T_Order VALUES ('k1', 50), ('k2', 80)",
-                "INSERT INTO Base_DataEntity (ID, Name, Code, EntityClass) VALUES ('D1', '订单', 'T_Order', 'BusinessEntity')",
-                "INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType) VALUES ('C1', 'D1', '金额', 'Amount', 'Int')",
-                "INSERT INTO Base_BizEntity (ID, Name, EntityClass) VALUES ('E1', '订单', 'BusinessEntity')",
+                "INSERT INTO Base_DataEntity (ID, ParentID, Name, Code, EntityClass) VALUES ('D1', '', '订单', 'T_Order', 'BusinessEntity')",
+                "INSERT INTO Base_DataColumn (ID, DataEntityID, Name, Code, DataType) VALUES ('C1', 'D1', '金额', 'Amount', 'Integer')",
+                "INSERT INTO Base_BizEntity (ID, ParentID, Name, EntityClass) VALUES ('E1', '', '订单', 'BusinessEntity')",
                 "INSERT INTO Base_BizData (ID, BizEntityID, DataEntityID, IsPrimary) VALUES ('B1', 'E1', 'D1', 1)",
                 "INSERT INTO Base_User (ID, Name) VALUES ('u1', 'u1'), ('u2', 'u2')", "INSERT INTO Base_UserRole VALUES ('u2', 'r1')" })
                 db.Execute(sql);
