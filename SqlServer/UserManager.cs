@@ -11,7 +11,7 @@ namespace Pelleren.SqlServer
     {
         private const string select = "SELECT * FROM Base_User ";
         // 各用户的自定义布局与设置所在的表(每行有 UserID 列), 由 CopyCustom 复制
-        private static readonly string[] customTables = { };
+        private static readonly string[] customTables = { "Base_BizColumnCustom", "Base_PersonalFilter", "Base_UserMessageSet" };
         private CurrentContext context = new CurrentContext();
 
         public void SetContext(CurrentContext Context)

@@ -63,5 +63,17 @@ namespace Pelleren.Tests
             Assert.Equal(0, um.Get(admin.ID).PwdCount);
             Assert.Equal("new", um.Get(admin.ID).Password);
         }
+
+        [Fact]
+        public void CopyCustomReplacesTheOtherUsersSettings()
+        {
+            UserMessageManager umm = new UserMessageManager();
+            umm.SaveUserMessageSet(new UserMessageSet { UserID = "a", MessageCode = MessageCode.Message, ByMail = true });
+            umm.SaveUserMessageSet(new UserMessageSet { UserID = "b", MessageCode = MessageCode.Message, BySMS = true });
+            um.CopyCustom("a", "b");
+            UserMessageSet copied = umm.GetUserMessageSet("b", MessageCode.Message);
+            Assert.True(copied.ByMail && !copied.BySMS);
+            Assert.True(umm.GetUserMessageSet("a", MessageCode.Message).ByMail);
+        }
     }
 }
