@@ -1,48 +1,60 @@
-// AUTO-STUB
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 业务实体的界面设定(Base_BizEntityUI): 每个控件一行(ID 为业务实体ID加3位序号, 即保存的顺序), Property 为其属性值(ListStream)序列化后的字节.
+    /// </summary>
     public class BizEntityUIManager : IBizEntityUIManager
     {
+        private const string select = "SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1 ";
+
         public bool Insert(BizEntityUI bizEntityUI)
         {
-            throw new NotImplementedException();
+            bizEntityUI.ID = SqlCommon.NewTreeID("Base_BizEntityUI", bizEntityUI.BizEntityID);
+            return SqlCommon.Insert("Base_BizEntityUI", bizEntityUI) > 0;
         }
+
         public bool Delete(string bizEntityID, string bizDataID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("DELETE FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1", bizEntityID, bizDataID ?? "") > 0;
         }
+
         public BizEntityUI GetByControlID(string bizEntityID, string controlID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND ControlID=@p1", bizEntityID, controlID);
         }
+
         public BizEntityUI GetByControlID(string bizEntityID, string bizDataID, string controlID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizEntityUI>(select + "AND ControlID=@p2", bizEntityID, bizDataID ?? "", controlID);
         }
+
         public BizEntityUI GetByID(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE ID=@p0", id);
         }
+
+        /// <summary>
+        /// 运行时显示的控件(Visible).
+        /// </summary>
         public IList<BizEntityUI> GetAllControl(string bizEntityID, string bizDataID)
         {
-            throw new NotImplementedException();
+            return ((List<BizEntityUI>)GetAllControlForDesign(bizEntityID, bizDataID)).FindAll(c => c.Visible);
         }
+
+        /// <summary>
+        /// 设计时的所有控件, 按保存的顺序.
+        /// </summary>
         public IList<BizEntityUI> GetAllControlForDesign(string bizEntityID, string bizDataID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizEntityUI>(select + "ORDER BY ID", bizEntityID, bizDataID ?? "");
         }
+
         public bool HasCustom(string bizEntityID, string bizDataID)
         {
-            throw new NotImplementedException();
+            return GetAllControlForDesign(bizEntityID, bizDataID).Count > 0;
         }
     }
 }

@@ -37,6 +37,8 @@ namespace Pelleren.Example
             foreach (string c in new[] { "CName", "Phone" }) dcm.Insert(new DataColumn { DataEntityID = deID, Name = c, Code = c, DataType = DataTypes.VarChar, MaxLength = 50, AllowNull = true }); foreach (DataColumn dc in dcm.GetAll(deID)) Console.WriteLine("数据列 " + dcm.GetColumnInfo(dc.ID));
 
             // ==== 业务实体 ====
+            BizEntity be = new BizEntity { Name = "客户管理", EntityClass = EntityClasses.BusinessEntity }; new BizEntityManager().Insert(be, ""); BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = deID, Name = "客户", IsPrimary = true });
+            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
 
             // ==== 读取记录 ====
 

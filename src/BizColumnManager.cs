@@ -56,7 +56,7 @@ namespace Pelleren.Business
         public IList<BizColumn> GetAllForRight(string bizDataID)
         {
             IList<BizColumn> l = bc.GetAll(bizDataID);
-            for(int i=l.Count-1;i>0;i--)
+            for(int i=l.Count-1;i>=0;i--)
             { 
                 if( !(bc.ColumnHasRight(l[i].ID,l[i].DataColumnID)))
                 {
