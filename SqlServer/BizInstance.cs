@@ -1,172 +1,698 @@
-// AUTO-STUB
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Pelleren.DataAccess;
 using DataColumn = Pelleren.DataAccess.DataColumn;
 using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 业务实体的记录: 按元数据生成SQL. 列以其Name返回, 参照列连接参照表(别名 [列名_参照实体名]),
+    /// 条件中的逻辑名 [实体名].[列名] 及宏 [日期差]、[登录日期] 转为物理SQL, 并按上下文的权限过滤行.
+    /// </summary>
     public class BizInstance : IBizInstance
     {
+        CurrentContext context = new CurrentContext();
+        DataEntityManager dem = new DataEntityManager();
+        DataColumnManager dcm = new DataColumnManager();
+        BizDataManager bdm = new BizDataManager();
+        BizEntityManager bem = new BizEntityManager();
+
         public void SetContext(CurrentContext Context)
         {
-            throw new NotImplementedException();
+            context = Context;
+            bdm.SetContext(Context);
+            bem.SetContext(Context);
         }
+
+        /// <summary>
+        /// 一条查询: 表, 选择列, FROM(含参照表连接), 条件(W0 为不含查询条件的部分), 排序, 参数 @p0...
+        /// </summary>
+        class Q
+        {
+            public string T, Sel, From, Where = "", W0 = "", Order;
+            public List<string> X = new List<string>();
+            public List<object> Ps = new List<object>();
+            public string P(object v) { Ps.Add(v); return "@p" + (Ps.Count - 1); }
+            public void And(string c, bool all)
+            {
+                if (string.IsNullOrEmpty(c)) return;
+                Where += (Where == "" ? " WHERE (" : " AND (") + c + ")";
+                if (all) W0 += (W0 == "" ? " WHERE (" : " AND (") + c + ")";
+            }
+        }
+
+        static bool IsRef(DataColumn dc)
+        {
+            return !string.IsNullOrEmpty(dc.RsEntity) && !dc.RsMultiSelect && !string.IsNullOrEmpty(dc.RsDisplayColumnCode);
+        }
+
+        static string Alias(DataColumn dc)
+        {
+            return "[" + dc.Name + "_" + dc.RsEntityName + "]";
+        }
+
+        /// <summary>
+        /// 数据实体的查询: ID 及 cols 以Name返回(参照列取显示值), 条件与排序用逻辑名.
+        /// </summary>
+        Q Build(string dataEntityID, IEnumerable<DataColumn> cols, string condition, string orderby)
+        {
+            Q q = new Q();
+            q.T = "[" + Code(dataEntityID) + "]";
+            q.From = q.T;
+            foreach (DataColumn dc in dcm.GetAll(dataEntityID))
+                if (IsRef(dc)) q.From += " LEFT JOIN [" + dc.RsEntityCode + "] " + Alias(dc) + " ON " + Alias(dc) + ".[" + dc.RsColumnCode + "]=" + q.T + ".[" + dc.Code + "]";
+            q.Sel = q.T + ".[ID] AS [ID]";
+            foreach (DataColumn dc in cols)
+            {
+                if (dc.Code == "ID") continue;
+                q.X.Add(IsRef(dc) ? Alias(dc) + ".[" + dc.RsDisplayColumnCode + "]" : q.T + ".[" + dc.Code + "]");
+                q.Sel += "," + q.X[q.X.Count - 1] + " AS [" + dc.Name + "]";
+            }
+            q.And(Logic(condition, q), false);
+            q.Order = string.IsNullOrEmpty(orderby) ? q.T + ".[ID]" : Logic(orderby, q);
+            return q;
+        }
+
+        /// <summary>
+        /// 逻辑名转为物理名: [实体名].[列名] 为 [表].[列], [列名_参照实体名].[列名] 为 [别名].[列];
+        /// [日期差] 为 datediff, [登录日期] 为登录日期参数. 其余照原样.
+        /// </summary>
+        string Logic(string s, Q q)
+        {
+            if (string.IsNullOrEmpty(s)) return s;
+            s = s.Replace("[日期差]", "datediff");
+            if (s.Contains("[登录日期]")) s = s.Replace("[登录日期]", q.P(context.LoginDate));
+            return Regex.Replace(s, @"\[([^\[\]]+)\]\.\[([^\[\]]+)\]", m =>
+            {
+                string x = m.Groups[1].Value;
+                int i = x.LastIndexOf('_');
+                DataEntity de = dem.GetByName(x) ?? (i > 0 ? dem.GetByName(x.Substring(i + 1)) : null);
+                DataColumn dc = de == null ? null : dcm.GetByName(de.Name, m.Groups[2].Value);
+                return dc == null ? m.Value : "[" + (de.Name == x ? de.Code : x) + "].[" + dc.Code + "]";
+            });
+        }
+
+        /// <summary>
+        /// 行级权限: 用户只看自己制单的, 角色看同角色用户制单的, 组织看本组织制单的记录.
+        /// </summary>
+        string Security(string bizEntityID, Q q)
+        {
+            RoleRight r = context.Right == null ? null : context.Right.Find(x => x.BizEntityID == bizEntityID);
+            if (r == null || string.IsNullOrEmpty(context.UserName)) return "";
+            string c = q.T + ".[CreateBy]";
+            if (r.UserSecurity || r.RoleSecurity && context.RoleList.Count == 0) return c + "=" + q.P(context.UserName);
+            if (r.RoleSecurity)
+                return c + " IN (SELECT u.Name FROM Base_User u JOIN Base_UserRole ur ON ur.UserID=u.ID WHERE ur.RoleID IN (" + string.Join(",", context.RoleList.Select(x => q.P(x.RoleID))) + "))";
+            return r.OrgSecurity ? q.T + ".[CreateORG]=" + q.P(context.ORGID) : "";
+        }
+
+        BizData Primary(string bizEntityID)
+        {
+            return bdm.GetPrimaryEntity(bizEntityID);
+        }
+
+        string Code(string dataEntityID)
+        {
+            return dem.Get(dataEntityID).Code;
+        }
+
+        /// <summary>
+        /// 业务实体主数据的表.
+        /// </summary>
+        string MainTable(string bizEntityID)
+        {
+            return Code(Primary(bizEntityID).DataEntityID);
+        }
+
+        /// <summary>
+        /// 业务实体的记录(主数据): cols 为空时取列表列, 未给排序时按业务数据的排序; 加上行级权限,
+        /// filter 时加上业务实体的过滤条件.
+        /// </summary>
+        Q List(string bizEntityID, IEnumerable<DataColumn> cols, string condition, string orderby, bool filter)
+        {
+            BizData bd = Primary(bizEntityID);
+            Q q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)), condition, string.IsNullOrEmpty(orderby) ? bd.OrderBy : orderby);
+            foreach (BizData sub in bdm.GetAll(bizEntityID))
+                if (!sub.IsPrimary && condition != null && condition.Contains("[" + dem.Get(sub.DataEntityID).Name + "]."))
+                    q.From += " JOIN [" + Code(sub.DataEntityID) + "] ON " + Join(bd, sub) + "=" + q.T + ".[ID]";
+            q.And(Security(bizEntityID, q), true);
+            if (filter) q.And(Logic(bem.GetFilter(bizEntityID), q), true);
+            return q;
+        }
+
+        /// <summary>
+        /// 明细表中连接主表ID的列.
+        /// </summary>
+        string Join(BizData master, BizData sub)
+        {
+            return "[" + Code(sub.DataEntityID) + "].[" + dcm.GetForMainSubJoin(master.DataEntityID, sub.DataEntityID).Code + "]";
+        }
+
+        /// <summary>
+        /// 业务列对应的数据列, 按业务列的顺序.
+        /// </summary>
+        IEnumerable<DataColumn> Cols(BizData bd, IList<BizColumn> bcs)
+        {
+            IList<DataColumn> all = dcm.GetAll(bd.DataEntityID);
+            return bcs.Select(b => all.FirstOrDefault(c => c.ID == b.DataColumnID)).Where(c => c != null).ToList();
+        }
+
+        IEnumerable<DataColumn> Named(string dataEntityID, IEnumerable<string> names)
+        {
+            IList<DataColumn> all = dcm.GetAll(dataEntityID);
+            return names.Select(n => all.FirstOrDefault(c => c.Name == n || c.Code == n)).Where(c => c != null).ToList();
+        }
+
+        DataSet Run(Q q)
+        {
+            return SqlCommon.Query("SELECT " + q.Sel + " FROM " + q.From + q.Where + " ORDER BY " + q.Order, q.Ps.ToArray());
+        }
+
+        /// <summary>
+        /// 分页: 第 currentPage 页(从1起); totalRecord 为不含查询条件的记录数, realRecord 为符合条件的记录数.
+        /// </summary>
+        DataSet Page(Q q, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        {
+            object[] ps = q.Ps.ToArray();
+            totalRecord = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + q.From + q.W0, ps));
+            realRecord = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + q.From + q.Where, ps));
+            DataSet ds = SqlCommon.Query("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + q.Order + ") AS [~RN~]," + q.Sel + " FROM " + q.From + q.Where + ") x WHERE [~RN~] BETWEEN "
+                + q.P((currentPage - 1) * pageSize + 1) + " AND " + q.P(currentPage * pageSize) + " ORDER BY [~RN~]", q.Ps.ToArray());
+            ds.Tables[0].Columns.Remove("~RN~");
+            return ds;
+        }
+
+        /// <summary>
+        /// 树的一层: parent 为空时为根(6位编号), 否则为其下一层(多3位).
+        /// </summary>
+        string Level(Q q, string parent)
+        {
+            parent = parent ?? "";
+            return (parent == "" ? "" : q.T + ".[ID] LIKE " + q.P(parent + "%") + " AND ") + "len(" + q.T + ".[ID])=" + q.P(parent.Length + (parent == "" ? 6 : 3));
+        }
+
         public DataSet GetData(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return GetDataByCondition(bizEntityID, "", "");
         }
         public DataSet GetDataForTree(string bizEntityID, string valueField, string displayField)
         {
-            throw new NotImplementedException();
+            return Run(List(bizEntityID, Named(Primary(bizEntityID).DataEntityID, new[] { valueField, displayField }), "", "", true));
         }
         public DataSet GetDataForRoot(string bizEntityID, string condition)
         {
-            throw new NotImplementedException();
+            Q q = List(bizEntityID, null, condition, "", true);
+            q.And(Level(q, ""), true);
+            return Run(q);
         }
         public DataSet GetDataForChild(string bizEntityID, string parentValue)
         {
-            throw new NotImplementedException();
+            Q q = List(bizEntityID, null, "", "", true);
+            q.And(Level(q, parentValue), true);
+            return Run(q);
         }
         public DataSet GetDataForRootWeb(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return GetDataForRoot(bizEntityID, "");
         }
         public DataSet GetDataForChildWeb(string bizEntityID, string parentValue)
         {
-            throw new NotImplementedException();
+            return GetDataForChild(bizEntityID, parentValue);
         }
+        /// <summary>
+        /// 按 columns 分组的记录数(列 [记录数]).
+        /// </summary>
         public DataSet GetDataForGroup(string bizEntityID, string condition, List<DataColumn> columns)
         {
-            throw new NotImplementedException();
+            Q q = List(bizEntityID, columns, condition, "", true);
+            string g = string.Join(",", q.X);
+            return SqlCommon.Query("SELECT " + q.Sel.Substring(q.Sel.IndexOf(',') + 1) + ",COUNT(*) AS [记录数] FROM " + q.From + q.Where + " GROUP BY " + g + " ORDER BY " + g, q.Ps.ToArray());
         }
         public string GetSubDataInfo(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return string.Join(", ", GetSubDataInfos(bizEntityID, keyValue).Select(p => p.Key + ":" + p.Value));
         }
+        /// <summary>
+        /// 一条记录卡片上各列的 名称-值.
+        /// </summary>
         public Dictionary<string, string> GetSubDataInfos(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            DataTable dt = GetData(bizEntityID, keyValue).Tables[0];
+            return dt.Columns.Cast<System.Data.DataColumn>().Where(c => dt.Rows.Count > 0).ToDictionary(c => c.ColumnName, c => Convert.ToString(dt.Rows[0][c]));
         }
         public string GetColumnCodesByNames(string bizEntityID, string condition)
         {
-            throw new NotImplementedException();
+            return Logic(condition, new Q());
         }
         public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby)
         {
-            throw new NotImplementedException();
+            return Run(List(bizEntityID, null, condition, orderby, true));
         }
         public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, List<string> columnNames)
         {
-            throw new NotImplementedException();
+            return Run(List(bizEntityID, Named(Primary(bizEntityID).DataEntityID, columnNames), condition, orderby, true));
         }
         public DataSet GetDataByCondition(string Select, string From, string condition, string orderby)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Query("SELECT " + Select + " FROM " + From + (string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition) + (string.IsNullOrEmpty(orderby) ? "" : " ORDER BY " + orderby));
         }
+        /// <summary>
+        /// 主表的 FROM 子句, 连接其参照表及条件中用到的明细表.
+        /// </summary>
         public string GetTableConnection(string bizEntityID, string condition)
         {
-            throw new NotImplementedException();
+            return List(bizEntityID, new DataColumn[0], condition, "", false).From;
         }
         public string MakeSelectSQL(BizData bd)
         {
-            throw new NotImplementedException();
+            Q q = Build(bd.DataEntityID, Cols(bd, GetDataColumnInList(bd.ID)), "", "");
+            return "SELECT " + q.Sel + " FROM " + q.From;
         }
+        /// <summary>
+        /// 一条记录: 主数据的卡片列.
+        /// </summary>
         public DataSet GetData(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            BizData bd = Primary(bizEntityID);
+            return Key(Build(bd.DataEntityID, Cols(bd, GetDataColumnInCard(bd.ID)), "", ""), keyValue);
+        }
+        DataSet Key(Q q, string keyValue)
+        {
+            q.And(q.T + ".[ID]=" + q.P(keyValue), true);
+            return Run(q);
         }
         public DataSet GetDataAllColumn(BizData bizData, string keyValue)
         {
-            throw new NotImplementedException();
+            return Key(Build(bizData.DataEntityID, dcm.GetAll(bizData.DataEntityID), "", ""), keyValue);
         }
         public DataSet GetSubDataAllColumn(string bizEntityID, BizData bd, string keyValue)
         {
-            throw new NotImplementedException();
+            return Sub(bizEntityID, bd, keyValue, dcm.GetAll(bd.DataEntityID), "", "");
         }
+        /// <summary>
+        /// 明细表中属于主记录 keyValue(为 null 时不限)的行.
+        /// </summary>
+        DataSet Sub(string bizEntityID, BizData bd, string keyValue, IEnumerable<DataColumn> cols, string condition, string orderby)
+        {
+            Q q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)), condition, orderby);
+            if (keyValue != null) q.And(Join(Primary(bizEntityID), bd) + "=" + q.P(keyValue), true);
+            DataSet ds = Run(q);
+            ds.Tables[0].TableName = dem.Get(bd.DataEntityID).Name;
+            return ds;
+        }
+        /// <summary>
+        /// 打印用: 主记录的所有列.
+        /// </summary>
         public DataSet GetDataForPrint(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return GetDataAllColumn(Primary(bizEntityID), keyValue);
         }
+        /// <summary>
+        /// 打印用: 主记录及各明细表(表名为数据实体名)的所有列.
+        /// </summary>
         public DataSet GetDatasForPrint(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            DataSet ds = GetDataForPrint(bizEntityID, keyValue);
+            foreach (BizData bd in bdm.GetAll(bizEntityID))
+                if (!bd.IsPrimary) ds.Tables.Add(GetSubDataAllColumn(bizEntityID, bd, keyValue).Tables[0].Copy());
+            return ds;
         }
+        /// <summary>
+        /// 导出: 业务数据的所有列; 主数据为记录 keyValue, 明细为其明细行(keyValue 为空时全部).
+        /// </summary>
         public DataSet GetDataForExport(string bizDataID, string keyValue)
         {
-            throw new NotImplementedException();
+            BizData bd = bdm.Get(bizDataID);
+            if (string.IsNullOrEmpty(keyValue)) return Run(Build(bd.DataEntityID, dcm.GetAll(bd.DataEntityID), "", ""));
+            return bd.IsPrimary ? GetDataAllColumn(bd, keyValue) : GetSubDataAllColumn(bd.BizEntityID, bd, keyValue);
         }
+        /// <summary>
+        /// 主表中记录 keyValue 的物理列 columnCode 的值.
+        /// </summary>
         public object GetData(string bizEntityID, string keyValue, string columnCode)
         {
-            throw new NotImplementedException();
+            return GetColumnValueByCode(MainTable(bizEntityID), columnCode, "ID", keyValue);
         }
         public IList<BizColumn> GetPrimaryDataColumnInCard(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return GetDataColumnInCard(Primary(bizEntityID).ID);
         }
         public IList<BizColumn> GetPrimaryDataColumnInList(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return GetDataColumnInList(Primary(bizEntityID).ID);
         }
         public IList<BizColumn> GetDataColumnInCardForUIDesign(string bizDataID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizColumn>("SELECT * FROM Base_BizColumn WHERE BizDataID=@p0 AND InCard=1 ORDER BY OrderNo", bizDataID);
         }
         public IList<DataColumn> GetPrimaryNonSysColumn(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return dcm.GetAll(Primary(bizEntityID).DataEntityID).Where(c => !c.SysColumn).ToList();
         }
         public IList<BizColumn> GetDataColumnInCard(string bizDataID)
         {
-            throw new NotImplementedException();
+            return GetDataColumnInCardForUIDesign(bizDataID).Where(b => ColumnHasRight(b.ID, b.DataColumnID)).ToList();
         }
         public IList<BizColumn> GetDataColumnInList(string bizDataID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizColumn>("SELECT * FROM Base_BizColumn WHERE BizDataID=@p0 AND InList=1 ORDER BY OrderNo", bizDataID).Where(b => ColumnHasRight(b.ID, b.DataColumnID)).ToList();
         }
+        /// <summary>
+        /// 树形参照的一层: 参照实体中 parentValue 的下一层(为空时为根).
+        /// </summary>
         public DataTable GetRowSourceForRoot(DataColumn dc, string parentValue)
         {
-            throw new NotImplementedException();
+            Q q = Source(dc, dc.RSFilter);
+            q.And(Level(q, parentValue), true);
+            return Run(q).Tables[0];
         }
         public bool TreeHasChild(string entityCode, string parentValue)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + entityCode + "] WHERE [ID] LIKE @p0 AND len([ID])>@p1", (parentValue ?? "") + "%", (parentValue ?? "").Length)) > 0;
         }
         public DataSet GetSubData(string bizEntityID, BizData bd, string keyValue)
         {
-            throw new NotImplementedException();
+            return Sub(bizEntityID, bd, keyValue, null, "", "");
         }
         public DataSet GetSubData(string bizEntityID, string bizDataID, string keyValue)
         {
-            throw new NotImplementedException();
+            return Sub(bizEntityID, bdm.Get(bizDataID), keyValue, null, "", "");
         }
         public DataSet GetSubDataForExport(string bizEntityID, string bizDataID, string keyValue)
         {
-            throw new NotImplementedException();
+            BizData bd = bdm.Get(bizDataID);
+            return Sub(bizEntityID, bd, keyValue, dcm.GetAll(bd.DataEntityID), "", "");
         }
         public DataSet GetSubDataForExport(string bizEntityID, string bizDataID, string orderby, string condition, List<string> columnNames)
         {
-            throw new NotImplementedException();
+            BizData bd = bdm.Get(bizDataID);
+            return Sub(bizEntityID, bd, null, Named(bd.DataEntityID, columnNames), condition, orderby);
         }
         public DataSet GetSubDataForWeb(string bizEntityID, BizData bd, string keyValue, string condition)
         {
-            throw new NotImplementedException();
+            return Sub(bizEntityID, bd, keyValue, null, condition, "");
         }
-        public string NewDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
+        public bool RecordHasExist(string bizDataID, string columnCode, string columnValue)
         {
-            throw new NotImplementedException();
+            return GetColumnValueByCode(Code(bdm.Get(bizDataID).DataEntityID), "ID", columnCode, columnValue) != null;
         }
-        public string GetDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
+        public object GetColumnValue(string dataentityID, string columnID, string keyColumnID, string keyValue)
         {
-            throw new NotImplementedException();
+            return GetColumnValue(dataentityID, columnID, keyColumnID, keyValue, "");
         }
-        public string NewDocCode(string tableName, string columnCode, string preFix, int serialLength)
+        public object GetColumnValue(string dataEntityID, string columnID, string keyColumnID, string keyValue, string condition)
         {
-            throw new NotImplementedException();
+            Q q = new Q();
+            string c = "[" + dcm.Get(keyColumnID).Code + "]=" + q.P(keyValue);
+            return SqlCommon.ExecuteScalar("SELECT [" + dcm.Get(columnID).Code + "] FROM [" + Code(dataEntityID) + "] WHERE " + c + (string.IsNullOrEmpty(condition) ? "" : " AND (" + Logic(condition, q) + ")"), q.Ps.ToArray());
+        }
+        public object GetColumnValueByCode(string dataEntityCode, string columnCode, string keyColumnCode, string keyValue)
+        {
+            return SqlCommon.ExecuteScalar("SELECT [" + columnCode + "] FROM [" + dataEntityCode + "] WHERE [" + keyColumnCode + "]=@p0", keyValue);
+        }
+        public DataColumn GetIDColumn(string dataEntityID)
+        {
+            return dcm.GetAll(dataEntityID).FirstOrDefault(c => c.Code == "ID");
+        }
+        /// <summary>
+        /// 参照列的可选记录: [~ID~] 为参照列的值, 其余为参照实体的列表列(无业务数据时为显示列).
+        /// </summary>
+        Q Source(DataColumn dc, string condition)
+        {
+            BizData bd = GetBizDataFromDataEntity(dc.RsEntity);
+            Q q = Build(dc.RsEntity, bd == null ? Named(dc.RsEntity, new[] { dc.RsDisplayColumnCode }) : Cols(bd, GetDataColumnInList(bd.ID)), condition, "");
+            q.Sel = q.T + ".[" + dc.RsColumnCode + "] AS [~ID~]," + q.Sel;
+            return q;
+        }
+        public DataTable GetRowSource(string dcid, string filter, string condition)
+        {
+            return GetRowSourceForMobi(dcm.Get(dcid), filter, condition);
+        }
+        DataTable GetRowSourceForMobi(DataColumn dc, string filter, string condition)
+        {
+            Q q = Source(dc, filter);
+            q.And(Logic(condition, q), false);
+            return Run(q).Tables[0];
+        }
+        public DataTable GetRowSourceForMobi(DataColumn dc, string condition)
+        {
+            return GetRowSourceForMobi(dc, dc.RSFilter, condition);
+        }
+        public DataSet GetSubDataForDisplay(string bizEntityID, BizData bd, string keyValue)
+        {
+            return Sub(bizEntityID, bd, keyValue, null, "", "");
+        }
+        /// <summary>
+        /// 使用该数据实体的业务数据(主数据优先).
+        /// </summary>
+        public BizData GetBizDataFromDataEntity(string dataEntityID)
+        {
+            return SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE DataEntityID=@p0 ORDER BY IsPrimary DESC, OrderNo", dataEntityID);
+        }
+        public BizData GetBizDataFromDataEntity(DataColumn dc)
+        {
+            return GetBizDataFromDataEntity(dc.RsEntity);
+        }
+        public DataSet GetSubDataForDisplay(string bizEntityID, BizData bd, string keyValue, string condition)
+        {
+            return Sub(bizEntityID, bd, keyValue, null, condition, "");
+        }
+        public DataSet Query(string sql)
+        {
+            return SqlCommon.Query(sql);
+        }
+        public bool Execute(ArrayList array)
+        {
+            return Execute(array, null);
+        }
+        public bool Execute(ArrayList array, ArrayList para)
+        {
+            SqlCommon.ExecuteInTransaction(array, para);
+            return true;
+        }
+        /// <summary>
+        /// 在连接串 connect 所指的数据库中(为空时为当前库)以一个事务执行.
+        /// </summary>
+        public bool Execute(ArrayList array, ArrayList para, string connect)
+        {
+            if (string.IsNullOrEmpty(connect)) return Execute(array, para);
+            using (System.Data.Common.DbConnection conn = SqlCommon.CreateConnection(connect))
+            {
+                conn.Open();
+                using (System.Data.Common.DbTransaction tran = conn.BeginTransaction())
+                {
+                    for (int i = 0; i < array.Count; i++)
+                        using (System.Data.Common.DbCommand cmd = conn.CreateCommand())
+                        {
+                            cmd.CommandText = array[i].ToString();
+                            cmd.Transaction = tran;
+                            if (para != null && para[i] is IList) SqlCommon.AddParameters(cmd, new ArrayList((IList)para[i]).ToArray());
+                            cmd.ExecuteNonQuery();
+                        }
+                    tran.Commit();
+                }
+            }
+            return true;
+        }
+        public bool Execute(string sql)
+        {
+            SqlCommon.Execute(sql);
+            return true;
+        }
+        /// <summary>
+        /// 执行SQL, 返回错误信息(成功时为空).
+        /// </summary>
+        public string ExecuteWithException(string sql)
+        {
+            try
+            {
+                SqlCommon.Execute(sql);
+                return "";
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+        }
+        public DataSet GetData(string bizEntityID, int pageSize, int currentPage, out int totalRecord)
+        {
+            return GetDataByCondition(bizEntityID, "", "", pageSize, currentPage, out totalRecord);
+        }
+        /// <summary>
+        /// 分页; totalRecord 为符合条件的记录数.
+        /// </summary>
+        public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord)
+        {
+            int all;
+            return Page(List(bizEntityID, null, condition, orderby, true), pageSize, currentPage, out all, out totalRecord);
+        }
+        public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        {
+            return Page(List(bizEntityID, null, condition, orderby, true), pageSize, currentPage, out totalRecord, out realRecord);
+        }
+        /// <summary>
+        /// 列表穿透: 不加业务实体的过滤条件.
+        /// </summary>
+        public DataSet GetDataForListDrill(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        {
+            return Page(List(bizEntityID, null, condition, orderby, false), pageSize, currentPage, out totalRecord, out realRecord);
+        }
+        public DataTable GetRowSource(DataColumn dc, string condition, int pageSize, int currentPage, out int totalRecord)
+        {
+            int all;
+            Q q = Source(dc, dc.RSFilter);
+            q.And(Logic(condition, q), false);
+            return Page(q, pageSize, currentPage, out all, out totalRecord).Tables[0];
+        }
+        /// <summary>
+        /// 由有值的列生成条件: [实体名].[列名] = '值', 以 and 连接.
+        /// </summary>
+        public string GetCondition(string bizEntityID, IList<DataColumn> dataColumns)
+        {
+            string e = dem.Get(Primary(bizEntityID).DataEntityID).Name;
+            return string.Join(" and ", dataColumns.Where(c => c.Value != null && c.Value.ToString() != "")
+                .Select(c => "[" + e + "].[" + c.Name + "] = '" + c.Value.ToString().Replace("'", "''") + "'"));
+        }
+        /// <summary>
+        /// 在业务数据的列表文本列中查找 find 的条件.
+        /// </summary>
+        public string GetWHERE(BizData bd, string find)
+        {
+            string e = dem.Get(bd.DataEntityID).Name, f = (find ?? "").Replace("'", "''");
+            IEnumerable<string> cs = Cols(bd, GetDataColumnInList(bd.ID)).Where(c => c.DataType == DataTypes.VarChar)
+                .Select(c => (IsRef(c) ? Alias(c) + ".[" + c.RsDisplayColumnCode + "]" : "[" + e + "].[" + c.Name + "]") + " like '%" + f + "%'");
+            return "(" + (cs.Any() ? string.Join(" or ", cs) : "1=1") + ")";
+        }
+        /// <summary>
+        /// 列 dcID 的参照记录(分页).
+        /// </summary>
+        public DataSet GetFieldRecord(string dcID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        {
+            DataColumn dc = dcm.Get(dcID);
+            Q q = Source(dc, dc.RSFilter);
+            q.And(Logic(condition, q), false);
+            if (!string.IsNullOrEmpty(orderby)) q.Order = Logic(orderby, q);
+            return Page(q, pageSize, currentPage, out totalRecord, out realRecord);
+        }
+        /// <summary>
+        /// 符合条件的记录数(列 [记录数]).
+        /// </summary>
+        public DataSet GetRecordCountByCondition(string bizEntityID, string condition)
+        {
+            Q q = List(bizEntityID, new DataColumn[0], condition, "", true);
+            return SqlCommon.Query("SELECT COUNT(*) AS [记录数] FROM " + q.From + q.Where, q.Ps.ToArray());
+        }
+        public DataSet GetDataByConditionIgnoreFilter(string bizEntityID, string condition, string orderby)
+        {
+            return Run(List(bizEntityID, null, condition, orderby, false));
+        }
+        /// <summary>
+        /// 当前用户的数据权限: 无此业务列的数据权限时可读.
+        /// </summary>
+        public bool ColumnHasRight(string bizColumnID, string dataColumnID)
+        {
+            RoleDataRight r = context.RoleDataRight == null ? null : context.RoleDataRight.FirstOrDefault(x => x.BizColumnID == bizColumnID);
+            return r == null || r.AllowRead;
+        }
+        /// <summary>
+        /// 条件(可用逻辑名和宏)是否成立.
+        /// </summary>
+        public bool CheckExpression(string condition)
+        {
+            Q q = new Q();
+            try
+            {
+                return SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(condition, q), q.Ps.ToArray()).Rows.Count > 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 列值转为数据库的值: 空为 NULL, 文本按数据类型转为日期、数值、是否或二进制(Base64).
+        /// </summary>
+        static object Val(DataColumn dc)
+        {
+            string s = dc.Value as string;
+            if (s == null || dc.DataType == DataTypes.VarChar || dc.DataType == DataTypes.LargeString) return s == "" ? null : dc.Value;
+            if (s.Trim() == "") return null;
+            switch (dc.DataType)
+            {
+                case DataTypes.DATE: return DateTime.Parse(s);
+                case DataTypes.Integer: return long.Parse(s);
+                case DataTypes.Decimal: return double.Parse(s.Replace(",", ""), System.Globalization.CultureInfo.InvariantCulture);
+                case DataTypes.YesOrNo: case DataTypes.Boolean: return s == "1" || s == "是" || s.ToLower() == "true";
+                case DataTypes.Ref: return s;
+            }
+            return Convert.FromBase64String(s);
+        }
+        /// <summary>
+        /// 写一行的语句: id 为 null 时更新 key 所指的行, 否则插入(id 为新行的ID).
+        /// 新行的系统列的值取自上下文; 更新时版本加1, markBE 不为 null 时把值改变的列记入该业务实体的修改标记.
+        /// </summary>
+        void Write(string dataEntityID, IEnumerable<DataColumn> list, string key, string id, bool onlySet, string markBE, ArrayList sqls, ArrayList ps)
+        {
+            string mark = "";
+            string t = Code(dataEntityID);
+            List<string> cols = SqlCommon.GetTableColumns(t);
+            Dictionary<string, object> v = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            SysColumn sc = new SysColumn();
+            sc.SetContext(context);
+            foreach (DataColumn dc in dcm.GetAll(dataEntityID))
+                if (dc.SysColumn && dc.Code != "ID" && id != null)
+                {
+                    dc.Value = sc.GetValue(dc);
+                    if (dc.Value != null) v[dc.Code] = Val(dc);
+                }
+            foreach (DataColumn dc in list)
+            {
+                if (dc.SysColumn || dc.Code == "ID" || !cols.Contains(dc.Code, StringComparer.OrdinalIgnoreCase) || onlySet && dc.Value == null) continue;
+                v[dc.Code] = Val(dc);
+                if (markBE != null && Convert.ToString(dc.OldValue) != Convert.ToString(dc.Value)) mark += dc.Name + ": " + dc.OldValue + " -> " + dc.Value + "; ";
+            }
+            if (id != null)
+            {
+                v["ID"] = id;
+                sqls.Add("INSERT INTO [" + t + "] ([" + string.Join("],[", v.Keys) + "]) VALUES (" + string.Join(",", v.Keys.Select((k, i) => "@p" + i)) + ")");
+            }
+            else
+            {
+                List<string> set = v.Keys.Select((k, i) => "[" + k + "]=@p" + i).ToList();
+                if (cols.Contains("UpdateVersion", StringComparer.OrdinalIgnoreCase)) set.Add("[UpdateVersion]=COALESCE([UpdateVersion],0)+1");
+                v["ID"] = key;
+                sqls.Add("UPDATE [" + t + "] SET " + string.Join(",", set) + " WHERE [ID]=@p" + (v.Count - 1));
+            }
+            ps.Add(v.Values.ToArray());
+            if (mark == "") return;
+            sqls.Add("INSERT INTO Base_UpdateMark (ID, BizEntityID, KeyValue, UserName, MarkDate, Remark) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)");
+            ps.Add(new object[] { SqlCommon.NewID(), markBE, key, context.UserName, DateTime.Now, mark });
+        }
+        /// <summary>
+        /// 在一个事务中执行 sqls 及调用者附加的语句 arrayList(参数 paraList).
+        /// </summary>
+        bool Commit(ArrayList sqls, ArrayList ps, ArrayList arrayList, ArrayList paraList)
+        {
+            for (int i = 0; arrayList != null && i < arrayList.Count; i++)
+            {
+                sqls.Add(arrayList[i]);
+                ps.Add(paraList != null && i < paraList.Count ? paraList[i] : null);
+            }
+            SqlCommon.ExecuteInTransaction(sqls, ps);
+            return true;
+        }
+        /// <summary>
+        /// 新行的ID: list 中已给出的ID, 否则 parentValue 不为 null 时为树编号(parentValue 下一层), 再否则为 Guid.
+        /// </summary>
+        string NewKey(string dataEntityID, IEnumerable<DataColumn> list, string parentValue)
+        {
+            DataColumn dc = list.FirstOrDefault(c => c.Code == "ID" && c.Value != null && c.Value.ToString() != "");
+            return dc != null ? dc.Value.ToString() : parentValue == null ? SqlCommon.NewID() : SqlCommon.NewTreeID(Code(dataEntityID), parentValue);
         }
         public string NewID(string dataEntityID)
         {
@@ -180,33 +706,31 @@ namespace Pelleren.SqlServer
         {
             throw new NotImplementedException();
         }
-        public bool RecordHasExist(string bizDataID, string columnCode, string columnValue)
-        {
-            throw new NotImplementedException();
-        }
-        public object GetColumnValue(string dataentityID, string columnID, string keyColumnID, string keyValue)
-        {
-            throw new NotImplementedException();
-        }
-        public object GetColumnValue(string dataEntityID, string columnID, string keyColumnID, string keyValue, string condition)
-        {
-            throw new NotImplementedException();
-        }
-        public object GetColumnValueByCode(string dataEntityCode, string columnCode, string keyColumnCode, string keyValue)
-        {
-            throw new NotImplementedException();
-        }
-        public DataColumn GetIDColumn(string dataEntityID)
-        {
-            throw new NotImplementedException();
-        }
         public string Insert(string dataEntityID, IList<DataColumn> list, string parentValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Insert(dataEntityID, list, parentValue, arrayList, paraList, true);
+        }
+        /// <summary>
+        /// 插入一行; docCode 时为空的自动编号列取新单据编号.
+        /// </summary>
+        string Insert(string dataEntityID, IList<DataColumn> list, string parentValue, ArrayList arrayList, ArrayList paraList, bool docCode)
+        {
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            string id = NewKey(dataEntityID, list, parentValue);
+            if (docCode) DocCodes(dataEntityID, list);
+            Write(dataEntityID, list, null, id, false, null, sqls, ps);
+            Commit(sqls, ps, arrayList, paraList);
+            return id;
         }
         public string InsertForImport(string dataEntityID, IList<DataColumn> list, string parentValue, ArrayList arrayList, ArrayList paraList)
         {
             throw new NotImplementedException();
+        }
+        bool Update(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList, bool onlySet, bool mark)
+        {
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            Write(bizData.DataEntityID, list, keyValue, null, onlySet, mark ? bizData.BizEntityID : null, sqls, ps);
+            return Commit(sqls, ps, arrayList, paraList);
         }
         public bool Update(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
@@ -236,14 +760,6 @@ namespace Pelleren.SqlServer
         {
             throw new NotImplementedException();
         }
-        public DataTable GetRowSource(string dcid, string filter, string condition)
-        {
-            throw new NotImplementedException();
-        }
-        public DataTable GetRowSourceForMobi(DataColumn dc, string condition)
-        {
-            throw new NotImplementedException();
-        }
         public string CheckUpdate(string bizEntityID, string keyValue, int updateVersion)
         {
             throw new NotImplementedException();
@@ -270,7 +786,6 @@ namespace Pelleren.SqlServer
         }
         public string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys)
         {
-            subKeys = default;
             throw new NotImplementedException();
         }
         public string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList)
@@ -283,7 +798,6 @@ namespace Pelleren.SqlServer
         }
         public bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys)
         {
-            subKeys = default;
             throw new NotImplementedException();
         }
         public bool RecordHasApproved(string bizEntityID, string keyValue)
@@ -303,6 +817,75 @@ namespace Pelleren.SqlServer
             throw new NotImplementedException();
         }
         public string GetApproveBy(string bizEntityID, string keyValue)
+        {
+            throw new NotImplementedException();
+        }
+        public string ChangeCreateBy(string bizEntityID, IList<string> keys, string userName)
+        {
+            throw new NotImplementedException();
+        }
+        public string ChangeCreateBy(string bizEntityID, string userName)
+        {
+            throw new NotImplementedException();
+        }
+        public bool BizEntityCopy(string fromBEID, string fromRowID, string toBEID, string toRowID, List<string> excludeCols)
+        {
+            throw new NotImplementedException();
+        }
+        public DataSet GetApprover(string bizEntityID, string keyValues)
+        {
+            throw new NotImplementedException();
+        }
+        public void UpdateFullName(string bizEntityID, string id)
+        {
+            throw new NotImplementedException();
+        }
+        static readonly Dictionary<string, IList<DataColumnCodeRule>> docRules = new Dictionary<string, IList<DataColumnCodeRule>>();
+        /// <summary>
+        /// 单据编号: 按列的编码规则(Text/Date/Column/Serial, 无 Serial 时末尾4位流水号)拼接. 流水号按 列+前缀
+        /// 在 Base_DocSerial 中计数, increaseRule 为按年/月/日时每期重新计数; take 时取用该号.
+        /// </summary>
+        string DocCode(string dataEntityID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list, bool take)
+        {
+            DataColumn col = dcm.GetByCode(dataEntityID, columnCode);
+            IList<DataColumnCodeRule> rules;
+            lock (docRules)
+                if (!docRules.TryGetValue(col.ID, out rules)) docRules[col.ID] = rules = dcm.GetCodeRule(col.ID);
+            string code = "", pre = null;
+            int len = 4;
+            foreach (DataColumnCodeRule r in rules.OrderBy(x => x.OrderNo))
+            {
+                DataColumn dc = list == null ? null : list.FirstOrDefault(c => c.Name == r.RuleValue);
+                if (r.RuleType == "Serial") { pre = code; len = int.Parse(r.RuleValue); }
+                else code += r.RuleType == "Text" ? r.RuleValue : r.RuleType == "Date" ? DateTime.Now.ToString(r.RuleValue) : dc == null ? "" : Convert.ToString(dc.Value);
+            }
+            pre = pre ?? code;
+            string key = col.ID + "|" + pre + "|" + (increaseRule == IncreaseRules.None ? "" : DateTime.Now.ToString(increaseRule == IncreaseRules.Year ? "yyyy" : increaseRule == IncreaseRules.Month ? "yyyyMM" : "yyyyMMdd"));
+            int n = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT Serial FROM Base_DocSerial WHERE Name=@p0", key) ?? 0) + 1;
+            if (take) SqlCommon.Execute(n == 1 ? "INSERT INTO Base_DocSerial (Serial, Name) VALUES (@p0, @p1)" : "UPDATE Base_DocSerial SET Serial=@p0 WHERE Name=@p1", n, key);
+            return pre + n.ToString(new string('0', len)) + code.Substring(pre.Length);
+        }
+        /// <summary>
+        /// 自动编号列取新单据编号.
+        /// </summary>
+        void DocCodes(string dataEntityID, IList<DataColumn> list)
+        {
+            foreach (DataColumn dc in list.Where(c => c.AutoIncrease && !c.SysColumn))
+                dc.Value = DocCode(dataEntityID, dc.Code, IncreaseRules.None, list, true);
+        }
+        public string NewDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
+        {
+            throw new NotImplementedException();
+        }
+        public string GetDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
+        {
+            throw new NotImplementedException();
+        }
+        public string NewDocCode(string tableName, string columnCode, string preFix, int serialLength)
+        {
+            throw new NotImplementedException();
+        }
+        public void ClearDocRule()
         {
             throw new NotImplementedException();
         }
@@ -358,108 +941,6 @@ namespace Pelleren.SqlServer
         {
             throw new NotImplementedException();
         }
-        public DataSet GetSubDataForDisplay(string bizEntityID, BizData bd, string keyValue)
-        {
-            throw new NotImplementedException();
-        }
-        public BizData GetBizDataFromDataEntity(string dataEntityID)
-        {
-            throw new NotImplementedException();
-        }
-        public BizData GetBizDataFromDataEntity(DataColumn dc)
-        {
-            throw new NotImplementedException();
-        }
-        public bool XMLToSQL(string fileName, BizData bd)
-        {
-            throw new NotImplementedException();
-        }
-        public bool XMLRecordExist(string fileName, BizData bd)
-        {
-            throw new NotImplementedException();
-        }
-        public DataSet GetSubDataForDisplay(string bizEntityID, BizData bd, string keyValue, string condition)
-        {
-            throw new NotImplementedException();
-        }
-        public DataSet Query(string sql)
-        {
-            return SqlCommon.Query(sql);
-        }
-        public bool Execute(ArrayList array)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Execute(ArrayList array, ArrayList para)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Execute(ArrayList array, ArrayList para, string connect)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Execute(string sql)
-        {
-            SqlCommon.Execute(sql);
-            return true;
-        }
-        public string ExecuteWithException(string sql)
-        {
-            throw new NotImplementedException();
-        }
-        public DataSet GetData(string bizEntityID, int pageSize, int currentPage, out int totalRecord)
-        {
-            totalRecord = default;
-            throw new NotImplementedException();
-        }
-        public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord)
-        {
-            totalRecord = default;
-            throw new NotImplementedException();
-        }
-        public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
-        {
-            totalRecord = default;
-            realRecord = default;
-            throw new NotImplementedException();
-        }
-        public DataSet GetDataForListDrill(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
-        {
-            totalRecord = default;
-            realRecord = default;
-            throw new NotImplementedException();
-        }
-        public DataTable GetRowSource(DataColumn dc, string condition, int pageSize, int currentPage, out int totalRecord)
-        {
-            totalRecord = default;
-            throw new NotImplementedException();
-        }
-        public string GetCondition(string bizEntityID, IList<DataColumn> dataColumns)
-        {
-            throw new NotImplementedException();
-        }
-        public string ChangeCreateBy(string bizEntityID, IList<string> keys, string userName)
-        {
-            throw new NotImplementedException();
-        }
-        public string ChangeCreateBy(string bizEntityID, string userName)
-        {
-            throw new NotImplementedException();
-        }
-        public string GetWHERE(BizData bd, string find)
-        {
-            throw new NotImplementedException();
-        }
-        public DataSet GetFieldRecord(string dcID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
-        {
-            totalRecord = default;
-            realRecord = default;
-            throw new NotImplementedException();
-        }
-        public DataSet GetRecordCountByCondition(string bizEntityID, string condition)
-        {
-            throw new NotImplementedException();
-        }
         public bool AddFocus(string bizEntityID, List<string> keyValues)
         {
             throw new NotImplementedException();
@@ -474,8 +955,6 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetMyFocus(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            totalRecord = default;
-            realRecord = default;
             throw new NotImplementedException();
         }
         public DataSet GetUpdateMark(string bizEntityID, string keyValue)
@@ -486,31 +965,11 @@ namespace Pelleren.SqlServer
         {
             throw new NotImplementedException();
         }
-        public bool BizEntityCopy(string fromBEID, string fromRowID, string toBEID, string toRowID, List<string> excludeCols)
+        public bool XMLToSQL(string fileName, BizData bd)
         {
             throw new NotImplementedException();
         }
-        public DataSet GetApprover(string bizEntityID, string keyValues)
-        {
-            throw new NotImplementedException();
-        }
-        public void UpdateFullName(string bizEntityID, string id)
-        {
-            throw new NotImplementedException();
-        }
-        public void ClearDocRule()
-        {
-            throw new NotImplementedException();
-        }
-        public DataSet GetDataByConditionIgnoreFilter(string bizEntityID, string condition, string orderby)
-        {
-            throw new NotImplementedException();
-        }
-        public bool ColumnHasRight(string bizColumnID, string dataColumnID)
-        {
-            throw new NotImplementedException();
-        }
-        public bool CheckExpression(string condition)
+        public bool XMLRecordExist(string fileName, BizData bd)
         {
             throw new NotImplementedException();
         }

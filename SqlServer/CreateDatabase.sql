@@ -301,6 +301,12 @@ INSERT INTO Base_RoleSysRight (RoleID, SysFunctionID, AllowRead, AllowWrite) SEL
 GO
 
 -- ==== 记录: 附件、关注、修改标记、单据编号 (BizInstance) ====
+-- 单据编号的流水号, Name 为 列ID|前缀|期间
+CREATE TABLE Base_DocSerial (
+    Name nvarchar(300) NOT NULL PRIMARY KEY,
+    Serial int NOT NULL
+)
+GO
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
 

@@ -41,6 +41,7 @@ namespace Pelleren.Example
             foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
 
             // ==== 读取记录 ====
+            BizInstance bi = new BizInstance(); foreach (System.Data.DataRow r in bi.GetDataByCondition("000002", "[角色].[角色编号] like '0%'", "[角色].[角色编号]").Tables[0].Rows) Console.WriteLine("角色 " + r["角色编号"] + " " + r["角色名称"]);
 
             // ==== 编辑记录 ====
 
