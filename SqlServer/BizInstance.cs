@@ -696,15 +696,19 @@ namespace Pelleren.SqlServer
         }
         public string NewID(string dataEntityID)
         {
-            throw new NotImplementedException();
+            return NewIDByCode(Code(dataEntityID));
         }
         public string NewIDByCode(string dataEntityCode)
         {
-            throw new NotImplementedException();
+            return SqlCommon.NewTreeID(dataEntityCode, "");
         }
+        /// <summary>
+        /// 同层的下一个编号: 末3位(根为6位)加1.
+        /// </summary>
         public string NextID(string id)
         {
-            throw new NotImplementedException();
+            int n = id.Length <= 6 ? id.Length : 3;
+            return id.Substring(0, id.Length - n) + (long.Parse(id.Substring(id.Length - n)) + 1).ToString(new string('0', n));
         }
         public string Insert(string dataEntityID, IList<DataColumn> list, string parentValue, ArrayList arrayList, ArrayList paraList)
         {
@@ -722,9 +726,12 @@ namespace Pelleren.SqlServer
             Commit(sqls, ps, arrayList, paraList);
             return id;
         }
+        /// <summary>
+        /// 导入: 列值照原样写入, 不生成单据编号.
+        /// </summary>
         public string InsertForImport(string dataEntityID, IList<DataColumn> list, string parentValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Insert(dataEntityID, list, parentValue, arrayList, paraList, false);
         }
         bool Update(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList, bool onlySet, bool mark)
         {
@@ -734,111 +741,285 @@ namespace Pelleren.SqlServer
         }
         public bool Update(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Update(bizData, list, keyValue, arrayList, paraList, false, true);
         }
+        /// <summary>
+        /// 批量修改: 只写有值的列.
+        /// </summary>
         public bool UpdateForBatch(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Update(bizData, list, keyValue, arrayList, paraList, true, true);
         }
+        /// <summary>
+        /// 新增后的补充修改: 不留修改标记.
+        /// </summary>
         public bool UpdateForAdding(BizData bizData, IList<DataColumn> list, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Update(bizData, list, keyValue, arrayList, paraList, false, false);
         }
+        /// <summary>
+        /// 删除行及以该数据实体为主数据的业务实体中的明细行; keyValue 可为逗号分隔的多个ID.
+        /// </summary>
         public bool Delete(string dataEntityID, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            foreach (string key in keyValue.Split(','))
+            {
+                sqls.Add("DELETE FROM [" + Code(dataEntityID) + "] WHERE [ID]=@p0");
+                ps.Add(new object[] { key });
+                foreach (BizData m in SqlCommon.GetList<BizData>("SELECT * FROM Base_BizData WHERE DataEntityID=@p0 AND IsPrimary=1", dataEntityID))
+                    foreach (BizData sub in bdm.GetAll(m.BizEntityID).Where(b => !b.IsPrimary))
+                    {
+                        sqls.Add("DELETE FROM [" + Code(sub.DataEntityID) + "] WHERE " + Join(m, sub) + "=@p0");
+                        ps.Add(new object[] { key });
+                    }
+            }
+            return Commit(sqls, ps, arrayList, paraList);
         }
+        /// <summary>
+        /// 把节点 fromID 及其下级移到 toID 之下(编号及明细的连接列随之改变).
+        /// </summary>
         public void PasteNode(string bizEntityID, string fromID, string toID)
         {
-            throw new NotImplementedException();
+            BizData m = Primary(bizEntityID);
+            string t = Code(m.DataEntityID), to = SqlCommon.NewTreeID(t, toID);
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID] FROM [" + t + "] WHERE [ID] LIKE @p0", fromID + "%").Rows)
+            {
+                string id = r[0].ToString(), nid = to + id.Substring(fromID.Length);
+                sqls.Add("UPDATE [" + t + "] SET [ID]=@p0 WHERE [ID]=@p1");
+                foreach (BizData sub in bdm.GetAll(bizEntityID).Where(b => !b.IsPrimary))
+                    sqls.Add("UPDATE [" + Code(sub.DataEntityID) + "] SET " + Join(m, sub).Split('.')[1] + "=@p0 WHERE " + Join(m, sub) + "=@p1");
+                while (ps.Count < sqls.Count) ps.Add(new object[] { nid, id });
+            }
+            SqlCommon.ExecuteInTransaction(sqls, ps);
         }
+        /// <summary>
+        /// 把节点 fromID 及其下级复制到 toID 之下(含明细行).
+        /// </summary>
         public void CopyNode(string bizEntityID, string fromID, string toID)
         {
-            throw new NotImplementedException();
+            BizData m = Primary(bizEntityID);
+            string t = Code(m.DataEntityID), to = SqlCommon.NewTreeID(t, toID);
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID] FROM [" + t + "] WHERE [ID] LIKE @p0", fromID + "%").Rows)
+            {
+                string id = r[0].ToString(), nid = to + id.Substring(fromID.Length);
+                Copy(t, "ID", id, nid, sqls, ps);
+                foreach (BizData sub in bdm.GetAll(bizEntityID).Where(b => !b.IsPrimary))
+                    Copy(Code(sub.DataEntityID), dcm.GetForMainSubJoin(m.DataEntityID, sub.DataEntityID).Code, id, nid, sqls, ps);
+            }
+            SqlCommon.ExecuteInTransaction(sqls, ps);
+        }
+        /// <summary>
+        /// 复制表中 key 列为 oldKey 的行, key 列改为 newKey; 明细行(key 不是ID)取新ID.
+        /// </summary>
+        void Copy(string table, string key, string oldKey, string newKey, ArrayList sqls, ArrayList ps)
+        {
+            List<string> cols = SqlCommon.GetTableColumns(table).Where(c => !c.Equals(key, StringComparison.OrdinalIgnoreCase) && !c.Equals("ID", StringComparison.OrdinalIgnoreCase)).ToList();
+            string s = cols.Count > 0 ? ",[" + string.Join("],[", cols) + "]" : "";
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID] FROM [" + table + "] WHERE [" + key + "]=@p0", oldKey).Rows)
+            {
+                sqls.Add("INSERT INTO [" + table + "] ([ID]" + (key == "ID" ? "" : ",[" + key + "]") + s + ") SELECT @p0" + (key == "ID" ? "" : ",@p2") + s + " FROM [" + table + "] WHERE [ID]=@p1");
+                ps.Add(new object[] { key == "ID" ? newKey : SqlCommon.NewID(), r[0], newKey });
+            }
         }
         public bool DeleteBatch(string dataEntityID, string keyValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            return Delete(dataEntityID, keyValue, arrayList, paraList);
         }
         public string CheckUpdate(string bizEntityID, string keyValue, int updateVersion)
         {
-            throw new NotImplementedException();
+            return CheckUpdate(bizEntityID, keyValue, updateVersion, false);
         }
+        /// <summary>
+        /// 能否修改: 已审核或版本已变(他人已修改)时返回提示.
+        /// </summary>
         public string CheckUpdate(string bizEntityID, string keyValue, int updateVersion, bool InBizflow)
         {
-            throw new NotImplementedException();
+            if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能修改!";
+            if (GetRowUpdateVersion(Primary(bizEntityID).DataEntityID, keyValue) != updateVersion) return "记录已被其他用户修改, 请刷新后再修改!";
+            return "";
         }
+        /// <summary>
+        /// 能否删除: 已审核或被其他数据参照时返回提示.
+        /// </summary>
         public string CheckDelete(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能删除!";
+            string deid = Primary(bizEntityID).DataEntityID;
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT c.Code, e.Code, e.Name, k.Code FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID JOIN Base_DataColumn k ON k.ID=c.RsColumn WHERE c.RsEntity=@p0", deid).Rows)
+                if (SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + r[1] + "] WHERE [" + r[0] + "]=@p0", GetColumnValueByCode(Code(deid), r[3].ToString(), "ID", keyValue)).ToString() != "0")
+                    return "记录已被 " + r[2] + " 使用, 不能删除!";
+            return "";
+        }
+        /// <summary>
+        /// 业务规则(Base_BizRule): 每条规则的表达式用逻辑名 [实体名].[列名] 引用列, 以 list 及明细行的值
+        /// 代入后不成立时返回其提示.
+        /// </summary>
+        string Rules(string bizDataID, IList<DataColumn> list, List<List<DataColumn>> listGrid)
+        {
+            string msg = "";
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT Expression, Message FROM Base_BizRule WHERE BizDataID=@p0 ORDER BY OrderNo", bizDataID).Rows)
+                foreach (List<DataColumn> row in listGrid == null || listGrid.Count == 0 ? new List<List<DataColumn>> { new List<DataColumn>() } : listGrid)
+                {
+                    Q q = new Q();
+                    string e = Regex.Replace(r[0].ToString(), @"\[[^\[\]]+\]\.\[([^\[\]]+)\]", m =>
+                    {
+                        DataColumn dc = row.Concat(list).FirstOrDefault(c => c.Name == m.Groups[1].Value);
+                        return dc == null ? m.Value : q.P(Val(dc));
+                    });
+                    if (SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(e, q), q.Ps.ToArray()).Rows.Count == 0 && !msg.Contains(r[1].ToString())) msg += r[1];
+                }
+            return msg;
         }
         public string CheckBizRule(string bizDataID, IList<DataColumn> list, EditModes editMode, string keyValue)
         {
-            throw new NotImplementedException();
+            return Rules(bizDataID, list, null);
         }
         public string CheckBizRule(string bizDataID, IList<DataColumn> list, List<List<DataColumn>> listGrid)
         {
-            throw new NotImplementedException();
+            return Rules(bizDataID, list, listGrid);
         }
         public int GetRowUpdateVersion(string dataEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(GetColumnValueByCode(Code(dataEntityID), "UpdateVersion", "ID", keyValue) ?? 0);
         }
         public string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys)
         {
-            throw new NotImplementedException();
+            BizData m = Primary(bizEntityID);
+            string id = NewKey(m.DataEntityID, list, parentValue);
+            DocCodes(m.DataEntityID, list);
+            Save(bizEntityID, list, null, id, listMultiTable, null, arrayList, paraList, out subKeys);
+            return id;
         }
         public string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            List<List<DataRow>> subKeys;
+            return InsertMultiTable(bizEntityID, list, listMultiTable, parentValue, arrayList, paraList, out subKeys);
         }
         public bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList)
         {
-            throw new NotImplementedException();
+            List<List<DataRow>> subKeys;
+            return UpdateMultiTable(bizEntityID, list, keyValue, listMultiTable, listDeleted, arrayList, paraList, out subKeys);
         }
         public bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys)
         {
-            throw new NotImplementedException();
+            return Save(bizEntityID, list, keyValue, null, listMultiTable, listDeleted, arrayList, paraList, out subKeys);
+        }
+        /// <summary>
+        /// 在一个事务中写主记录(id 不为 null 时插入)及明细: listMultiTable 依次对应各明细业务数据, 其行有ID者
+        /// 更新, 否则插入; listDeleted 的行删除. subKeys 为各明细行的ID.
+        /// </summary>
+        bool Save(string bizEntityID, IList<DataColumn> list, string keyValue, string id, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys)
+        {
+            BizData m = Primary(bizEntityID);
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            Write(m.DataEntityID, list, keyValue, id, false, id == null ? bizEntityID : null, sqls, ps);
+            foreach (DataRow r in listDeleted ?? new DataRow[0])
+            {
+                sqls.Add("DELETE FROM [" + Code(r.DataEntityID) + "] WHERE [ID]=@p0");
+                ps.Add(new object[] { r.ID });
+            }
+            subKeys = new List<List<DataRow>>();
+            List<BizData> subs = bdm.GetAll(bizEntityID).Where(b => !b.IsPrimary).ToList();
+            for (int i = 0; listMultiTable != null && i < listMultiTable.Count && i < subs.Count; i++)
+            {
+                DataColumn join = dcm.GetForMainSubJoin(m.DataEntityID, subs[i].DataEntityID);
+                subKeys.Add(new List<DataRow>());
+                foreach (List<DataColumn> row in listMultiTable[i])
+                {
+                    DataColumn k = row.FirstOrDefault(c => c.Code == "ID" && c.Value != null && c.Value.ToString() != "");
+                    string rid = k == null ? SqlCommon.NewID() : k.Value.ToString();
+                    join.Value = keyValue ?? id;
+                    Write(subs[i].DataEntityID, row.Where(c => c.Code != join.Code).Concat(new[] { join }), rid, k == null ? rid : null, false, null, sqls, ps);
+                    subKeys[i].Add(new DataRow { DataEntityID = subs[i].DataEntityID, ID = rid });
+                }
+            }
+            return Commit(sqls, ps, arrayList, paraList);
+        }
+        object Sys(string bizEntityID, string keyValue, string column)
+        {
+            string t = MainTable(bizEntityID);
+            return SqlCommon.GetTableColumns(t).Contains(column, StringComparer.OrdinalIgnoreCase) ? GetColumnValueByCode(t, column, "ID", keyValue) : null;
         }
         public bool RecordHasApproved(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return GetApproveBy(bizEntityID, keyValue) != "";
         }
+        /// <summary>
+        /// 审核: 记下审核人与审核日期; 已审核时返回提示.
+        /// </summary>
         public string ApproveRecord(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核!";
+            SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [ApproveBy]=@p0, [ApproveOn]=@p1 WHERE [ID]=@p2", context.UserName, DateTime.Now, keyValue);
+            return "";
         }
         public bool CancelApproveRecord(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [ApproveBy]=NULL, [ApproveOn]=NULL WHERE [ID]=@p0", keyValue) > 0;
         }
         public string GetCreator(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(Sys(bizEntityID, keyValue, "CreateBy"));
         }
         public string GetApproveBy(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return Convert.ToString(Sys(bizEntityID, keyValue, "ApproveBy"));
         }
+        /// <summary>
+        /// 把记录 keys 的制单人改为 userName.
+        /// </summary>
         public string ChangeCreateBy(string bizEntityID, IList<string> keys, string userName)
         {
-            throw new NotImplementedException();
+            foreach (string key in keys)
+                SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [CreateBy]=@p0 WHERE [ID]=@p1", userName, key);
+            return "";
         }
+        /// <summary>
+        /// 把当前用户制单的记录都交给 userName.
+        /// </summary>
         public string ChangeCreateBy(string bizEntityID, string userName)
         {
-            throw new NotImplementedException();
+            SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [CreateBy]=@p0 WHERE [CreateBy]=@p1", userName, context.UserName);
+            return "";
         }
+        /// <summary>
+        /// 把源记录中同名的非系统列(除 excludeCols)的值写入目标记录.
+        /// </summary>
         public bool BizEntityCopy(string fromBEID, string fromRowID, string toBEID, string toRowID, List<string> excludeCols)
         {
-            throw new NotImplementedException();
+            IList<DataColumn> src = GetPrimaryNonSysColumn(fromBEID);
+            DataTable from = SqlCommon.GetTable("SELECT * FROM [" + MainTable(fromBEID) + "] WHERE [ID]=@p0", fromRowID);
+            if (from.Rows.Count == 0) return false;
+            IList<DataColumn> cols = GetPrimaryNonSysColumn(toBEID).Where(c => src.Any(x => x.Name == c.Name) && (excludeCols == null || !excludeCols.Contains(c.Name))).ToList();
+            foreach (DataColumn dc in cols)
+            {
+                object v = from.Rows[0][src.First(x => x.Name == dc.Name).Code];
+                dc.Value = v == DBNull.Value ? null : v;
+            }
+            return UpdateForAdding(Primary(toBEID), cols, toRowID, null, null);
         }
+        /// <summary>
+        /// 审核人及审核日期(keyValues 为逗号分隔的ID).
+        /// </summary>
         public DataSet GetApprover(string bizEntityID, string keyValues)
         {
-            throw new NotImplementedException();
+            Q q = new Q();
+            return SqlCommon.Query("SELECT [ID],[ApproveBy],[ApproveOn] FROM [" + MainTable(bizEntityID) + "] WHERE [ID] IN (" + string.Join(",", keyValues.Split(',').Select(k => q.P(k))) + ")", q.Ps.ToArray());
         }
+        /// <summary>
+        /// 树中记录 id 及其下级的全称 [FullName]: 上级全称.本级名称 [Name].
+        /// </summary>
         public void UpdateFullName(string bizEntityID, string id)
         {
-            throw new NotImplementedException();
+            string t = MainTable(bizEntityID);
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID],[Name] FROM [" + t + "] WHERE [ID] LIKE @p0 ORDER BY [ID]", id + "%").Rows)
+            {
+                string pid = r[0].ToString().Substring(0, Math.Max(0, r[0].ToString().Length - 3)), parent = pid.Length < 6 ? null : Convert.ToString(GetColumnValueByCode(t, "FullName", "ID", pid));
+                SqlCommon.Execute("UPDATE [" + t + "] SET [FullName]=@p0 WHERE [ID]=@p1", string.IsNullOrEmpty(parent) ? r[1] : parent + "." + r[1], r[0]);
+            }
         }
         static readonly Dictionary<string, IList<DataColumnCodeRule>> docRules = new Dictionary<string, IList<DataColumnCodeRule>>();
         /// <summary>
@@ -875,19 +1056,26 @@ namespace Pelleren.SqlServer
         }
         public string NewDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
         {
-            throw new NotImplementedException();
+            return DocCode(bdm.Get(bizDataID).DataEntityID, columnCode, increaseRule, list, true);
         }
+        /// <summary>
+        /// 下一个单据编号(不取用).
+        /// </summary>
         public string GetDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)
         {
-            throw new NotImplementedException();
+            return DocCode(bdm.Get(bizDataID).DataEntityID, columnCode, increaseRule, list, false);
         }
+        /// <summary>
+        /// 表中以 preFix 开头、流水号为 serialLength 位的最大编号加1.
+        /// </summary>
         public string NewDocCode(string tableName, string columnCode, string preFix, int serialLength)
         {
-            throw new NotImplementedException();
+            object max = SqlCommon.ExecuteScalar("SELECT MAX([" + columnCode + "]) FROM [" + tableName + "] WHERE [" + columnCode + "] LIKE @p0 AND len([" + columnCode + "])=@p1", preFix + "%", preFix.Length + serialLength);
+            return preFix + (max == null ? 1 : long.Parse(max.ToString().Substring(preFix.Length)) + 1).ToString(new string('0', serialLength));
         }
         public void ClearDocRule()
         {
-            throw new NotImplementedException();
+            lock (docRules) docRules.Clear();
         }
         public string OutputAttachFile(string id, string path)
         {

@@ -307,6 +307,15 @@ CREATE TABLE Base_DocSerial (
     Serial int NOT NULL
 )
 GO
+-- 业务规则: Expression 为用逻辑名 [实体名].[列名] 写的条件, 不成立时提示 Message
+CREATE TABLE Base_BizRule (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizDataID nvarchar(50) NOT NULL,
+    Expression nvarchar(2000) NOT NULL,
+    Message nvarchar(500) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
 

@@ -44,6 +44,8 @@ namespace Pelleren.Example
             BizInstance bi = new BizInstance(); foreach (System.Data.DataRow r in bi.GetDataByCondition("000002", "[角色].[角色编号] like '0%'", "[角色].[角色编号]").Tables[0].Rows) Console.WriteLine("角色 " + r["角色编号"] + " " + r["角色名称"]);
 
             // ==== 编辑记录 ====
+            IList<DataColumn> cols = dcm.GetAll(deID); foreach (DataColumn dc in cols) dc.Value = dc.Code == "CName" ? "示例客户" : dc.Code == "Phone" ? "010-12345678" : null; string recID = bi.Insert(deID, cols, null, null, null);
+            System.Data.DataRow rec = bi.GetData(be.ID, recID).Tables[0].Rows[0]; foreach (System.Data.DataColumn c in rec.Table.Columns) Console.WriteLine("记录 " + c.ColumnName + " = " + rec[c]);
 
             // ==== 登录 ====
             User admin = new UserManager().GetByName("admin"); admin.RoleIDs = new List<string> { "000001" }; new UserManager().Update(admin);
