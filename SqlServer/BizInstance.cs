@@ -1077,89 +1077,160 @@ namespace Pelleren.SqlServer
         {
             lock (docRules) docRules.Clear();
         }
+        /// <summary>
+        /// 附件的文件写到 path 目录下, 返回其全名.
+        /// </summary>
         public string OutputAttachFile(string id, string path)
         {
-            throw new NotImplementedException();
+            System.Data.DataRow r = GetAttach(id).Rows[0];
+            string full = System.IO.Path.Combine(path, r["FileName"].ToString());
+            System.IO.File.WriteAllBytes(full, r["Content"] as byte[] ?? new byte[0]);
+            return full;
         }
+        /// <summary>
+        /// 记录的附件: 文件 fullName 的内容存入库中.
+        /// </summary>
         public bool InsertAttach(string bizEntityID, string keyValue, string attachName, string fileName, string fullName, AttachType attachType, bool locked, string accessPath)
         {
-            throw new NotImplementedException();
+            return Attach(bizEntityID, keyValue, "", attachName, fileName, fullName, attachType, locked, accessPath, context.UserName);
+        }
+        bool Attach(string bizEntityID, string keyValue, string dcid, string attachName, string fileName, string fullName, AttachType attachType, bool locked, string accessPath, string createBy)
+        {
+            return SqlCommon.Insert("Base_Attach", new
+            {
+                ID = SqlCommon.NewID(), BizEntityID = bizEntityID, KeyValue = keyValue, DataColumnID = dcid, AttachName = attachName, FileName = fileName, AttachType = attachType, Locked = locked,
+                AccessPath = accessPath, Content = System.IO.File.Exists(fullName) ? System.IO.File.ReadAllBytes(fullName) : null, CreateBy = createBy, CreateOn = DateTime.Now
+            }) > 0;
         }
         public bool UpdateAttach(string id, string attachName, bool locked, string fileName)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("UPDATE Base_Attach SET AttachName=@p0, Locked=@p1, FileName=@p2 WHERE ID=@p3", attachName, locked, fileName, id) > 0;
         }
         public bool UpdateAttach(string id, string attachName, bool locked, string fileName, string CreateBy, string CreateON)
         {
-            throw new NotImplementedException();
+            return UpdateAttach(id, attachName, locked, fileName) && SqlCommon.Execute("UPDATE Base_Attach SET CreateBy=@p0, CreateOn=@p1 WHERE ID=@p2", CreateBy, DateTime.Parse(CreateON), id) > 0;
         }
         public bool DeleteAttach(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("DELETE FROM Base_Attach WHERE ID=@p0", id) > 0;
         }
+        /// <summary>
+        /// 删除记录 id 的列 dcid 中的文件.
+        /// </summary>
         public bool DeleteAttach(string dataEntityCode, string id, string dcid)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Execute("DELETE FROM Base_Attach WHERE KeyValue=@p0 AND DataColumnID=@p1", id, dcid) > 0;
         }
+        /// <summary>
+        /// 记录 id 的列 dcid 中的文件的附件ID(无时为 null).
+        /// </summary>
         public string GetAttach(string dataEntityCode, string id, string dcid)
         {
-            throw new NotImplementedException();
+            return (string)SqlCommon.ExecuteScalar("SELECT ID FROM Base_Attach WHERE KeyValue=@p0 AND DataColumnID=@p1", id, dcid);
         }
+        const string AttachCols = "SELECT ID, DataColumnID, AttachName, FileName, AttachType, Locked, AccessPath, CreateBy, CreateOn FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue=@p1 AND DataColumnID";
         public DataTable GetAllAttach(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetTable(AttachCols + "='' ORDER BY CreateOn", bizEntityID, keyValue);
         }
+        /// <summary>
+        /// 各记录(keyValues 以逗号分隔)的附件数: 列 KeyValue, AttachCount.
+        /// </summary>
         public DataTable GetAttachStatus(string bizEntityID, string keyValues)
         {
-            throw new NotImplementedException();
+            Q q = new Q();
+            q.P(bizEntityID);
+            return SqlCommon.GetTable("SELECT KeyValue, COUNT(*) AS AttachCount FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue IN (" + string.Join(",", keyValues.Split(',').Select(k => q.P(k))) + ") GROUP BY KeyValue", q.Ps.ToArray());
         }
         public string GetAttachName(string id)
         {
-            throw new NotImplementedException();
+            return (string)SqlCommon.ExecuteScalar("SELECT AttachName FROM Base_Attach WHERE ID=@p0", id);
         }
         public DataTable GetAttach(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetTable("SELECT * FROM Base_Attach WHERE ID=@p0", id);
         }
+        /// <summary>
+        /// 列附件: 文件 fileName 存为记录的列 DataColumnID 的文件(替换原有的).
+        /// </summary>
         public bool InsertAttach(string bizEntityID, string keyValue, string DataColumnID, string fileName, string CreateBy, string AccessPath)
         {
-            throw new NotImplementedException();
+            DeleteAttach("", keyValue, DataColumnID);
+            string name = System.IO.Path.GetFileName(fileName);
+            return Attach(bizEntityID, keyValue, DataColumnID, name, name, fileName, AttachType.File, false, AccessPath, CreateBy);
         }
         public DataTable GetAllColAttach(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetTable(AttachCols + "<>'' ORDER BY CreateOn", bizEntityID, keyValue);
         }
+        /// <summary>
+        /// 当前用户关注记录.
+        /// </summary>
         public bool AddFocus(string bizEntityID, List<string> keyValues)
         {
-            throw new NotImplementedException();
+            CancelFocus(bizEntityID, keyValues);
+            foreach (string key in keyValues)
+                SqlCommon.Execute("INSERT INTO Base_Focus (BizEntityID, KeyValue, UserName, FocusOn) VALUES (@p0, @p1, @p2, @p3)", bizEntityID, key, context.UserName, DateTime.Now);
+            return true;
         }
         public bool CancelFocus(string bizEntityID, List<string> keyValues)
         {
-            throw new NotImplementedException();
+            foreach (string key in keyValues)
+                SqlCommon.Execute("DELETE FROM Base_Focus WHERE BizEntityID=@p0 AND KeyValue=@p1 AND UserName=@p2", bizEntityID, key, context.UserName);
+            return true;
         }
         public int GetFocusUserQty(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_Focus WHERE BizEntityID=@p0 AND KeyValue=@p1", bizEntityID, keyValue));
         }
+        /// <summary>
+        /// 当前用户关注的记录(分页, 计数同 GetDataByCondition).
+        /// </summary>
         public DataSet GetMyFocus(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            throw new NotImplementedException();
+            Q q = List(bizEntityID, null, condition, orderby, true);
+            q.And(q.T + ".[ID] IN (SELECT KeyValue FROM Base_Focus WHERE BizEntityID=" + q.P(bizEntityID) + " AND UserName=" + q.P(context.UserName) + ")", true);
+            return Page(q, pageSize, currentPage, out totalRecord, out realRecord);
         }
         public DataSet GetUpdateMark(string bizEntityID, string keyValue)
         {
-            throw new NotImplementedException();
+            return GetUpdateMark(bizEntityID, keyValue, "");
         }
+        /// <summary>
+        /// 记录的修改标记(按时间); keyWords 不为空时只取内容含有它的.
+        /// </summary>
         public DataSet GetUpdateMark(string bizEntityID, string keyValue, string keyWords)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Query("SELECT UserName, MarkDate, Remark FROM Base_UpdateMark WHERE BizEntityID=@p0 AND KeyValue=@p1" + (string.IsNullOrEmpty(keyWords) ? "" : " AND Remark LIKE @p2") + " ORDER BY MarkDate", bizEntityID, keyValue, "%" + keyWords + "%");
         }
+        /// <summary>
+        /// XML 文件(DataSet 格式, 元素名为列的名称或编码)中的记录插入业务数据的表.
+        /// </summary>
         public bool XMLToSQL(string fileName, BizData bd)
         {
-            throw new NotImplementedException();
+            ArrayList sqls = new ArrayList(), ps = new ArrayList();
+            foreach (IList<DataColumn> list in XmlRows(fileName, bd))
+                Write(bd.DataEntityID, list, null, NewKey(bd.DataEntityID, list, null), false, null, sqls, ps);
+            return Commit(sqls, ps, null, null);
         }
+        IEnumerable<IList<DataColumn>> XmlRows(string fileName, BizData bd)
+        {
+            DataSet ds = new DataSet();
+            ds.ReadXml(fileName);
+            foreach (System.Data.DataRow r in ds.Tables[0].Rows)
+            {
+                IList<DataColumn> list = dcm.GetAll(bd.DataEntityID);
+                foreach (DataColumn dc in list)
+                    dc.Value = r.Table.Columns.Contains(dc.Name) ? r[dc.Name] : r.Table.Columns.Contains(dc.Code) ? r[dc.Code] : null;
+                yield return list;
+            }
+        }
+        /// <summary>
+        /// XML 文件中是否有记录(按ID)已在表中.
+        /// </summary>
         public bool XMLRecordExist(string fileName, BizData bd)
         {
-            throw new NotImplementedException();
+            return XmlRows(fileName, bd).Any(l => l.Any(c => c.Code == "ID" && c.Value != null && GetColumnValueByCode(Code(bd.DataEntityID), "ID", "ID", c.Value.ToString()) != null));
         }
     }
 }

@@ -316,6 +316,29 @@ CREATE TABLE Base_BizRule (
     OrderNo int NOT NULL DEFAULT 0
 )
 GO
+CREATE TABLE Base_Attach (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    KeyValue nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL DEFAULT '',
+    AttachName nvarchar(200) NULL,
+    FileName nvarchar(200) NULL,
+    AttachType nvarchar(20) NULL,
+    Locked bit NOT NULL DEFAULT 0,
+    AccessPath nvarchar(500) NULL,
+    Content image NULL,
+    CreateBy nvarchar(50) NULL,
+    CreateOn datetime NULL
+)
+GO
+CREATE TABLE Base_Focus (
+    BizEntityID nvarchar(50) NOT NULL,
+    KeyValue nvarchar(50) NOT NULL,
+    UserName nvarchar(50) NOT NULL,
+    FocusOn datetime NULL,
+    PRIMARY KEY (BizEntityID, KeyValue, UserName)
+)
+GO
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
 

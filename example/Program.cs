@@ -52,6 +52,8 @@ namespace Pelleren.Example
             Context.UserID = admin.ID; Context.UserName = admin.Name; Login.InitContext(); Console.WriteLine("登录 " + Context.UserName + " 角色: " + string.Join(", ", Context.RoleList.ConvertAll(r => r.RoleName)));
 
             // ==== 附件 ====
+            string attach = AppDomain.CurrentDomain.BaseDirectory + name + ".txt"; System.IO.File.WriteAllText(attach, "示例附件"); bi.SetContext(Context.Current); bi.InsertAttach(be.ID, recID, "说明", name + ".txt", attach, AttachType.File, false, "");
+            foreach (System.Data.DataRow r in bi.GetAllAttach(be.ID, recID).Rows) Console.WriteLine("附件 " + r["AttachName"] + " " + r["FileName"] + " " + r["CreateBy"]);
 
             // ==== 业务查询 ====
 
