@@ -38,7 +38,7 @@ namespace Pelleren.Example
 
             // ==== 业务实体 ====
             BizEntity be = new BizEntity { Name = "客户管理", EntityClass = EntityClasses.BusinessEntity }; new BizEntityManager().Insert(be, ""); BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = deID, Name = "客户", IsPrimary = true });
-            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
+            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : ""));
 
             // ==== 读取记录 ====
             BizInstance bi = new BizInstance(); foreach (System.Data.DataRow r in bi.GetDataByCondition("000002", "[角色].[角色编号] like '0%'", "[角色].[角色编号]").Tables[0].Rows) Console.WriteLine("角色 " + r["角色编号"] + " " + r["角色名称"]);
@@ -68,10 +68,14 @@ namespace Pelleren.Example
             Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
+            new WorkflowActionManager().Insert(new WorkflowAction { WorkflowID = new WorkflowManager().Insert(new Workflow { Name = "审批", BizEntityID = "000002" }, ""), Name = "审批", Users = Context.UserID });
+            WorkflowInstanceManager wim = new WorkflowInstanceManager(); wim.SetContext(Context.Current); wim.CommitRow("000002", "R1", ""); Console.WriteLine("工作流: " + wim.GetWorkflowResult("000002", "R1"));
 
             // ==== 业务流 ====
 
             // ==== 公文流 ====
+            string of = new OfficeflowManager().Insert(new Officeflow { Title = "公文" }); new OfficeflowActionManager().Insert(new OfficeflowAction { OfficeflowID = of, Name = "审核", Users = Context.UserID });
+            new OfficeflowInstanceManager().Commit(of); Console.WriteLine("公文: " + new OfficeflowInstanceManager().GetOfficeflowInstance(of).State);
         }
     }
 }
