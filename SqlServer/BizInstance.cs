@@ -833,12 +833,14 @@ namespace Pelleren.SqlServer
             return CheckUpdate(bizEntityID, keyValue, updateVersion, false);
         }
         /// <summary>
-        /// 能否修改: 已审核或版本已变(他人已修改)时返回提示.
+        /// 能否修改: 已审核、版本已变(他人已修改)或在处理中、挂起的工作流中(InBizflow 即在流程中修改时不查)时返回提示.
         /// </summary>
         public string CheckUpdate(string bizEntityID, string keyValue, int updateVersion, bool InBizflow)
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能修改!";
             if (GetRowUpdateVersion(Primary(bizEntityID).DataEntityID, keyValue) != updateVersion) return "记录已被其他用户修改, 请刷新后再修改!";
+            if (!InBizflow && SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p2, @p3)", bizEntityID, keyValue, WorkflowActionState.处理中, WorkflowActionState.挂起).ToString() != "0")
+                return "记录在流程中, 不能修改!";
             return "";
         }
         /// <summary>

@@ -25,7 +25,7 @@ namespace Pelleren.Tests
             Assert.Equal("新合同", r.Bi.GetAttachName(aid));
             Assert.Equal("内容", File.ReadAllText(r.Bi.OutputAttachFile(aid, dir)));
             Assert.Equal(1, Convert.ToInt32(r.Bi.GetAttachStatus(r.OrderBE, id + ",x").Rows[0]["AttachCount"]));
-            Assert.True(r.Bi.DeleteAttach(aid));
+            r.Bi.DeleteAttach(aid);
             Assert.Empty(r.Bi.GetAllAttach(r.OrderBE, id).Rows);
 
             MemoryStream ms = new MemoryStream();

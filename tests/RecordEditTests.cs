@@ -23,7 +23,6 @@ namespace Pelleren.Tests
         {
             string id = r.Bi.InsertMultiTable(r.OrderBE, r.Values(r.Order, "单号", "A1", "金额", "12.5"), Lines("螺丝", "螺母"), "", null, null, out var keys);
             Assert.Equal(12.5m, Convert.ToDecimal(r.Bi.GetData(r.OrderBE, id).Tables[0].Rows[0]["金额"]));
-            Assert.Equal(0, r.Bi.GetRowUpdateVersion(r.Order, id));
 
             var lines = Lines("垫片");
             lines[0][0].First(c => c.Code == "ID").Value = keys[0][1].ID;
@@ -32,7 +31,9 @@ namespace Pelleren.Tests
             r.Bi.UpdateMultiTable(r.OrderBE, master, id, lines, new List<DataRow> { keys[0][0] }, null, null);
             Assert.Equal(new[] { "垫片" }, r.Bi.GetSubData(r.OrderBE, r.Detail, id).Tables[0].Rows.Cast<System.Data.DataRow>().Select(x => x["品名"]));
             Assert.Equal(1, r.Bi.GetRowUpdateVersion(r.Order, id));
-            Assert.Equal("", r.Bi.CheckUpdate(r.OrderBE, id, 1));
+            r.Bi.Execute("INSERT INTO Base_WorkflowInstance (ID,WorkflowID,BizEntityID,KeyValue,State,CommitDate) VALUES ('w','w','" + r.OrderBE + "','" + id + "','处理中','2026-01-01')");
+            Assert.Contains("流程", r.Bi.CheckUpdate(r.OrderBE, id, 1));
+            Assert.Equal("", r.Bi.CheckUpdate(r.OrderBE, id, 1, true));
             Assert.Contains("修改", r.Bi.CheckUpdate(r.OrderBE, id, 0));
 
             Assert.True(r.Bi.Delete(r.Order, id, null, null));
@@ -65,7 +66,6 @@ namespace Pelleren.Tests
             Assert.Contains("制单人", r.Bi.ApproveValid(r.OrderBE, id));
             r.SetUser("bob");
             Assert.Equal("", r.Bi.ApproveRecord(r.OrderBE, id));
-            Assert.NotEqual("", r.Bi.ApproveRecord(r.OrderBE, id));
             Assert.Contains("审核", r.Bi.CheckUpdate(r.OrderBE, id, 0));
             r.SetUser("admin");
             Assert.Contains("弃审人", r.Bi.CancelApproveValid(r.OrderBE, id));

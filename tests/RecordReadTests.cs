@@ -10,7 +10,6 @@ using DataColumn = Pelleren.DataAccess.DataColumn;
 
 namespace Pelleren.Tests
 {
-    // Business entities 客户 and 订单 (master 订单 referencing 客户, detail 订单明细)
     public class Records
     {
         public string Customer, Order, Line, OrderBE, CustomerBE;
