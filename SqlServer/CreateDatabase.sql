@@ -300,6 +300,44 @@ INSERT INTO Base_RoleSysRight (RoleID, SysFunctionID, AllowRead, AllowWrite) SEL
 GO
 
 -- ==== 记录: 附件、关注、修改标记、单据编号 (BizInstance) ====
+-- 单据编号的流水号, Name 为 列ID|前缀|期间
+CREATE TABLE Base_DocSerial (
+    Name nvarchar(300) NOT NULL PRIMARY KEY,
+    Serial int NOT NULL
+)
+GO
+-- 业务规则: Expression 为用逻辑名 [实体名].[列名] 写的条件, 不成立时提示 Message
+CREATE TABLE Base_BizRule (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizDataID nvarchar(50) NOT NULL,
+    Expression nvarchar(2000) NOT NULL,
+    Message nvarchar(500) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_Attach (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    KeyValue nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL DEFAULT '',
+    AttachName nvarchar(200) NULL,
+    FileName nvarchar(200) NULL,
+    AttachType nvarchar(20) NULL,
+    Locked bit NOT NULL DEFAULT 0,
+    AccessPath nvarchar(500) NULL,
+    Content image NULL,
+    CreateBy nvarchar(50) NULL,
+    CreateOn datetime NULL
+)
+GO
+CREATE TABLE Base_Focus (
+    BizEntityID nvarchar(50) NOT NULL,
+    KeyValue nvarchar(50) NOT NULL,
+    UserName nvarchar(50) NOT NULL,
+    FocusOn datetime NULL,
+    PRIMARY KEY (BizEntityID, KeyValue, UserName)
+)
+GO
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
 
