@@ -71,5 +71,14 @@ namespace Pelleren.Tests
             Assert.True(um.GetMessage(m.ID).IsRead);
             Assert.False(um.GetUserMessageSet("u1", MessageCode.Message).BySMS);
         }
+
+        [Fact]
+        public void ReceivedSmsIsStoredInItsDataEntity()
+        {
+            new MessageSendManager().InsertSMSReceive("S9", "13900000009", "2026-12-01 08:30:00", "收到");
+            System.Data.DataRow row = new BizInstance().Query("SELECT SMSNumber, Mobile, ReceiveDate, Content FROM Base_SMSReceive").Tables[0].Rows[0];
+            Assert.Equal("S9 13900000009 收到", row["SMSNumber"] + " " + row["Mobile"] + " " + row["Content"]);
+            Assert.Equal(new DateTime(2026, 12, 1, 8, 30, 0), Convert.ToDateTime(row["ReceiveDate"]));
+        }
     }
 }

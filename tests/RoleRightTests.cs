@@ -72,5 +72,12 @@ namespace Pelleren.Tests
             Assert.Empty(rrm.GetUserRoleFromAccredit(other.ID));
             Assert.Empty(rrm.GetAllUserAccredit(user.ID));
         }
+
+        [Fact]
+        public void AllRolesAreReadFromTheRolesBusinessEntity()
+        {
+            IList<Role> roles = rrm.GetAllRole();
+            Assert.Equal(new[] { "001 系统管理员", "002 销售" }, roles.Select(r => r.RoleNo + " " + r.RoleName).OrderBy(x => x));
+        }
     }
 }
