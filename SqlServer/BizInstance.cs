@@ -839,7 +839,8 @@ namespace Pelleren.SqlServer
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能修改!";
             if (GetRowUpdateVersion(Primary(bizEntityID).DataEntityID, keyValue) != updateVersion) return "记录已被其他用户修改, 请刷新后再修改!";
-            if (!InBizflow && SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p2, @p3)", bizEntityID, keyValue, WorkflowActionState.处理中, WorkflowActionState.挂起).ToString() != "0")
+            if (!InBizflow && SqlCommon.ExecuteScalar("SELECT (SELECT COUNT(*) FROM Base_WorkflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p2, @p3)) + (SELECT COUNT(*) FROM Base_BizflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p4, @p5))",
+                bizEntityID, keyValue, WorkflowActionState.处理中, WorkflowActionState.挂起, BizflowState.Processing, BizflowState.Suspended).ToString() != "0")
                 return "记录在流程中, 不能修改!";
             return "";
         }

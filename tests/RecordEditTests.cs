@@ -35,6 +35,10 @@ namespace Pelleren.Tests
             Assert.Contains("流程", r.Bi.CheckUpdate(r.OrderBE, id, 1));
             Assert.Equal("", r.Bi.CheckUpdate(r.OrderBE, id, 1, true));
             Assert.Contains("修改", r.Bi.CheckUpdate(r.OrderBE, id, 0));
+            r.Bi.Execute("UPDATE Base_WorkflowInstance SET State='同意'");
+            Assert.Equal("", r.Bi.CheckUpdate(r.OrderBE, id, 1));
+            r.Bi.Execute("INSERT INTO Base_BizflowInstance (ID,BizEntityID,KeyValue,State) VALUES ('b','" + r.OrderBE + "','" + id + "','Suspended')");
+            Assert.Contains("流程", r.Bi.CheckUpdate(r.OrderBE, id, 1));
 
             Assert.True(r.Bi.Delete(r.Order, id, null, null));
             Assert.Empty(r.Bi.GetSubData(r.OrderBE, r.Detail, id).Tables[0].Rows);
