@@ -7,8 +7,8 @@ using Pelleren.DataAccess;
 namespace Pelleren.SqlServer
 {
     /// <summary>
-    /// 提醒(Base_Alert): 业务实体上的条件(主表的物理列名), UserID 为空的对所有用户有效.
-    /// 提醒以主表中满足条件的记录数提示当前用户.
+    /// 提醒(Base_Alert): 业务实体上的条件(逻辑名), UserID 为空的对所有用户有效.
+    /// 提醒以当前用户可见的满足条件的记录数提示当前用户.
     /// </summary>
     public class AlertManager : IAlertManager
     {
@@ -27,7 +27,7 @@ namespace Pelleren.SqlServer
             List<AlertInfo> list = new List<AlertInfo>();
             foreach (AlertInfo a in SqlCommon.GetList<AlertInfo>("SELECT * FROM Base_Alert WHERE COALESCE(UserID,'')='' OR UserID=@p0 ORDER BY OrderNo, Name", context.UserID))
             {
-                a.Count = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + From(a)));
+                a.Count = Records(a).Rows.Count;
                 if (a.Count > 0) list.Add(a);
             }
             return list;
@@ -63,7 +63,7 @@ namespace Pelleren.SqlServer
         public DataTable Get(string name)
         {
             AlertInfo a = SqlCommon.GetOne<AlertInfo>("SELECT * FROM Base_Alert WHERE Name=@p0 AND (COALESCE(UserID,'')='' OR UserID=@p1)", name, context.UserID);
-            return a == null ? new DataTable() : SqlCommon.GetTable("SELECT * FROM " + From(a));
+            return a == null ? new DataTable() : Records(a);
         }
 
         public string GetAlertCondition(string id)
@@ -72,12 +72,13 @@ namespace Pelleren.SqlServer
         }
 
         /// <summary>
-        /// 提醒的业务实体的主表, 带提醒的条件.
+        /// 当前用户可见的满足提醒条件的业务实体记录.
         /// </summary>
-        private static string From(AlertInfo a)
+        private DataTable Records(AlertInfo a)
         {
-            object table = SqlCommon.ExecuteScalar("SELECT d.Code FROM Base_BizData b JOIN Base_DataEntity d ON d.ID=b.DataEntityID WHERE b.BizEntityID=@p0 AND b.IsPrimary=1", a.BizEntityID);
-            return "[" + table + "]" + (string.IsNullOrEmpty(a.Condition) ? "" : " WHERE " + a.Condition);
+            BizInstance bi = new BizInstance();
+            bi.SetContext(context);
+            return bi.GetDataByCondition(a.BizEntityID, a.Condition ?? "", "").Tables[0];
         }
     }
 }

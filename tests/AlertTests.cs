@@ -17,8 +17,8 @@ namespace Pelleren.Tests
         {
             DatabaseManager db = new DatabaseManager();
             db.Execute("INSERT INTO Base_Role (ID, RoleName, RoleNo) VALUES ('1', '销售', 'R1'), ('2', '采购', 'R2'), ('3', '财务', 'F1')");
-            db.Execute("INSERT INTO Base_Alert (ID, Name, BizEntityID, Condition, UserID) VALUES ('a1', 'R角色', '000002', 'RoleNo LIKE ''R%''', ''), "
-                + "('a2', 'X角色', '000002', 'RoleNo LIKE ''X%''', 'u1'), ('a3', '他人', '000002', '', 'u2')");
+            db.Execute("INSERT INTO Base_Alert (ID, Name, BizEntityID, Condition, UserID) VALUES ('a1', 'R角色', '000002', '[角色].[角色编号] LIKE ''R%''', ''), "
+                + "('a2', 'X角色', '000002', '[角色].[角色编号] LIKE ''X%''', 'u1'), ('a3', '他人', '000002', '', 'u2')");
             db.Execute("INSERT INTO Base_Announce (ID, Title, PublishDate) VALUES ('n1', '放假', '2026-01-01')");
             AlertManager am = new AlertManager();
             am.SetContext(new CurrentContext { UserID = "u1" });
@@ -34,7 +34,7 @@ namespace Pelleren.Tests
             Assert.Equal(1, announces);
             Assert.Equal(2, am.Get("R角色").Rows.Count);
             Assert.Equal(0, am.Get("他人").Rows.Count);
-            Assert.Equal("RoleNo LIKE 'R%'", am.GetAlertCondition("a1"));
+            Assert.Equal("[角色].[角色编号] LIKE 'R%'", am.GetAlertCondition("a1"));
         }
     }
 }
