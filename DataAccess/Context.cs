@@ -11,7 +11,7 @@ namespace Pelleren.DataAccess
         public static CurrentContext Current = new CurrentContext();
 
         /// <summary>
-        /// 数据层按键缓存的元数据(如业务实体的SQL), 登录或定义改变后清除.
+        /// 数据层按键缓存的元数据(如表的列名), 登录、换库或定义改变后清除.
         /// </summary>
         public static readonly Dictionary<string, object> Cache = new Dictionary<string, object>();
 

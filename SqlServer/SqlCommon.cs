@@ -123,6 +123,7 @@ namespace Pelleren.SqlServer
                 transaction = null;
                 if (connection != null) connection.Dispose();
                 connection = null;
+                Context.ClearCache();
             }
         }
 
@@ -292,29 +293,28 @@ namespace Pelleren.SqlServer
             return Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
         }
 
-        private static readonly Dictionary<string, List<string>> tableColumns = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
-
         /// <summary>
-        /// 表的列名(缓存).
+        /// 表的列名, 缓存于 Context.Cache (登录、换库或改变表结构后清除).
         /// </summary>
         public static List<string> GetTableColumns(string table)
         {
-            lock (tableColumns)
+            string key = "columns:" + table.ToLowerInvariant();
+            lock (Context.Cache)
             {
-                List<string> cols;
-                if (!tableColumns.TryGetValue(table, out cols))
+                object cols;
+                if (!Context.Cache.TryGetValue(key, out cols))
                 {
-                    cols = new List<string>();
-                    foreach (System.Data.DataColumn c in GetTable("SELECT * FROM [" + table + "] WHERE 1=0").Columns) cols.Add(c.ColumnName);
-                    tableColumns[table] = cols;
+                    List<string> list = new List<string>();
+                    foreach (System.Data.DataColumn c in GetTable("SELECT * FROM [" + table + "] WHERE 1=0").Columns) list.Add(c.ColumnName);
+                    Context.Cache[key] = cols = list;
                 }
-                return cols;
+                return (List<string>)cols;
             }
         }
 
         public static void ClearTableColumns()
         {
-            lock (tableColumns) tableColumns.Clear();
+            Context.ClearCache();
         }
 
         /// <summary>
