@@ -1,140 +1,269 @@
-// AUTO-STUB
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
+using System.Globalization;
 using Pelleren.DataAccess;
 using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
+using DataRow = System.Data.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 业务查询: 查询列、数据关系、列关系、参数, 以及按其定义执行查询.
+    /// 条件使用逻辑名 [数据实体名称].[列名称], 执行时换为物理编码.
+    /// </summary>
     public class BizQueryManager : IBizQueryManager
     {
-        public string InsertBizQueryColumn(BizQueryColumn bizQueryColumn)
-        {
-            throw new NotImplementedException();
-        }
+        private CurrentContext Context = new CurrentContext();
+        private static readonly string[] paraClasses = { "=", "<>", ">", ">=", "<", "<=", "like" };
+
         public void SetContext(CurrentContext Context)
         {
-            throw new NotImplementedException();
+            this.Context = Context;
         }
+
+        private static bool Has(string sql, params object[] paras)
+        {
+            return Convert.ToInt32(SqlCommon.ExecuteScalar(sql, paras)) > 0;
+        }
+
+        private static int Delete(string table, string column, string value)
+        {
+            return SqlCommon.Execute("DELETE FROM " + table + " WHERE " + column + "=@p0", value);
+        }
+
+        public string InsertBizQueryColumn(BizQueryColumn bizQueryColumn)
+        {
+            bizQueryColumn.ID = bizQueryColumn.ID ?? SqlCommon.NewID();
+            SqlCommon.Insert("Base_BizQueryColumn", bizQueryColumn);
+            return bizQueryColumn.ID;
+        }
+
         public bool UpdateBizQueryColumn(BizQueryColumn bizQueryColumn)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Update("Base_BizQueryColumn", bizQueryColumn, "ID");
         }
+
         public IList<BizQueryColumn> GetAllBizQueryColumn(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
         }
+
         public BizQueryColumn GetBizQueryColumn(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE ID=@p0", id);
         }
+
         public bool DeleteBizQueryColumn(string id)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryColumn", "ID", id) > 0;
         }
+
         public bool DeleteAllBizQueryColumn(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryColumn", "BizEntityID", bizEntityID) >= 0;
         }
+
+        /// <summary>
+        /// 参数类别(比较符), 该列未定义为参数时为空串.
+        /// </summary>
         public string GetParaClass(string bizEntityID, string dataColumnID)
         {
-            throw new NotImplementedException();
+            return (string)SqlCommon.ExecuteScalar("SELECT ParaClass FROM Base_BizQueryPara WHERE BizEntityID=@p0 AND DataColumnID=@p1", bizEntityID, dataColumnID) ?? "";
         }
+
+        /// <summary>
+        /// 把条件中查询所用数据实体的 [实体名称].[列名称] 换为 [表编码].[列编码].
+        /// </summary>
         public string GetColumnCodesByNames(string bizEntityID, string condition)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrEmpty(condition)) return condition;
+            DataTable dt = SqlCommon.GetTable("SELECT e.Name AS EN, e.Code AS EC, c.Name AS CN, c.Code AS CC FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID WHERE e.ID IN (SELECT FromDataEntityID FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 UNION SELECT ToDataEntityID FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 UNION SELECT d.DataEntityID FROM Base_BizQueryColumn q JOIN Base_DataColumn d ON d.ID=q.DataColumnID WHERE q.BizEntityID=@p0)", bizEntityID);
+            foreach (DataRow dr in dt.Rows)
+                condition = condition.Replace("[" + dr["EN"] + "].[" + dr["CN"] + "]", "[" + dr["EC"] + "].[" + dr["CC"] + "]");
+            return condition;
         }
+
         public bool hasDefineBizColumn(string bizColumnID)
         {
-            throw new NotImplementedException();
+            return Has("SELECT COUNT(*) FROM Base_BizQueryColumn WHERE DataColumnID=@p0", bizColumnID);
         }
+
         public string InsertDataRelation(BizQueryDataRelation bizQueryDataRelation)
         {
-            throw new NotImplementedException();
+            bizQueryDataRelation.ID = bizQueryDataRelation.ID ?? SqlCommon.NewID();
+            SqlCommon.Insert("Base_BizQueryDataRelation", bizQueryDataRelation);
+            return bizQueryDataRelation.ID;
         }
+
         public string UpdateDataRelation(BizQueryDataRelation bizQueryDataRelation)
         {
-            throw new NotImplementedException();
+            return SqlCommon.Update("Base_BizQueryDataRelation", bizQueryDataRelation, "ID") ? bizQueryDataRelation.ID : "";
         }
+
+        /// <summary>
+        /// 每个数据实体在查询中只能被关联一次, 且不能关联自身. 通过时返回空串.
+        /// </summary>
         public string CheckDataRelation(BizQueryDataRelation bizQueryDataRelation)
         {
-            throw new NotImplementedException();
+            if (bizQueryDataRelation.FromDataEntityID == bizQueryDataRelation.ToDataEntityID) return "数据实体不能与自身关联";
+            if (Has("SELECT COUNT(*) FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 AND ToDataEntityID=@p1 AND ID<>@p2", bizQueryDataRelation.BizEntityID, bizQueryDataRelation.ToDataEntityID, bizQueryDataRelation.ID ?? ""))
+                return "该数据实体已建立关联";
+            return "";
         }
+
         public IList<BizQueryDataRelation> GetAllBizQueryDataRelation(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
         }
+
         public BizQueryDataRelation GetBizQueryDataRelation(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE ID=@p0", id);
         }
+
         public bool DeleteAllBizDataRelation(string bizEntityID)
         {
-            throw new NotImplementedException();
+            DeleteAllBizColumnRelation(bizEntityID);
+            return Delete("Base_BizQueryDataRelation", "BizEntityID", bizEntityID) >= 0;
         }
+
         public bool DeleteBizDataRelation(string id)
         {
-            throw new NotImplementedException();
+            Delete("Base_BizQueryColumnRelation", "BizQueryDataRelationID", id);
+            return Delete("Base_BizQueryDataRelation", "ID", id) > 0;
         }
+
         public string InsertColumnRelation(BizQueryColumnRelation bizQueryColumnRelation)
         {
-            throw new NotImplementedException();
+            bizQueryColumnRelation.ID = bizQueryColumnRelation.ID ?? SqlCommon.NewID();
+            SqlCommon.Insert("Base_BizQueryColumnRelation", bizQueryColumnRelation);
+            return bizQueryColumnRelation.ID;
         }
+
         public string CheckColumnRelation(BizQueryColumnRelation bizQueryColumnRelation)
         {
-            throw new NotImplementedException();
+            return Has("SELECT COUNT(*) FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0 AND FromColumnID=@p1 AND ToColumnID=@p2", bizQueryColumnRelation.BizQueryDataRelationID, bizQueryColumnRelation.FromColumnID, bizQueryColumnRelation.ToColumnID) ? "该列关联已存在" : "";
         }
+
         public IList<BizQueryColumnRelation> GetAllBizQueryColumnRelation(string bizQueryDataRelationID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizQueryColumnRelation>("SELECT * FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0", bizQueryDataRelationID);
         }
+
         public bool DeleteBizColumnRelation(string id)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryColumnRelation", "ID", id) > 0;
         }
+
         public bool DeleteAllBizColumnRelation(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryColumnRelation", "BizEntityID", bizEntityID) >= 0;
         }
+
         public string InsertPara(BizQueryPara bizQueryPara)
         {
-            throw new NotImplementedException();
+            bizQueryPara.ID = bizQueryPara.ID ?? SqlCommon.NewID();
+            bizQueryPara.ParaClass = bizQueryPara.ParaClass ?? "=";
+            SqlCommon.Insert("Base_BizQueryPara", bizQueryPara);
+            return bizQueryPara.ID;
         }
+
         public string CheckPara(BizQueryPara bizQueryPara)
         {
-            throw new NotImplementedException();
+            if (bizQueryPara.ParaClass != null && Array.IndexOf(paraClasses, bizQueryPara.ParaClass) < 0) return "参数类别无效: " + bizQueryPara.ParaClass;
+            if (Has("SELECT COUNT(*) FROM Base_BizQueryPara WHERE BizEntityID=@p0 AND DataColumnID=@p1 AND ID<>@p2", bizQueryPara.BizEntityID, bizQueryPara.DataColumnID, bizQueryPara.ID ?? ""))
+                return "该列已定义为参数";
+            return "";
         }
+
         public IList<BizQueryPara> GetAllPara(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetList<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
         }
+
         public BizQueryPara GetPara(string id)
         {
-            throw new NotImplementedException();
+            return SqlCommon.GetOne<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE ID=@p0", id);
         }
+
         public bool DeletePara(string id)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryPara", "ID", id) > 0;
         }
+
         public bool DeleteAllPara(string bizEntityID)
         {
-            throw new NotImplementedException();
+            return Delete("Base_BizQueryPara", "BizEntityID", bizEntityID) >= 0;
         }
-        public System.Data.DataSet GetQueryData(string bizEntityID, string condition, IList<DataColumn> dataColumns)
+
+        /// <summary>
+        /// 执行查询: 查询列(有汇总方式者汇总, 其余分组)取自按关系连接的数据实体,
+        /// 条件为参数值(dataColumns)生成的条件与 condition (如钻取条件).
+        /// </summary>
+        public DataSet GetQueryData(string bizEntityID, string condition, IList<DataColumn> dataColumns)
         {
-            throw new NotImplementedException();
+            List<string> select = new List<string>(), group = new List<string>();
+            string from = null;
+            bool aggregate = false;
+            foreach (DataRow dr in SqlCommon.GetTable("SELECT q.Name, q.Aggregate, c.Name AS CN, c.Code AS CC, e.Code AS EC FROM Base_BizQueryColumn q JOIN Base_DataColumn c ON c.ID=q.DataColumnID JOIN Base_DataEntity e ON e.ID=c.DataEntityID WHERE q.BizEntityID=@p0 ORDER BY q.OrderNo", bizEntityID).Rows)
+            {
+                string col = "[" + dr["EC"] + "].[" + dr["CC"] + "]", agg = dr["Aggregate"].ToString();
+                from = from ?? "[" + dr["EC"] + "]";
+                if (agg == "") group.Add(col); else aggregate = true;
+                select.Add((agg == "" ? col : agg + "(" + col + ")") + " AS [" + (dr["Name"] is string ? dr["Name"] : dr["CN"]) + "]");
+            }
+            if (from == null) return new DataSet();
+            DataTable rels = SqlCommon.GetTable("SELECT r.ID, r.JoinType, f.Code AS FC, t.Code AS TC FROM Base_BizQueryDataRelation r JOIN Base_DataEntity f ON f.ID=r.FromDataEntityID JOIN Base_DataEntity t ON t.ID=r.ToDataEntityID WHERE r.BizEntityID=@p0 ORDER BY r.OrderNo", bizEntityID);
+            if (rels.Rows.Count > 0) from = "[" + rels.Rows[0]["FC"] + "]";
+            foreach (DataRow r in rels.Rows)
+            {
+                List<string> on = new List<string>();
+                foreach (DataRow c in SqlCommon.GetTable("SELECT f.Code AS F, t.Code AS T FROM Base_BizQueryColumnRelation x JOIN Base_DataColumn f ON f.ID=x.FromColumnID JOIN Base_DataColumn t ON t.ID=x.ToColumnID WHERE x.BizQueryDataRelationID=@p0", r["ID"]).Rows)
+                    on.Add("[" + r["FC"] + "].[" + c["F"] + "]=[" + r["TC"] + "].[" + c["T"] + "]");
+                from += " " + (r["JoinType"] is string ? r["JoinType"] : "INNER") + " JOIN [" + r["TC"] + "] ON " + (on.Count > 0 ? string.Join(" AND ", on.ToArray()) : "1=1");
+            }
+            string where = GetColumnCodesByNames(bizEntityID, And(GetCondition(bizEntityID, dataColumns), condition));
+            string sql = "SELECT " + string.Join(",", select.ToArray()) + " FROM " + from + (where == "" ? "" : " WHERE " + where);
+            if (aggregate && group.Count > 0) sql += " GROUP BY " + string.Join(",", group.ToArray()) + " ORDER BY " + string.Join(",", group.ToArray());
+            return SqlCommon.Query(sql);
         }
+
+        private static string And(string a, string b)
+        {
+            if (string.IsNullOrEmpty(a)) return b ?? "";
+            return string.IsNullOrEmpty(b) ? a : "(" + a + ") AND (" + b + ")";
+        }
+
+        private static string Compare(string entity, string column, string op, object value)
+        {
+            string v = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") : Convert.ToString(value, CultureInfo.InvariantCulture);
+            return "[" + entity + "].[" + column + "] " + op + " '" + (op == "like" ? "%" + v + "%" : v).Replace("'", "''") + "'";
+        }
+
+        /// <summary>
+        /// 由参数值生成查询条件: dataColumns 中与参数同ID且有值的列, 按参数类别比较.
+        /// </summary>
         public string GetCondition(string bizEntityID, IList<DataColumn> dataColumns)
         {
-            throw new NotImplementedException();
+            string condition = "";
+            if (dataColumns == null) return condition;
+            foreach (DataRow dr in SqlCommon.GetTable("SELECT p.DataColumnID, p.ParaClass, c.Name AS CN, e.Name AS EN FROM Base_BizQueryPara p JOIN Base_DataColumn c ON c.ID=p.DataColumnID JOIN Base_DataEntity e ON e.ID=c.DataEntityID WHERE p.BizEntityID=@p0 ORDER BY p.OrderNo", bizEntityID).Rows)
+                foreach (DataColumn dc in dataColumns)
+                    if (dc.ID == dr["DataColumnID"].ToString() && dc.Value != null && dc.Value.ToString() != "")
+                        condition = And(condition, Compare(dr["EN"].ToString(), dr["CN"].ToString(), dr["ParaClass"].ToString(), dc.Value));
+            return condition;
         }
+
+        /// <summary>
+        /// 钻取条件: 在原条件上加所点击行的各分组值, 即 [dataEntityName].[列名称] = 值.
+        /// </summary>
         public string GetDrillCondition(string bizEntityID, string dataEntityName, string condition, IList<DataColumn> dataColumns)
         {
-            throw new NotImplementedException();
+            foreach (DataColumn dc in dataColumns)
+                if (dc.Value != null && dc.Value != DBNull.Value)
+                    condition = And(condition, Compare(dataEntityName, dc.Name, "=", dc.Value));
+            return condition;
         }
     }
 }

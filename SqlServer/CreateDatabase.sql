@@ -245,6 +245,57 @@ GO
 -- ==== 记录: 附件、关注、修改标记、单据编号 (BizInstance) ====
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
+CREATE TABLE Base_BizQueryColumn (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    Aggregate nvarchar(20) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizQueryDataRelation (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    FromDataEntityID nvarchar(50) NOT NULL,
+    ToDataEntityID nvarchar(50) NOT NULL,
+    JoinType nvarchar(20) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizQueryColumnRelation (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    BizQueryDataRelationID nvarchar(50) NOT NULL,
+    FromColumnID nvarchar(50) NOT NULL,
+    ToColumnID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_BizQueryPara (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    ParaClass nvarchar(20) NOT NULL DEFAULT '=',
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_QuerySolution (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    IsPublic bit NOT NULL DEFAULT 0,
+    Condition nvarchar(4000) NULL
+)
+GO
+CREATE TABLE Base_QuerySolutionDefault (
+    BizEntityID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NOT NULL,
+    QuerySolutionID nvarchar(50) NOT NULL,
+    PRIMARY KEY (BizEntityID, UserID)
+)
+GO
 
 -- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
 

@@ -45,6 +45,8 @@ namespace Pelleren.Example
             // ==== 附件 ====
 
             // ==== 业务查询 ====
+            BizQueryManager bq = new BizQueryManager(); foreach (DataColumn dc in dcm.GetAll(deID)) if (!dc.SysColumn) bq.InsertBizQueryColumn(new BizQueryColumn { BizEntityID = "客户查询", DataColumnID = dc.ID, Aggregate = dc.Code == "Phone" ? "COUNT" : "" });
+            System.Data.DataTable qt = bq.GetQueryData("客户查询", "", null).Tables[0]; Console.WriteLine("查询 " + qt.Rows.Count + " 行"); foreach (System.Data.DataRow r in qt.Rows) Console.WriteLine("  " + string.Join(", ", r.ItemArray));
 
             // ==== 触发器 ====
 
