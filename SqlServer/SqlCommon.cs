@@ -387,7 +387,30 @@ namespace Pelleren.SqlServer
         /// </summary>
         public static string GetPinyin(string s)
         {
-            return s;
+            int[] starts = { 0xB0A1, 0xB0C5, 0xB2C1, 0xB4EE, 0xB6EA, 0xB7A2, 0xB8C1, 0xB9FE, 0xBBF7, 0xBFA6, 0xC0AC, 0xC2E8, 0xC4C3, 0xC5B6, 0xC5BE, 0xC6DA, 0xC8BB, 0xC8F6, 0xCBFA, 0xCDDA, 0xCEF4, 0xD1B9, 0xD4D1, 0xD7FA };
+            Encoding gb = Encoding.GetEncoding("GB2312");
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in s ?? "")
+            {
+                byte[] b = gb.GetBytes(c.ToString());
+                int i = b.Length == 2 ? Array.FindLastIndex(starts, x => b[0] * 256 + b[1] >= x) : -1;
+                sb.Append(i >= 0 && i < 23 ? "ABCDEFGHJKLMNOPQRSTWXYZ"[i] : c);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 分页: from 为表或带别名的子查询, 返回第 currentPage 页(从1起); totalRecord 为全部记录数,
+        /// realRecord 为满足 condition 的记录数. orderby 为空时按 defaultOrder 排序. paras 为 from 中的参数 @p0 ...
+        /// </summary>
+        public static DataSet GetPage(string from, string condition, string orderby, string defaultOrder, int pageSize, int currentPage, out int totalRecord, out int realRecord, params object[] paras)
+        {
+            string where = string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition;
+            totalRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from, paras));
+            realRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from + where, paras));
+            List<object> ps = new List<object>(paras) { (currentPage - 1) * pageSize, currentPage * pageSize };
+            return Query("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? defaultOrder : orderby) + ") AS RowNo FROM " + from + where
+                + ") p WHERE RowNo > @p" + paras.Length + " AND RowNo <= @p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
         }
     }
 }

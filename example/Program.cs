@@ -29,18 +29,24 @@ namespace Pelleren.Example
                 Console.WriteLine("参数 " + para.Key + " = " + para.Value);
 
             // ==== 数据库备份 ====
+            dm.BackupDatabase(AppDomain.CurrentDomain.BaseDirectory + name + ".bak");
+            Console.WriteLine("备份文件: " + new System.IO.FileInfo(AppDomain.CurrentDomain.BaseDirectory + name + ".bak").Length + " 字节");
 
             // ==== 数据实体 ====
             DataColumnManager dcm = new DataColumnManager(); string deID = new DataEntityManager().Insert(new DataEntity { Name = "客户", Code = "Customer", EntityClass = EntityClasses.BusinessEntity }, "");
             foreach (string c in new[] { "CName", "Phone" }) dcm.Insert(new DataColumn { DataEntityID = deID, Name = c, Code = c, DataType = DataTypes.VarChar, MaxLength = 50, AllowNull = true }); foreach (DataColumn dc in dcm.GetAll(deID)) Console.WriteLine("数据列 " + dcm.GetColumnInfo(dc.ID));
 
             // ==== 业务实体 ====
+            BizEntity be = new BizEntity { Name = "客户管理", EntityClass = EntityClasses.BusinessEntity }; new BizEntityManager().Insert(be, ""); BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = deID, Name = "客户", IsPrimary = true });
+            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
 
             // ==== 读取记录 ====
 
             // ==== 编辑记录 ====
 
             // ==== 登录 ====
+            User admin = new UserManager().GetByName("admin"); admin.RoleIDs = new List<string> { "000001" }; new UserManager().Update(admin);
+            Context.UserID = admin.ID; Context.UserName = admin.Name; Login.InitContext(); Console.WriteLine("登录 " + Context.UserName + " 角色: " + string.Join(", ", Context.RoleList.ConvertAll(r => r.RoleName)));
 
             // ==== 附件 ====
 
@@ -51,14 +57,22 @@ namespace Pelleren.Example
             // ==== 触发器 ====
 
             // ==== 日志 ====
+            LogManager lm = new LogManager(); lm.RegisterLog("admin", DateTime.Now.ToString(), "角色", "打开", "", "127.0.0.1");
+            foreach (BizEntity e in lm.GetRecentlyLogByDate("admin")) Console.WriteLine("最近用过的模块: " + e.Name);
 
             // ==== 消息 ====
+            UserMessageManager um = new UserMessageManager(); um.SendMessage(Context.UserID, "示例消息", "000002", "", Context.Current);
+            Console.WriteLine("未读消息: " + um.GetUnReadMessage(Context.UserID).Count);
 
             // ==== 工作流 ====
+            new WorkflowActionManager().Insert(new WorkflowAction { WorkflowID = new WorkflowManager().Insert(new Workflow { Name = "审批", BizEntityID = "000002" }, ""), Name = "审批", Users = Context.UserID });
+            WorkflowInstanceManager wim = new WorkflowInstanceManager(); wim.SetContext(Context.Current); wim.CommitRow("000002", "R1", ""); Console.WriteLine("工作流: " + wim.GetWorkflowResult("000002", "R1"));
 
             // ==== 业务流 ====
 
             // ==== 公文流 ====
+            string of = new OfficeflowManager().Insert(new Officeflow { Title = "公文" }); new OfficeflowActionManager().Insert(new OfficeflowAction { OfficeflowID = of, Name = "审核", Users = Context.UserID });
+            new OfficeflowInstanceManager().Commit(of); Console.WriteLine("公文: " + new OfficeflowInstanceManager().GetOfficeflowInstance(of).State);
         }
     }
 }
