@@ -38,17 +38,22 @@ namespace Pelleren.Example
 
             // ==== 业务实体 ====
             BizEntity be = new BizEntity { Name = "客户管理", EntityClass = EntityClasses.BusinessEntity }; new BizEntityManager().Insert(be, ""); BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = deID, Name = "客户", IsPrimary = true });
-            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + be.Name + "." + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : "") + " 列表");
+            foreach (DataColumn dc in dcm.GetAll(deID)) new BizColumnManager().Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID, InCard = !dc.SysColumn, InList = true }); foreach (BizColumn bc in new BizColumnManager().GetAll(bd.ID)) Console.WriteLine("业务列 " + dcm.Get(bc.DataColumnID).Name + (bc.InCard ? " 卡片" : ""));
 
             // ==== 读取记录 ====
+            BizInstance bi = new BizInstance(); foreach (System.Data.DataRow r in bi.GetDataByCondition("000002", "[角色].[角色编号] like '0%'", "[角色].[角色编号]").Tables[0].Rows) Console.WriteLine("角色 " + r["角色编号"] + " " + r["角色名称"]);
 
             // ==== 编辑记录 ====
+            IList<DataColumn> cols = dcm.GetAll(deID); foreach (DataColumn dc in cols) dc.Value = dc.Code == "CName" ? "示例客户" : dc.Code == "Phone" ? "010-12345678" : null; string recID = bi.Insert(deID, cols, null, null, null);
+            System.Data.DataRow rec = bi.GetData(be.ID, recID).Tables[0].Rows[0]; foreach (System.Data.DataColumn c in rec.Table.Columns) Console.WriteLine("记录 " + c.ColumnName + " = " + rec[c]);
 
             // ==== 登录 ====
             User admin = new UserManager().GetByName("admin"); admin.RoleIDs = new List<string> { "000001" }; new UserManager().Update(admin);
             Context.UserID = admin.ID; Context.UserName = admin.Name; Login.InitContext(); Console.WriteLine("登录 " + Context.UserName + " 角色: " + string.Join(", ", Context.RoleList.ConvertAll(r => r.RoleName)));
 
             // ==== 附件 ====
+            string attach = AppDomain.CurrentDomain.BaseDirectory + name + ".txt"; System.IO.File.WriteAllText(attach, "示例附件"); bi.SetContext(Context.Current); bi.InsertAttach(be.ID, recID, "说明", name + ".txt", attach, AttachType.File, false, "");
+            foreach (System.Data.DataRow r in bi.GetAllAttach(be.ID, recID).Rows) Console.WriteLine("附件 " + r["AttachName"] + " " + r["FileName"] + " " + r["CreateBy"]);
 
             // ==== 业务查询 ====
             BizQueryManager bq = new BizQueryManager(); foreach (DataColumn dc in dcm.GetAll(deID)) if (!dc.SysColumn) bq.InsertBizQueryColumn(new BizQueryColumn { BizEntityID = "客户查询", DataColumnID = dc.ID, Aggregate = dc.Code == "Phone" ? "COUNT" : "" });
