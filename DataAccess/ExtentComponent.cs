@@ -1,11 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-
 namespace Pelleren.DataAccess
 {
     public class ExtentComponent
     {
-
+        public string BizEntityID { get; set; }
+        public string AssemblyName { get; set; }
+        public string ClassName { get; set; }
     }
 }

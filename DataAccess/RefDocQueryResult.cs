@@ -1,11 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 
 namespace Pelleren.DataAccess
 {
     public class RefDocQueryResult
     {
-
+        public IList<RefDoc> RefDocFrom { get; set; }
+        public IList<RefDoc> RefDocTo { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Pelleren.DataAccess;
 using DataColumn = Pelleren.DataAccess.DataColumn;
 using DataRow = System.Data.DataRow;
@@ -22,15 +23,9 @@ namespace Pelleren.SqlServer
             this.Context = Context;
         }
 
-        private static bool Has(string sql, params object[] paras)
-        {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar(sql, paras)) > 0;
-        }
+        private static bool Has(string sql, params object[] paras) => Convert.ToInt32(SqlCommon.ExecuteScalar(sql, paras)) > 0;
 
-        private static int Delete(string table, string column, string value)
-        {
-            return SqlCommon.Execute("DELETE FROM " + table + " WHERE " + column + "=@p0", value);
-        }
+        private static int Delete(string table, string column, string value) => SqlCommon.Execute("DELETE FROM " + table + " WHERE " + column + "=@p0", value);
 
         public string InsertBizQueryColumn(BizQueryColumn bizQueryColumn)
         {
@@ -39,55 +34,34 @@ namespace Pelleren.SqlServer
             return bizQueryColumn.ID;
         }
 
-        public bool UpdateBizQueryColumn(BizQueryColumn bizQueryColumn)
-        {
-            return SqlCommon.Update("Base_BizQueryColumn", bizQueryColumn, "ID");
-        }
+        public bool UpdateBizQueryColumn(BizQueryColumn bizQueryColumn) => SqlCommon.Update("Base_BizQueryColumn", bizQueryColumn, "ID");
 
-        public IList<BizQueryColumn> GetAllBizQueryColumn(string bizEntityID)
-        {
-            return SqlCommon.GetList<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
-        }
+        public IList<BizQueryColumn> GetAllBizQueryColumn(string bizEntityID) => SqlCommon.GetList<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
 
-        public BizQueryColumn GetBizQueryColumn(string id)
-        {
-            return SqlCommon.GetOne<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE ID=@p0", id);
-        }
+        public BizQueryColumn GetBizQueryColumn(string id) => SqlCommon.GetOne<BizQueryColumn>("SELECT * FROM Base_BizQueryColumn WHERE ID=@p0", id);
 
-        public bool DeleteBizQueryColumn(string id)
-        {
-            return Delete("Base_BizQueryColumn", "ID", id) > 0;
-        }
+        public bool DeleteBizQueryColumn(string id) => Delete("Base_BizQueryColumn", "ID", id) > 0;
 
-        public bool DeleteAllBizQueryColumn(string bizEntityID)
-        {
-            return Delete("Base_BizQueryColumn", "BizEntityID", bizEntityID) >= 0;
-        }
+        public bool DeleteAllBizQueryColumn(string bizEntityID) => Delete("Base_BizQueryColumn", "BizEntityID", bizEntityID) >= 0;
 
         /// <summary>
         /// 参数类别(比较符), 该列未定义为参数时为空串.
         /// </summary>
-        public string GetParaClass(string bizEntityID, string dataColumnID)
-        {
-            return (string)SqlCommon.ExecuteScalar("SELECT ParaClass FROM Base_BizQueryPara WHERE BizEntityID=@p0 AND DataColumnID=@p1", bizEntityID, dataColumnID) ?? "";
-        }
+        public string GetParaClass(string bizEntityID, string dataColumnID) => (string)SqlCommon.ExecuteScalar("SELECT ParaClass FROM Base_BizQueryPara WHERE BizEntityID=@p0 AND DataColumnID=@p1", bizEntityID, dataColumnID) ?? "";
 
         /// <summary>
-        /// 把条件中查询所用数据实体的 [实体名称].[列名称] 换为 [表编码].[列编码].
+        /// 把条件中的 [数据实体名称].[列名称] 换为 [表编码].[列编码].
         /// </summary>
         public string GetColumnCodesByNames(string bizEntityID, string condition)
         {
-            if (string.IsNullOrEmpty(condition)) return condition;
-            DataTable dt = SqlCommon.GetTable("SELECT e.Name AS EN, e.Code AS EC, c.Name AS CN, c.Code AS CC FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID WHERE e.ID IN (SELECT FromDataEntityID FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 UNION SELECT ToDataEntityID FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 UNION SELECT d.DataEntityID FROM Base_BizQueryColumn q JOIN Base_DataColumn d ON d.ID=q.DataColumnID WHERE q.BizEntityID=@p0)", bizEntityID);
-            foreach (DataRow dr in dt.Rows)
-                condition = condition.Replace("[" + dr["EN"] + "].[" + dr["CN"] + "]", "[" + dr["EC"] + "].[" + dr["CC"] + "]");
-            return condition;
+            return Regex.Replace(condition ?? "", @"\[([^\[\]]+)\]\.\[([^\[\]]+)\]", m =>
+            {
+                DataTable dt = SqlCommon.GetTable("SELECT e.Code, c.Code FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID WHERE e.Name=@p0 AND c.Name=@p1", m.Groups[1].Value, m.Groups[2].Value);
+                return dt.Rows.Count == 0 ? m.Value : "[" + dt.Rows[0][0] + "].[" + dt.Rows[0][1] + "]";
+            });
         }
 
-        public bool hasDefineBizColumn(string bizColumnID)
-        {
-            return Has("SELECT COUNT(*) FROM Base_BizQueryColumn WHERE DataColumnID=@p0", bizColumnID);
-        }
+        public bool hasDefineBizColumn(string bizColumnID) => Has("SELECT COUNT(*) FROM Base_BizQueryColumn WHERE DataColumnID=@p0", bizColumnID);
 
         public string InsertDataRelation(BizQueryDataRelation bizQueryDataRelation)
         {
@@ -96,10 +70,7 @@ namespace Pelleren.SqlServer
             return bizQueryDataRelation.ID;
         }
 
-        public string UpdateDataRelation(BizQueryDataRelation bizQueryDataRelation)
-        {
-            return SqlCommon.Update("Base_BizQueryDataRelation", bizQueryDataRelation, "ID") ? bizQueryDataRelation.ID : "";
-        }
+        public string UpdateDataRelation(BizQueryDataRelation bizQueryDataRelation) => SqlCommon.Update("Base_BizQueryDataRelation", bizQueryDataRelation, "ID") ? bizQueryDataRelation.ID : "";
 
         /// <summary>
         /// 每个数据实体在查询中只能被关联一次, 且不能关联自身. 通过时返回空串.
@@ -112,15 +83,9 @@ namespace Pelleren.SqlServer
             return "";
         }
 
-        public IList<BizQueryDataRelation> GetAllBizQueryDataRelation(string bizEntityID)
-        {
-            return SqlCommon.GetList<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
-        }
+        public IList<BizQueryDataRelation> GetAllBizQueryDataRelation(string bizEntityID) => SqlCommon.GetList<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
 
-        public BizQueryDataRelation GetBizQueryDataRelation(string id)
-        {
-            return SqlCommon.GetOne<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE ID=@p0", id);
-        }
+        public BizQueryDataRelation GetBizQueryDataRelation(string id) => SqlCommon.GetOne<BizQueryDataRelation>("SELECT * FROM Base_BizQueryDataRelation WHERE ID=@p0", id);
 
         public bool DeleteAllBizDataRelation(string bizEntityID)
         {
@@ -141,25 +106,13 @@ namespace Pelleren.SqlServer
             return bizQueryColumnRelation.ID;
         }
 
-        public string CheckColumnRelation(BizQueryColumnRelation bizQueryColumnRelation)
-        {
-            return Has("SELECT COUNT(*) FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0 AND FromColumnID=@p1 AND ToColumnID=@p2", bizQueryColumnRelation.BizQueryDataRelationID, bizQueryColumnRelation.FromColumnID, bizQueryColumnRelation.ToColumnID) ? "该列关联已存在" : "";
-        }
+        public string CheckColumnRelation(BizQueryColumnRelation bizQueryColumnRelation) => Has("SELECT COUNT(*) FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0 AND FromColumnID=@p1 AND ToColumnID=@p2", bizQueryColumnRelation.BizQueryDataRelationID, bizQueryColumnRelation.FromColumnID, bizQueryColumnRelation.ToColumnID) ? "该列关联已存在" : "";
 
-        public IList<BizQueryColumnRelation> GetAllBizQueryColumnRelation(string bizQueryDataRelationID)
-        {
-            return SqlCommon.GetList<BizQueryColumnRelation>("SELECT * FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0", bizQueryDataRelationID);
-        }
+        public IList<BizQueryColumnRelation> GetAllBizQueryColumnRelation(string bizQueryDataRelationID) => SqlCommon.GetList<BizQueryColumnRelation>("SELECT * FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID=@p0", bizQueryDataRelationID);
 
-        public bool DeleteBizColumnRelation(string id)
-        {
-            return Delete("Base_BizQueryColumnRelation", "ID", id) > 0;
-        }
+        public bool DeleteBizColumnRelation(string id) => Delete("Base_BizQueryColumnRelation", "ID", id) > 0;
 
-        public bool DeleteAllBizColumnRelation(string bizEntityID)
-        {
-            return Delete("Base_BizQueryColumnRelation", "BizEntityID", bizEntityID) >= 0;
-        }
+        public bool DeleteAllBizColumnRelation(string bizEntityID) => SqlCommon.Execute("DELETE FROM Base_BizQueryColumnRelation WHERE BizQueryDataRelationID IN (SELECT ID FROM Base_BizQueryDataRelation WHERE BizEntityID=@p0)", bizEntityID) >= 0;
 
         public string InsertPara(BizQueryPara bizQueryPara)
         {
@@ -177,25 +130,13 @@ namespace Pelleren.SqlServer
             return "";
         }
 
-        public IList<BizQueryPara> GetAllPara(string bizEntityID)
-        {
-            return SqlCommon.GetList<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
-        }
+        public IList<BizQueryPara> GetAllPara(string bizEntityID) => SqlCommon.GetList<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE BizEntityID=@p0 ORDER BY OrderNo", bizEntityID);
 
-        public BizQueryPara GetPara(string id)
-        {
-            return SqlCommon.GetOne<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE ID=@p0", id);
-        }
+        public BizQueryPara GetPara(string id) => SqlCommon.GetOne<BizQueryPara>("SELECT * FROM Base_BizQueryPara WHERE ID=@p0", id);
 
-        public bool DeletePara(string id)
-        {
-            return Delete("Base_BizQueryPara", "ID", id) > 0;
-        }
+        public bool DeletePara(string id) => Delete("Base_BizQueryPara", "ID", id) > 0;
 
-        public bool DeleteAllPara(string bizEntityID)
-        {
-            return Delete("Base_BizQueryPara", "BizEntityID", bizEntityID) >= 0;
-        }
+        public bool DeleteAllPara(string bizEntityID) => Delete("Base_BizQueryPara", "BizEntityID", bizEntityID) >= 0;
 
         /// <summary>
         /// 执行查询: 查询列(有汇总方式者汇总, 其余分组)取自按关系连接的数据实体,

@@ -360,7 +360,6 @@ CREATE TABLE Base_BizQueryDataRelation (
 GO
 CREATE TABLE Base_BizQueryColumnRelation (
     ID nvarchar(50) NOT NULL PRIMARY KEY,
-    BizEntityID nvarchar(50) NOT NULL,
     BizQueryDataRelationID nvarchar(50) NOT NULL,
     FromColumnID nvarchar(50) NOT NULL,
     ToColumnID nvarchar(50) NOT NULL
@@ -393,6 +392,34 @@ CREATE TABLE Base_QuerySolutionDefault (
 GO
 
 -- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
+CREATE TABLE Base_Trigger (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    TriggerTiming nvarchar(50) NOT NULL,
+    TriggerSql nvarchar(4000) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_RefDoc (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    FromBizEntityID nvarchar(50) NOT NULL,
+    ToBizEntityID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_RefDocLog (
+    RefDocID nvarchar(50) NOT NULL,
+    FromID nvarchar(50) NOT NULL,
+    ToID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_ExtendComponent (
+    BizEntityID nvarchar(50) NOT NULL PRIMARY KEY,
+    AssemblyName nvarchar(200) NULL,
+    ClassName nvarchar(200) NULL
+)
+GO
 
 -- ==== 日志、提醒与公告 (LogManager, AlertManager, AnnounceManager) ====
 CREATE TABLE Base_Log (

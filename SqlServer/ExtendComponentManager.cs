@@ -1,32 +1,18 @@
-// AUTO-STUB
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
 using Pelleren.DataAccess;
-using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 业务实体的扩展组件, 每个业务实体一个.
+    /// </summary>
     public class ExtendComponentManager : IExtendComponentManager
     {
-        public ExtentComponent Get(string bizEntityID)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Insert(ExtentComponent extendComponent)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Update(ExtentComponent extendComponent)
-        {
-            throw new NotImplementedException();
-        }
-        public bool Delete(string bizEntityID)
-        {
-            throw new NotImplementedException();
-        }
+        public ExtentComponent Get(string bizEntityID) => SqlCommon.GetOne<ExtentComponent>("SELECT * FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID);
+
+        public bool Insert(ExtentComponent extendComponent) => SqlCommon.Insert("Base_ExtendComponent", extendComponent) > 0;
+
+        public bool Update(ExtentComponent extendComponent) => SqlCommon.Update("Base_ExtendComponent", extendComponent, "BizEntityID");
+
+        public bool Delete(string bizEntityID) => SqlCommon.Execute("DELETE FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID) > 0;
     }
 }

@@ -1,40 +1,89 @@
-// AUTO-STUB
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
+using System.Linq;
 using Pelleren.DataAccess;
 using DataColumn = Pelleren.DataAccess.DataColumn;
-using DataRow = Pelleren.DataAccess.DataRow;
 
 namespace Pelleren.SqlServer
 {
+    /// <summary>
+    /// 参照单据: 按规则(来源业务实体 -> 目标业务实体)把来源单据生成目标单据, 并记下生成关系.
+    /// </summary>
     public class RefDocManager : IRefDocManager
     {
+        private CurrentContext Context = new CurrentContext();
+        private const string generated = "SELECT r.ID, r.Name, r.FromBizEntityID, r.ToBizEntityID, l.FromID, l.ToID FROM Base_RefDocLog l JOIN Base_RefDoc r ON r.ID=l.RefDocID WHERE ";
+
         public void SetContext(CurrentContext Context)
         {
-            throw new NotImplementedException();
+            this.Context = Context;
         }
-        public IList<RefDoc> GetRefDocFrom(string tobeid)
+
+        public IList<RefDoc> GetRefDocFrom(string tobeid) => SqlCommon.GetList<RefDoc>("SELECT * FROM Base_RefDoc WHERE ToBizEntityID=@p0 ORDER BY Name", tobeid);
+
+        public IList<RefDoc> GetRefDocTo(string frombeid) => SqlCommon.GetList<RefDoc>("SELECT * FROM Base_RefDoc WHERE FromBizEntityID=@p0 ORDER BY Name", frombeid);
+
+        /// <summary>
+        /// 由该来源单据生成的各单据(ToID 为生成的单据ID).
+        /// </summary>
+        public IList<RefDoc> GetRefDocTo(string frombeid, string id) => SqlCommon.GetList<RefDoc>(generated + "r.FromBizEntityID=@p0 AND l.FromID=@p1", frombeid, id);
+
+        /// <summary>
+        /// 单据的来源单据与由它生成的单据.
+        /// </summary>
+        public RefDocQueryResult RefDocQuery(string beid, string id) => new RefDocQueryResult { RefDocFrom = SqlCommon.GetList<RefDoc>(generated + "r.ToBizEntityID=@p0 AND l.ToID=@p1", beid, id), RefDocTo = GetRefDocTo(beid, id) };
+
+        /// <summary>
+        /// 数据实体中 column 列为 value 的行.
+        /// </summary>
+        private static DataRowCollection Rows(string dataEntityID, string column, string value) => SqlCommon.GetTable("SELECT * FROM [" + new DataEntityManager().Get(dataEntityID).Code + "] WHERE [" + column + "]=@p0", value).Rows;
+
+        /// <summary>
+        /// 目标数据实体的非系统列, 取来源行中同名列的值.
+        /// </summary>
+        private static List<DataColumn> Copy(string fromID, System.Data.DataRow row, string toID)
         {
-            throw new NotImplementedException();
+            DataColumnManager dcm = new DataColumnManager();
+            IList<DataColumn> to = dcm.GetAll(toID);
+            List<DataColumn> list = new List<DataColumn>();
+            foreach (DataColumn s in dcm.GetAll(fromID))
+            {
+                DataColumn t = to.FirstOrDefault(c => !c.SysColumn && c.Name == s.Name);
+                if (t == null || row[s.Code] == DBNull.Value) continue;
+                t.Value = row[s.Code];
+                list.Add(t);
+            }
+            return list;
         }
-        public IList<RefDoc> GetRefDocTo(string frombeid)
-        {
-            throw new NotImplementedException();
-        }
+
+        /// <summary>
+        /// 按规则由来源单据生成目标单据: 主数据及各明细(按顺序对应)中同名列的值写入新记录, 并记下生成关系.
+        /// 没有规则或来源单据时为 null.
+        /// </summary>
         public RefDocData ExecRefDocFrom(string frombeid, string id, string tobeid)
         {
-            throw new NotImplementedException();
-        }
-        public RefDocQueryResult RefDocQuery(string beid, string id)
-        {
-            throw new NotImplementedException();
-        }
-        public IList<RefDoc> GetRefDocTo(string frombeid, string id)
-        {
-            throw new NotImplementedException();
+            RefDoc rule = SqlCommon.GetOne<RefDoc>("SELECT * FROM Base_RefDoc WHERE FromBizEntityID=@p0 AND ToBizEntityID=@p1", frombeid, tobeid);
+            BizDataManager bdm = new BizDataManager();
+            BizData fm = bdm.GetPrimaryEntity(frombeid), tm = bdm.GetPrimaryEntity(tobeid);
+            DataRowCollection master = Rows(fm.DataEntityID, "ID", id);
+            if (rule == null || master.Count == 0) return null;
+            RefDocData data = new RefDocData { BizEntityID = tobeid, List = Copy(fm.DataEntityID, master[0], tm.DataEntityID), ListMultiTable = new List<List<List<DataColumn>>>() };
+            List<BizData> fs = bdm.GetAll(frombeid).Where(b => !b.IsPrimary).ToList();
+            foreach (BizData t in bdm.GetAll(tobeid).Where(b => !b.IsPrimary))
+            {
+                List<List<DataColumn>> rows = new List<List<DataColumn>>();
+                BizData f = fs.ElementAtOrDefault(data.ListMultiTable.Count);
+                if (f != null)
+                    foreach (System.Data.DataRow r in Rows(f.DataEntityID, new DataColumnManager().GetForMainSubJoin(fm.DataEntityID, f.DataEntityID).Code, id)) rows.Add(Copy(f.DataEntityID, r, t.DataEntityID));
+                data.ListMultiTable.Add(rows);
+            }
+            BizInstance bi = new BizInstance();
+            bi.SetContext(Context);
+            data.ID = bi.InsertMultiTable(tobeid, data.List, data.ListMultiTable, null, new ArrayList(), new ArrayList());
+            SqlCommon.Execute("INSERT INTO Base_RefDocLog (RefDocID, FromID, ToID) VALUES (@p0, @p1, @p2)", rule.ID, id, data.ID);
+            return data;
         }
     }
 }

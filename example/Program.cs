@@ -60,6 +60,8 @@ namespace Pelleren.Example
             System.Data.DataTable qt = bq.GetQueryData("客户查询", "", null).Tables[0]; Console.WriteLine("查询 " + qt.Rows.Count + " 行"); foreach (System.Data.DataRow r in qt.Rows) Console.WriteLine("  " + string.Join(", ", r.ItemArray));
 
             // ==== 触发器 ====
+            TriggerManager tm = new TriggerManager(); tm.ExecuteSql("INSERT INTO Base_Trigger (ID, BizEntityID, TriggerTiming, TriggerSql) VALUES ('t1', '" + be.ID + "', 'BeforeSave', 'SELECT ''客户已存在'' WHERE EXISTS (SELECT 1 FROM Customer WHERE CName={CName})')");
+            string msg = tm.BeforeSave(be.ID, null, cols, null); Console.WriteLine("保存 " + (msg != "" ? "被触发器拒绝: " + msg : bi.Insert(deID, cols, null, null, null)));
 
             // ==== 日志 ====
             LogManager lm = new LogManager(); lm.RegisterLog("admin", DateTime.Now.ToString(), "角色", "打开", "", "127.0.0.1");
