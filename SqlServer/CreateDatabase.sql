@@ -340,8 +340,86 @@ CREATE TABLE Base_Focus (
 GO
 
 -- ==== 业务查询与查询方案 (BizQueryManager, QuerySolutionManager) ====
+CREATE TABLE Base_BizQueryColumn (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    Aggregate nvarchar(20) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizQueryDataRelation (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    FromDataEntityID nvarchar(50) NOT NULL,
+    ToDataEntityID nvarchar(50) NOT NULL,
+    JoinType nvarchar(20) NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_BizQueryColumnRelation (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizQueryDataRelationID nvarchar(50) NOT NULL,
+    FromColumnID nvarchar(50) NOT NULL,
+    ToColumnID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_BizQueryPara (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    DataColumnID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    ParaClass nvarchar(20) NOT NULL DEFAULT '=',
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_QuerySolution (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    BizEntityID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NULL,
+    IsPublic bit NOT NULL DEFAULT 0,
+    Condition nvarchar(4000) NULL
+)
+GO
+CREATE TABLE Base_QuerySolutionDefault (
+    BizEntityID nvarchar(50) NOT NULL,
+    UserID nvarchar(50) NOT NULL,
+    QuerySolutionID nvarchar(50) NOT NULL,
+    PRIMARY KEY (BizEntityID, UserID)
+)
+GO
 
 -- ==== 触发器、参照单据与扩展组件 (TriggerManager, RefDocManager, ExtendComponentManager) ====
+CREATE TABLE Base_Trigger (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    BizEntityID nvarchar(50) NOT NULL,
+    Name nvarchar(100) NULL,
+    TriggerTiming nvarchar(50) NOT NULL,
+    TriggerSql nvarchar(4000) NOT NULL,
+    OrderNo int NOT NULL DEFAULT 0
+)
+GO
+CREATE TABLE Base_RefDoc (
+    ID nvarchar(50) NOT NULL PRIMARY KEY,
+    Name nvarchar(100) NOT NULL,
+    FromBizEntityID nvarchar(50) NOT NULL,
+    ToBizEntityID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_RefDocLog (
+    RefDocID nvarchar(50) NOT NULL,
+    FromID nvarchar(50) NOT NULL,
+    ToID nvarchar(50) NOT NULL
+)
+GO
+CREATE TABLE Base_ExtendComponent (
+    BizEntityID nvarchar(50) NOT NULL PRIMARY KEY,
+    AssemblyName nvarchar(200) NULL,
+    ClassName nvarchar(200) NULL
+)
+GO
 
 -- ==== 日志、提醒与公告 (LogManager, AlertManager, AnnounceManager) ====
 CREATE TABLE Base_Log (
