@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-
 namespace Pelleren.DataAccess
 {
     public class ColumnEvent

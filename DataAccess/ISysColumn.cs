@@ -1,9 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-
 namespace Pelleren.DataAccess
 {
     public interface ISysColumn
