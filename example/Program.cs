@@ -56,8 +56,8 @@ namespace Pelleren.Example
             foreach (System.Data.DataRow r in bi.GetAllAttach(be.ID, recID).Rows) Console.WriteLine("附件 " + r["AttachName"] + " " + r["FileName"] + " " + r["CreateBy"]);
 
             // ==== 业务查询 ====
-            BizQueryManager bq = new BizQueryManager(); foreach (DataColumn dc in dcm.GetAll(deID)) if (!dc.SysColumn) bq.InsertBizQueryColumn(new BizQueryColumn { BizEntityID = "客户查询", DataColumnID = dc.ID, Aggregate = dc.Code == "Phone" ? "COUNT" : "" });
-            System.Data.DataTable qt = bq.GetQueryData("客户查询", "", null).Tables[0]; Console.WriteLine("查询 " + qt.Rows.Count + " 行"); foreach (System.Data.DataRow r in qt.Rows) Console.WriteLine("  " + string.Join(", ", r.ItemArray));
+            BizQueryManager bq = new BizQueryManager(); foreach (DataColumn dc in dcm.GetAll(deID)) if (!dc.SysColumn) bq.InsertBizQueryColumn(new BizQueryColumn { BizEntityID = be.ID, DataColumnID = dc.ID, Aggregate = dc.Code == "Phone" ? "COUNT" : "" });
+            System.Data.DataTable qt = bq.GetQueryData(be.ID, "", null).Tables[0]; Console.WriteLine("查询 " + qt.Rows.Count + " 行"); foreach (System.Data.DataRow r in qt.Rows) Console.WriteLine("  " + string.Join(", ", r.ItemArray));
 
             // ==== 触发器 ====
             TriggerManager tm = new TriggerManager(); tm.ExecuteSql("INSERT INTO Base_Trigger (ID, BizEntityID, TriggerTiming, TriggerSql) VALUES ('t1', '" + be.ID + "', 'BeforeSave', 'SELECT ''客户已存在'' WHERE EXISTS (SELECT 1 FROM Customer WHERE CName={CName})')");
