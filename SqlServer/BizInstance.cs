@@ -179,8 +179,8 @@ namespace Pelleren.SqlServer
         DataSet Page(Q q, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
             object[] ps = q.Ps.ToArray();
-            totalRecord = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + q.From + q.W0, ps));
-            realRecord = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + q.From + q.Where, ps));
+            totalRecord = SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + q.From + q.W0, ps);
+            realRecord = SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + q.From + q.Where, ps);
             DataSet ds = SqlCommon.Query("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + q.Order + ") AS [~RN~]," + q.Sel + " FROM " + q.From + q.Where + ") x WHERE [~RN~] BETWEEN "
                 + q.P((currentPage - 1) * pageSize + 1) + " AND " + q.P(currentPage * pageSize) + " ORDER BY [~RN~]", q.Ps.ToArray());
             ds.Tables[0].Columns.Remove("~RN~");
@@ -373,7 +373,7 @@ namespace Pelleren.SqlServer
         }
         public bool TreeHasChild(string entityCode, string parentValue)
         {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + entityCode + "] WHERE [ID] LIKE @p0 AND len([ID])>@p1", (parentValue ?? "") + "%", (parentValue ?? "").Length)) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM [" + entityCode + "] WHERE [ID] LIKE @p0 AND len([ID])>@p1", (parentValue ?? "") + "%", (parentValue ?? "").Length) > 0;
         }
         public DataSet GetSubData(string bizEntityID, BizData bd, string keyValue)
         {
@@ -1184,7 +1184,7 @@ namespace Pelleren.SqlServer
         }
         public int GetFocusUserQty(string bizEntityID, string keyValue)
         {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_Focus WHERE BizEntityID=@p0 AND KeyValue=@p1", bizEntityID, keyValue));
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Focus WHERE BizEntityID=@p0 AND KeyValue=@p1", bizEntityID, keyValue);
         }
         /// <summary>
         /// 当前用户关注的记录(分页, 计数同 GetDataByCondition).

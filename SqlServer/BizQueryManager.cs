@@ -23,7 +23,7 @@ namespace Pelleren.SqlServer
             this.Context = Context;
         }
 
-        private static bool Has(string sql, params object[] paras) => Convert.ToInt32(SqlCommon.ExecuteScalar(sql, paras)) > 0;
+        private static bool Has(string sql, params object[] paras) => SqlCommon.ExecuteInt(sql, paras) > 0;
 
         private static int Delete(string table, string column, string value) => SqlCommon.Execute("DELETE FROM " + table + " WHERE " + column + "=@p0", value);
 

@@ -319,7 +319,7 @@ namespace Pelleren.SqlServer
         // 每个操作人(同工作流)一条明细; 没有时一条, 操作人待选(UpdateBizflowOperator)
         private void Start(string id, BizflowAction a, string bizEntityID, string keyValue)
         {
-            int seq = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COALESCE(MAX(Seq),0)+1 FROM " + D + " WHERE BizflowInstanceID=@p0", id));
+            int seq = SqlCommon.ExecuteInt("SELECT COALESCE(MAX(Seq),0)+1 FROM " + D + " WHERE BizflowInstanceID=@p0", id);
             List<string> users = WorkflowInstanceManager.Operators(a.Users, a.Roles, null);
             if (users.Count == 0) users.Add(null);
             foreach (string u in users)

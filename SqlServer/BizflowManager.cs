@@ -137,7 +137,7 @@ namespace Pelleren.SqlServer
 
         internal static bool Has(string from, params object[] paras)
         {
-            return System.Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM " + from, paras)) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + from, paras) > 0;
         }
     }
 }

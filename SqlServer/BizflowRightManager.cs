@@ -26,7 +26,7 @@ namespace Pelleren.SqlServer
         // 当前用户(本人或其角色)的最高权限级别, 没有时为 0
         private int Level(string id)
         {
-            return System.Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_BizflowRight WHERE BizflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, Context.UserID));
+            return SqlCommon.ExecuteInt("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_BizflowRight WHERE BizflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, Context.UserID);
         }
     }
 }

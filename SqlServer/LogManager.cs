@@ -75,7 +75,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public bool IsOnline(string moduleName, string userName, string beginDate)
         {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_Log WHERE ModuleName=@p0 AND UserName=@p1 AND LogDate>=@p2", moduleName, userName, DateTime.Parse(beginDate))) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Log WHERE ModuleName=@p0 AND UserName=@p1 AND LogDate>=@p2", moduleName, userName, DateTime.Parse(beginDate)) > 0;
         }
 
         public DataSet GetLogForOnline(string moduleName, string beginDate, string endDate)

@@ -46,7 +46,7 @@ namespace Pelleren.SqlServer
         }
         public string CheckDelete(string id)
         {
-            return WorkflowManager.Count("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0 ? "该活动有待处理的明细, 不能删除" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0 ? "该活动有待处理的明细, 不能删除" : "";
         }
         public bool Delete(string officeflowID, string actionName)
         {

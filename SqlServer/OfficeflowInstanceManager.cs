@@ -83,7 +83,7 @@ namespace Pelleren.SqlServer
             List<string> users = next == null ? null : WorkflowInstanceManager.Operators(next.Users, next.Roles, next.Name);
             DateTime now = DateTime.Now;
             SqlCommon.Execute("UPDATE Base_OfficeflowInstanceDetail SET State=@p0, Result=@p1, ProcessDate=@p2 WHERE ID=@p3", s, detail.Result, decided ? (object)now : null, d.ID);
-            if (!decided || s == State.Agreed && WorkflowManager.Count("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID) > 0) return true;
+            if (!decided || s == State.Agreed && SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID) > 0) return true;
             SqlCommon.Execute("DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID);
             if (next == null) SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0" + (s == State.Backed ? ", CommitDate=NULL" : "") + " WHERE ID=@p1", s, d.OfficeflowID);
             else foreach (string u in users) AddDetail(d.OfficeflowID, next.ID, u, 0, now);
@@ -106,7 +106,7 @@ namespace Pelleren.SqlServer
         public bool UnProcessAction(OfficeflowInstanceDetail detail)
         {
             OfficeflowInstanceDetail d = GetOfficeflowInstanceDetail(detail.ID);
-            if (d == null || d.ProcessDate == null || WorkflowManager.Count("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate>@p1", d.OfficeflowID, d.ProcessDate) > 0) return false;
+            if (d == null || d.ProcessDate == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate>@p1", d.OfficeflowID, d.ProcessDate) > 0) return false;
             object[] p = { d.OfficeflowID, State.Untreated, d.ID, d.ProcessDate };
             SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL AND CreateDate>=@p3", "UPDATE Base_OfficeflowInstanceDetail SET State=@p1, ProcessDate=NULL WHERE ID=@p2", "UPDATE Base_Officeflow SET State=@p1, CommitDate=COALESCE(CommitDate, @p3) WHERE ID=@p0" }, new[] { p, p, p });
             return true;

@@ -35,7 +35,7 @@ namespace Pelleren.SqlServer
         {
             OfficeflowAction a = new OfficeflowActionManager().Get(officeflow.ID, currentAction);
             if (a == null) return false;
-            int order = WorkflowManager.Count("SELECT COALESCE(MAX(SignOrder), 0) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ActionID=@p1 AND ProcessDate IS NULL", officeflow.ID, a.ID);
+            int order = SqlCommon.ExecuteInt("SELECT COALESCE(MAX(SignOrder), 0) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ActionID=@p1 AND ProcessDate IS NULL", officeflow.ID, a.ID);
             for (int i = 0; i < users.Count; i++) OfficeflowInstanceManager.AddDetail(officeflow.ID, a.ID, users[i], order + 1 + (serial ? i : 0), DateTime.Now);
             return true;
         }

@@ -192,6 +192,14 @@ namespace Pelleren.SqlServer
         }
 
         /// <summary>
+        /// 返回整数的查询(如 COUNT), 无值时为 0.
+        /// </summary>
+        public static int ExecuteInt(string sql, params object[] paras)
+        {
+            return Convert.ToInt32(ExecuteScalar(sql, paras));
+        }
+
+        /// <summary>
         /// 在一个事务中依次执行多条SQL, 任何一条失败则全部回滚.
         /// paras 与 sqls 一一对应, 可为 null; 其元素为 object[] 或 IList.
         /// </summary>

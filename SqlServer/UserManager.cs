@@ -143,7 +143,7 @@ namespace Pelleren.SqlServer
         }
         private static bool Exists(string where, params object[] paras)
         {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_User WHERE " + where, paras)) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_User WHERE " + where, paras) > 0;
         }
         public bool UpdatePassword(string id, string password)
         {
@@ -170,7 +170,7 @@ namespace Pelleren.SqlServer
         }
         public int GetUserQty()
         {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM Base_User"));
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_User");
         }
         /// <summary>
         /// 以 fromUserID 的自定义布局与设置替换 toUserID 的(有 ID 列的表每行取新ID).

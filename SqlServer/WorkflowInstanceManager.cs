@@ -37,7 +37,7 @@ namespace Pelleren.SqlServer
         }
         public bool WorkflowHasInstance(string workflowid)
         {
-            return WorkflowManager.Count("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", workflowid) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", workflowid) > 0;
         }
         public int GetWorkflowState(string bizEntityID, string keyValue)
         {
@@ -196,7 +196,7 @@ namespace Pelleren.SqlServer
         public bool UnProcessAction(ProcessingWorkflow processingWorkflow)
         {
             WorkflowInstanceDetail d = GetWorkflowInstanceDetail(processingWorkflow.ID);
-            if (d == null || d.ProcessDate == null || WorkflowManager.Count("SELECT COUNT(*) FROM Base_WorkflowInstanceDetail WHERE WorkflowInstanceID=@p0 AND ProcessDate>@p1", d.WorkflowInstanceID, d.ProcessDate) > 0) return false;
+            if (d == null || d.ProcessDate == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstanceDetail WHERE WorkflowInstanceID=@p0 AND ProcessDate>@p1", d.WorkflowInstanceID, d.ProcessDate) > 0) return false;
             object[] p = { d.WorkflowInstanceID, State.处理中, d.ID };
             SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_WorkflowInstanceDetail WHERE WorkflowInstanceID=@p0 AND ProcessDate IS NULL", "UPDATE Base_WorkflowInstanceDetail SET WorkflowActionState=@p1, Result=NULL, ProcessDate=NULL WHERE ID=@p2", "UPDATE Base_WorkflowInstance SET State=@p1, Message=NULL WHERE ID=@p0" }, new[] { p, p, p });
             return true;

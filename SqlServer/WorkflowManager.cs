@@ -34,7 +34,7 @@ namespace Pelleren.SqlServer
         public bool Copy(string originalID, string distID)
         {
             Workflow original = Get(originalID);
-            if (original == null || Get(distID) == null || Count("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", distID) > 0) return false;
+            if (original == null || Get(distID) == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", distID) > 0) return false;
             SaveXoml(original.Xoml, distID);
             SqlCommon.Execute("DELETE FROM Base_WorkflowAction WHERE WorkflowID=@p0", distID);
             foreach (WorkflowAction a in new WorkflowActionManager().GetAll(originalID))
@@ -64,7 +64,7 @@ namespace Pelleren.SqlServer
         public string CheckAdd(Workflow workflow)
         {
             if (string.IsNullOrEmpty(workflow.Name)) return "工作流名称不能为空";
-            return Count("SELECT COUNT(*) FROM Base_Workflow WHERE Name=@p0 AND ID<>@p1", workflow.Name, workflow.ID ?? "") > 0 ? "工作流名称已存在" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Workflow WHERE Name=@p0 AND ID<>@p1", workflow.Name, workflow.ID ?? "") > 0 ? "工作流名称已存在" : "";
         }
         public string CheckUpdate(Workflow workflow)
         {
@@ -73,7 +73,7 @@ namespace Pelleren.SqlServer
         public string CheckDelete(string id)
         {
             if (HasChild(id)) return "该工作流有下级, 不能删除";
-            return Count("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", id) > 0 ? "该工作流已有实例, 不能删除" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", id) > 0 ? "该工作流已有实例, 不能删除" : "";
         }
         public bool SaveXoml(string xoml, string id)
         {
@@ -111,7 +111,7 @@ namespace Pelleren.SqlServer
         }
         public bool HasChild(string id)
         {
-            return Count("SELECT COUNT(*) FROM Base_Workflow WHERE ID LIKE @p0 AND ID<>@p1", id + "%", id) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Workflow WHERE ID LIKE @p0 AND ID<>@p1", id + "%", id) > 0;
         }
         public Workflow GetParent(Workflow t)
         {
@@ -125,10 +125,6 @@ namespace Pelleren.SqlServer
         public void PasteNode(string fromID, string toID)
         {
             throw new NotSupportedException();
-        }
-        internal static int Count(string sql, params object[] paras)
-        {
-            return Convert.ToInt32(SqlCommon.ExecuteScalar(sql, paras));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Pelleren.SqlServer
         }
         internal int Level(string id)
         {
-            return WorkflowManager.Count("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_WorkflowRight WHERE WorkflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, context.UserID);
+            return SqlCommon.ExecuteInt("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_WorkflowRight WHERE WorkflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, context.UserID);
         }
     }
 }
