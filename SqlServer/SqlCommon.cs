@@ -414,8 +414,8 @@ namespace Pelleren.SqlServer
         public static DataSet GetPage(string from, string condition, string orderby, string defaultOrder, int pageSize, int currentPage, out int totalRecord, out int realRecord, params object[] paras)
         {
             string where = string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition;
-            totalRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from, paras));
-            realRecord = Convert.ToInt32(ExecuteScalar("SELECT COUNT(*) FROM " + from + where, paras));
+            totalRecord = ExecuteInt("SELECT COUNT(*) FROM " + from, paras);
+            realRecord = ExecuteInt("SELECT COUNT(*) FROM " + from + where, paras);
             List<object> ps = new List<object>(paras) { (currentPage - 1) * pageSize, currentPage * pageSize };
             return Query("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? defaultOrder : orderby) + ") AS RowNo FROM " + from + where
                 + ") p WHERE RowNo > @p" + paras.Length + " AND RowNo <= @p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
