@@ -89,11 +89,11 @@ namespace Pelleren.SqlServer
             return list;
         }
 
-        // 当前用户的数据权限(Context.RoleDataRight)中该列设定的读权限; 未设定时可读.
+        // 当前用户的数据权限(Context.RoleDataRight)中该业务列设定的读权限; 未设定时可读.
         public bool ColumnHasRight(string bizColumnID, string dataColumnID)
         {
             foreach (RoleDataRight r in context.RoleDataRight ?? new List<RoleDataRight>())
-                if (r.BizColumnID == bizColumnID || r.BizColumnID == dataColumnID) return r.AllowRead;
+                if (r.BizColumnID == bizColumnID) return r.AllowRead;
             return true;
         }
     }

@@ -617,7 +617,7 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 列值转为数据库的值: 空为 NULL, 文本按数据类型转为日期、数值、是否或二进制(Base64).
         /// </summary>
-        static object Val(DataColumn dc)
+        internal static object Val(DataColumn dc)
         {
             string s = dc.Value as string;
             if (s == null || dc.DataType == DataTypes.VarChar || dc.DataType == DataTypes.LargeString) return s == "" ? null : dc.Value;
@@ -845,13 +845,14 @@ namespace Pelleren.SqlServer
             return "";
         }
         /// <summary>
-        /// 能否删除: 已审核或被其他数据参照时返回提示.
+        /// 能否删除: 已审核或被其他数据参照时返回提示. 业务实体自己的明细数据随记录删除, 不算参照.
         /// </summary>
         public string CheckDelete(string bizEntityID, string keyValue)
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能删除!";
             string deid = Primary(bizEntityID).DataEntityID;
-            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT c.Code, e.Code, e.Name, k.Code FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID JOIN Base_DataColumn k ON k.ID=c.RsColumn WHERE c.RsEntity=@p0", deid).Rows)
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT c.Code, e.Code, e.Name, k.Code FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID JOIN Base_DataColumn k ON k.ID=c.RsColumn WHERE c.RsEntity=@p0"
+                + " AND c.DataEntityID NOT IN (SELECT DataEntityID FROM Base_BizData WHERE BizEntityID=@p1 AND IsPrimary=0)", deid, bizEntityID).Rows)
                 if (SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + r[1] + "] WHERE [" + r[0] + "]=@p0", GetColumnValueByCode(Code(deid), r[3].ToString(), "ID", keyValue)).ToString() != "0")
                     return "记录已被 " + r[2] + " 使用, 不能删除!";
             return "";
@@ -1050,11 +1051,11 @@ namespace Pelleren.SqlServer
             return pre + n.ToString(new string('0', len)) + code.Substring(pre.Length);
         }
         /// <summary>
-        /// 自动编号列取新单据编号.
+        /// 空的自动编号列取新单据编号; 已有编号(如先由 NewDocCode 取得)的不变.
         /// </summary>
         void DocCodes(string dataEntityID, IList<DataColumn> list)
         {
-            foreach (DataColumn dc in list.Where(c => c.AutoIncrease && !c.SysColumn))
+            foreach (DataColumn dc in list.Where(c => c.AutoIncrease && !c.SysColumn && Convert.ToString(c.Value) == ""))
                 dc.Value = DocCode(dataEntityID, dc.Code, IncreaseRules.None, list, true);
         }
         public string NewDocCode(string bizDataID, string columnCode, IncreaseRules increaseRule, IList<DataColumn> list)

@@ -36,12 +36,16 @@ namespace Pelleren.SqlServer
             return v;
         }
 
+        /// <summary>
+        /// 加入列的值, 按数据类型转换(与 BizInstance 写入记录时相同).
+        /// </summary>
         private static void AddColumns(Dictionary<string, object> v, IEnumerable<DataColumn> list)
         {
             foreach (DataColumn dc in list)
             {
-                if (dc.Name != null) v[dc.Name] = dc.Value;
-                if (dc.Code != null) v[dc.Code] = dc.Value;
+                object value = BizInstance.Val(dc);
+                if (dc.Name != null) v[dc.Name] = value;
+                if (dc.Code != null) v[dc.Code] = value;
             }
         }
 

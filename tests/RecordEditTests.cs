@@ -62,6 +62,31 @@ namespace Pelleren.Tests
         }
 
         [Fact]
+        public void MasterWithDetailsCanBeDeleted()
+        {
+            string id = r.Bi.InsertMultiTable(r.OrderBE, r.Values(r.Order, "单号", "A1"), Lines("螺丝", "螺母"), "", null, null);
+            Assert.Equal("", r.Bi.CheckDelete(r.OrderBE, id));
+            Assert.True(r.Bi.Delete(r.Order, id, null, null));
+            Assert.Empty(r.Bi.GetData(r.OrderBE).Tables[0].Rows);
+            Assert.Empty(r.Bi.GetSubData(r.OrderBE, r.Detail, id).Tables[0].Rows);
+        }
+
+        [Fact]
+        public void DocumentCodeTakenBeforeSavingIsKept()
+        {
+            var dcm = new DataColumnManager();
+            DataColumn name = dcm.GetByName("客户", "名称");
+            DataColumn auto = dcm.GetByName("客户", "名称");
+            auto.AutoIncrease = true;
+            dcm.Update(auto, name);
+            string code = r.Bi.NewDocCode(r.Bi.GetPrimaryDataEntity(r.CustomerBE).ID, "Name", IncreaseRules.None, null);
+            r.Customer1(code);
+            r.Customer1("");
+            var names = r.Bi.GetData(r.CustomerBE).Tables[0].Rows.Cast<System.Data.DataRow>().Select(x => x["名称"]).OrderBy(x => x);
+            Assert.Equal(new[] { "0001", "0002" }, names);
+        }
+
+        [Fact]
         public void ApprovalRules()
         {
             string id = r.Add("A", null, 1);

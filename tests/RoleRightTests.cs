@@ -58,6 +58,27 @@ namespace Pelleren.Tests
         }
 
         [Fact]
+        public void ColumnRightsAreKeyedByTheBusinessColumn()
+        {
+            // 数据实体 000002001 的数据列与角色业务实体(000002)的业务列同号
+            string dept = new DataEntityManager().Insert(new DataEntity { Name = "部门", Code = "T_Dept", EntityClass = EntityClasses.BusinessEntity }, "000002");
+            BizEntity be = new BizEntity { Name = "部门", EntityClass = EntityClasses.BusinessEntity };
+            new BizEntityManager().Insert(be, "");
+            BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be.ID, DataEntityID = dept, IsPrimary = true });
+            BizColumnManager bcm = new BizColumnManager();
+            foreach (DataColumn dc in new DataColumnManager().GetAll(dept))
+                bcm.Insert(new BizColumn { BizEntityID = be.ID, BizDataID = bd.ID, DataColumnID = dc.ID });
+            rrm.SaveDataRight(new RoleDataRight { RoleID = "r2", BizColumnID = "000002001002" });
+            User clerk = new User { Name = "zhao", RoleIDs = new List<string> { "r2" } };
+            new UserManager().Insert(clerk);
+            Context.UserID = clerk.ID;
+            Login.InitContext();
+            bcm.SetContext(Context.Current);
+            Assert.Equal(new[] { "000002001001" }, bcm.GetAllForRight("000002001").Select(c => c.ID));
+            Assert.Equal(bcm.GetAll(bd.ID).Count, bcm.GetAllForRight(bd.ID).Count);
+        }
+
+        [Fact]
         public void AccreditationGivesTheRolesUntilCancelled()
         {
             User other = new User { Name = "wang" };

@@ -22,15 +22,28 @@ namespace Pelleren.Tests
             var detail = new List<List<List<DataColumn>>> { new List<List<DataColumn>> { Row("Qty", 3), Row("Qty", 12) } };
             Assert.Equal("bad", tm.BeforeSave(o.Biz, null, Row("Cust", "X"), detail));
             Assert.Equal("bad", tm.BeforeSave(o.Biz, null, Row("Cust", "A"), detail));
-            detail[0].RemoveAt(1); Assert.Equal("", tm.BeforeSave(o.Biz, null, Row("Cust", "A"), detail));
+            detail[0].RemoveAt(1);
+            Assert.Equal("", tm.BeforeSave(o.Biz, null, Row("Cust", "A"), detail));
 
             tm.SetContext(new CurrentContext { UserName = "u" });
             Add("AfterSave", "INSERT INTO TOrderItem (ID, COrder, CProd) VALUES ('new', {ID}, {Cust})");
             Add("BeforeLoad", "INSERT INTO TOrderItem (ID, COrder, CProd) VALUES ('L', 'o2', {UserName})");
             Assert.Equal("", tm.AfterSave(o.Biz, "o2"));
             tm.GetTriggers(o.Biz, "ButtonOnList");
-            string ret; tm.ExecuteWithException("SELECT COUNT(*) FROM TOrderItem WHERE COrder='o2' AND CProd IN ('B','u')", out ret);
+            string ret;
+            tm.ExecuteWithException("SELECT COUNT(*) FROM TOrderItem WHERE COrder='o2' AND CProd IN ('B','u')", out ret);
             Assert.Equal("2", ret);
+        }
+
+        [Fact]
+        public void ValuesArePassedByTheirDataType()
+        {
+            Add("BeforeSave", "SELECT 'too much' WHERE {Quantity} > 500");
+            var quantity = Row("Quantity", "40");
+            quantity[0].DataType = DataTypes.Decimal;
+            Assert.Equal("", tm.BeforeSave(o.Biz, null, quantity, null));
+            quantity[0].Value = "900";
+            Assert.Equal("too much", tm.BeforeSave(o.Biz, null, quantity, null));
         }
 
         [Fact]
