@@ -30,19 +30,23 @@ namespace Pelleren.SqlServer
         }
 
         /// <summary>
-        /// 一条查询: 表, 选择列, FROM(含参照表连接), 条件(W0 为不含查询条件的部分), 排序, 参数 @p0...
+        /// 一条查询: 表, 选择列, FROM(含参照表连接), 条件(BaseWhere 为不含查询条件的部分), 排序, 参数 @p0...
         /// </summary>
-        class Q
+        class SelectQuery
         {
-            public string T, Sel, From, Where = "", W0 = "", Order;
-            public List<string> X = new List<string>();
-            public List<object> Ps = new List<object>();
-            public string P(object v) { Ps.Add(v); return "@p" + (Ps.Count - 1); }
-            public void And(string c, bool all)
+            public string Table, SelectList, From, Where = "", BaseWhere = "", Order;
+            public List<string> ColumnExpressions = new List<string>();
+            public List<object> Parameters = new List<object>();
+            public string AddParameter(object value)
             {
-                if (string.IsNullOrEmpty(c)) return;
-                Where += (Where == "" ? " WHERE (" : " AND (") + c + ")";
-                if (all) W0 += (W0 == "" ? " WHERE (" : " AND (") + c + ")";
+                Parameters.Add(value);
+                return "@p" + (Parameters.Count - 1);
+            }
+            public void And(string condition, bool all)
+            {
+                if (string.IsNullOrEmpty(condition)) return;
+                Where += (Where == "" ? " WHERE (" : " AND (") + condition + ")";
+                if (all) BaseWhere += (BaseWhere == "" ? " WHERE (" : " AND (") + condition + ")";
             }
         }
 
@@ -59,22 +63,23 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 数据实体的查询: ID 及 cols 以Name返回(参照列取显示值), 条件与排序用逻辑名.
         /// </summary>
-        Q Build(string dataEntityID, IEnumerable<DataColumn> cols, string condition, string orderby)
+        SelectQuery Build(string dataEntityID, IEnumerable<DataColumn> cols, string condition, string orderby)
         {
-            Q q = new Q();
-            q.T = "[" + Code(dataEntityID) + "]";
-            q.From = q.T;
+            SelectQuery q = new SelectQuery();
+            q.Table = "[" + Code(dataEntityID) + "]";
+            q.From = q.Table;
             foreach (DataColumn dc in dcm.GetAll(dataEntityID))
-                if (IsRef(dc)) q.From += " LEFT JOIN [" + dc.RsEntityCode + "] " + Alias(dc) + " ON " + Alias(dc) + ".[" + dc.RsColumnCode + "]=" + q.T + ".[" + dc.Code + "]";
-            q.Sel = q.T + ".[ID] AS [ID]";
+                if (IsRef(dc)) q.From += " LEFT JOIN [" + dc.RsEntityCode + "] " + Alias(dc)
+                    + " ON " + Alias(dc) + ".[" + dc.RsColumnCode + "]=" + q.Table + ".[" + dc.Code + "]";
+            q.SelectList = q.Table + ".[ID] AS [ID]";
             foreach (DataColumn dc in cols)
             {
                 if (dc.Code == "ID") continue;
-                q.X.Add(IsRef(dc) ? Alias(dc) + ".[" + dc.RsDisplayColumnCode + "]" : q.T + ".[" + dc.Code + "]");
-                q.Sel += "," + q.X[q.X.Count - 1] + " AS [" + dc.Name + "]";
+                q.ColumnExpressions.Add(IsRef(dc) ? Alias(dc) + ".[" + dc.RsDisplayColumnCode + "]" : q.Table + ".[" + dc.Code + "]");
+                q.SelectList += "," + q.ColumnExpressions[q.ColumnExpressions.Count - 1] + " AS [" + dc.Name + "]";
             }
             q.And(Logic(condition, q), false);
-            q.Order = string.IsNullOrEmpty(orderby) ? q.T + ".[ID]" : Logic(orderby, q);
+            q.Order = string.IsNullOrEmpty(orderby) ? q.Table + ".[ID]" : Logic(orderby, q);
             return q;
         }
 
@@ -82,11 +87,11 @@ namespace Pelleren.SqlServer
         /// 逻辑名转为物理名: [实体名].[列名] 为 [表].[列], [列名_参照实体名].[列名] 为 [别名].[列];
         /// [日期差] 为 datediff, [登录日期] 为登录日期参数. 其余照原样.
         /// </summary>
-        string Logic(string s, Q q)
+        string Logic(string s, SelectQuery q)
         {
             if (string.IsNullOrEmpty(s)) return s;
             s = s.Replace("[日期差]", "datediff");
-            if (s.Contains("[登录日期]")) s = s.Replace("[登录日期]", q.P(context.LoginDate));
+            if (s.Contains("[登录日期]")) s = s.Replace("[登录日期]", q.AddParameter(context.LoginDate));
             return Regex.Replace(s, @"\[([^\[\]]+)\]\.\[([^\[\]]+)\]", m =>
             {
                 string x = m.Groups[1].Value;
@@ -100,15 +105,16 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 行级权限: 用户只看自己制单的, 角色看同角色用户制单的, 组织看本组织制单的记录.
         /// </summary>
-        string Security(string bizEntityID, Q q)
+        string Security(string bizEntityID, SelectQuery q)
         {
             RoleRight r = context.Right == null ? null : context.Right.Find(x => x.BizEntityID == bizEntityID);
             if (r == null || string.IsNullOrEmpty(context.UserName)) return "";
-            string c = q.T + ".[CreateBy]";
-            if (r.UserSecurity || r.RoleSecurity && context.RoleList.Count == 0) return c + "=" + q.P(context.UserName);
+            string c = q.Table + ".[CreateBy]";
+            if (r.UserSecurity || r.RoleSecurity && context.RoleList.Count == 0) return c + "=" + q.AddParameter(context.UserName);
             if (r.RoleSecurity)
-                return c + " IN (SELECT u.Name FROM Base_User u JOIN Base_UserRole ur ON ur.UserID=u.ID WHERE ur.RoleID IN (" + string.Join(",", context.RoleList.Select(x => q.P(x.RoleID))) + "))";
-            return r.OrgSecurity ? q.T + ".[CreateORG]=" + q.P(context.ORGID) : "";
+                return c + " IN (SELECT u.Name FROM Base_User u JOIN Base_UserRole ur ON ur.UserID=u.ID WHERE ur.RoleID IN ("
+                    + string.Join(",", context.RoleList.Select(x => q.AddParameter(x.RoleID))) + "))";
+            return r.OrgSecurity ? q.Table + ".[CreateORG]=" + q.AddParameter(context.ORGID) : "";
         }
 
         BizData Primary(string bizEntityID)
@@ -133,13 +139,14 @@ namespace Pelleren.SqlServer
         /// 业务实体的记录(主数据): cols 为空时取列表列, 未给排序时按业务数据的排序; 加上行级权限,
         /// filter 时加上业务实体的过滤条件.
         /// </summary>
-        Q List(string bizEntityID, IEnumerable<DataColumn> cols, string condition, string orderby, bool filter)
+        SelectQuery List(string bizEntityID, IEnumerable<DataColumn> cols, string condition, string orderby, bool filter)
         {
             BizData bd = Primary(bizEntityID);
-            Q q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)), condition, string.IsNullOrEmpty(orderby) ? bd.OrderBy : orderby);
+            SelectQuery q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)),
+                condition, string.IsNullOrEmpty(orderby) ? bd.OrderBy : orderby);
             foreach (BizData sub in bdm.GetAll(bizEntityID))
                 if (!sub.IsPrimary && condition != null && condition.Contains("[" + dem.Get(sub.DataEntityID).Name + "]."))
-                    q.From += " JOIN [" + Code(sub.DataEntityID) + "] ON " + Join(bd, sub) + "=" + q.T + ".[ID]";
+                    q.From += " JOIN [" + Code(sub.DataEntityID) + "] ON " + Join(bd, sub) + "=" + q.Table + ".[ID]";
             q.And(Security(bizEntityID, q), true);
             if (filter) q.And(Logic(bem.GetFilter(bizEntityID), q), true);
             return q;
@@ -168,21 +175,23 @@ namespace Pelleren.SqlServer
             return names.Select(n => all.FirstOrDefault(c => c.Name == n || c.Code == n)).Where(c => c != null).ToList();
         }
 
-        DataSet Run(Q q)
+        DataSet Run(SelectQuery q)
         {
-            return SqlCommon.Query("SELECT " + q.Sel + " FROM " + q.From + q.Where + " ORDER BY " + q.Order, q.Ps.ToArray());
+            return SqlCommon.Query("SELECT " + q.SelectList + " FROM " + q.From + q.Where + " ORDER BY " + q.Order, q.Parameters.ToArray());
         }
 
         /// <summary>
         /// 分页: 第 currentPage 页(从1起); totalRecord 为不含查询条件的记录数, realRecord 为符合条件的记录数.
         /// </summary>
-        DataSet Page(Q q, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        DataSet Page(SelectQuery q, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            object[] ps = q.Ps.ToArray();
-            totalRecord = SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + q.From + q.W0, ps);
+            object[] ps = q.Parameters.ToArray();
+            totalRecord = SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + q.From + q.BaseWhere, ps);
             realRecord = SqlCommon.ExecuteInt("SELECT COUNT(*) FROM " + q.From + q.Where, ps);
-            DataSet ds = SqlCommon.Query("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + q.Order + ") AS [~RN~]," + q.Sel + " FROM " + q.From + q.Where + ") x WHERE [~RN~] BETWEEN "
-                + q.P((currentPage - 1) * pageSize + 1) + " AND " + q.P(currentPage * pageSize) + " ORDER BY [~RN~]", q.Ps.ToArray());
+            DataSet ds = SqlCommon.Query("SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + q.Order + ") AS [~RN~],"
+                + q.SelectList + " FROM " + q.From + q.Where + ") x WHERE [~RN~] BETWEEN "
+                + q.AddParameter((currentPage - 1) * pageSize + 1) + " AND " + q.AddParameter(currentPage * pageSize)
+                + " ORDER BY [~RN~]", q.Parameters.ToArray());
             ds.Tables[0].Columns.Remove("~RN~");
             return ds;
         }
@@ -190,10 +199,11 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 树的一层: parent 为空时为根(6位编号), 否则为其下一层(多3位).
         /// </summary>
-        string Level(Q q, string parent)
+        string Level(SelectQuery q, string parent)
         {
             parent = parent ?? "";
-            return (parent == "" ? "" : q.T + ".[ID] LIKE " + q.P(parent + "%") + " AND ") + "len(" + q.T + ".[ID])=" + q.P(parent.Length + (parent == "" ? 6 : 3));
+            return (parent == "" ? "" : q.Table + ".[ID] LIKE " + q.AddParameter(parent + "%") + " AND ")
+                + "len(" + q.Table + ".[ID])=" + q.AddParameter(parent.Length + (parent == "" ? 6 : 3));
         }
 
         public DataSet GetData(string bizEntityID)
@@ -206,13 +216,13 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetDataForRoot(string bizEntityID, string condition)
         {
-            Q q = List(bizEntityID, null, condition, "", true);
+            SelectQuery q = List(bizEntityID, null, condition, "", true);
             q.And(Level(q, ""), true);
             return Run(q);
         }
         public DataSet GetDataForChild(string bizEntityID, string parentValue)
         {
-            Q q = List(bizEntityID, null, "", "", true);
+            SelectQuery q = List(bizEntityID, null, "", "", true);
             q.And(Level(q, parentValue), true);
             return Run(q);
         }
@@ -229,9 +239,10 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataSet GetDataForGroup(string bizEntityID, string condition, List<DataColumn> columns)
         {
-            Q q = List(bizEntityID, columns, condition, "", true);
-            string g = string.Join(",", q.X);
-            return SqlCommon.Query("SELECT " + q.Sel.Substring(q.Sel.IndexOf(',') + 1) + ",COUNT(*) AS [记录数] FROM " + q.From + q.Where + " GROUP BY " + g + " ORDER BY " + g, q.Ps.ToArray());
+            SelectQuery q = List(bizEntityID, columns, condition, "", true);
+            string g = string.Join(",", q.ColumnExpressions);
+            return SqlCommon.Query("SELECT " + q.SelectList.Substring(q.SelectList.IndexOf(',') + 1) + ",COUNT(*) AS [记录数] FROM " + q.From + q.Where
+                + " GROUP BY " + g + " ORDER BY " + g, q.Parameters.ToArray());
         }
         public string GetSubDataInfo(string bizEntityID, string keyValue)
         {
@@ -243,11 +254,12 @@ namespace Pelleren.SqlServer
         public Dictionary<string, string> GetSubDataInfos(string bizEntityID, string keyValue)
         {
             DataTable dt = GetData(bizEntityID, keyValue).Tables[0];
-            return dt.Columns.Cast<System.Data.DataColumn>().Where(c => dt.Rows.Count > 0).ToDictionary(c => c.ColumnName, c => Convert.ToString(dt.Rows[0][c]));
+            return dt.Columns.Cast<System.Data.DataColumn>().Where(c => dt.Rows.Count > 0)
+                .ToDictionary(c => c.ColumnName, c => Convert.ToString(dt.Rows[0][c]));
         }
         public string GetColumnCodesByNames(string bizEntityID, string condition)
         {
-            return Logic(condition, new Q());
+            return Logic(condition, new SelectQuery());
         }
         public DataSet GetDataByCondition(string bizEntityID, string condition, string orderby)
         {
@@ -259,7 +271,8 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetDataByCondition(string Select, string From, string condition, string orderby)
         {
-            return SqlCommon.Query("SELECT " + Select + " FROM " + From + (string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition) + (string.IsNullOrEmpty(orderby) ? "" : " ORDER BY " + orderby));
+            return SqlCommon.Query("SELECT " + Select + " FROM " + From + (string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition)
+                + (string.IsNullOrEmpty(orderby) ? "" : " ORDER BY " + orderby));
         }
         /// <summary>
         /// 主表的 FROM 子句, 连接其参照表及条件中用到的明细表.
@@ -270,8 +283,8 @@ namespace Pelleren.SqlServer
         }
         public string MakeSelectSQL(BizData bd)
         {
-            Q q = Build(bd.DataEntityID, Cols(bd, GetDataColumnInList(bd.ID)), "", "");
-            return "SELECT " + q.Sel + " FROM " + q.From;
+            SelectQuery q = Build(bd.DataEntityID, Cols(bd, GetDataColumnInList(bd.ID)), "", "");
+            return "SELECT " + q.SelectList + " FROM " + q.From;
         }
         /// <summary>
         /// 一条记录: 主数据的卡片列.
@@ -281,9 +294,9 @@ namespace Pelleren.SqlServer
             BizData bd = Primary(bizEntityID);
             return Key(Build(bd.DataEntityID, Cols(bd, GetDataColumnInCard(bd.ID)), "", ""), keyValue);
         }
-        DataSet Key(Q q, string keyValue)
+        DataSet Key(SelectQuery q, string keyValue)
         {
-            q.And(q.T + ".[ID]=" + q.P(keyValue), true);
+            q.And(q.Table + ".[ID]=" + q.AddParameter(keyValue), true);
             return Run(q);
         }
         public DataSet GetDataAllColumn(BizData bizData, string keyValue)
@@ -299,8 +312,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         DataSet Sub(string bizEntityID, BizData bd, string keyValue, IEnumerable<DataColumn> cols, string condition, string orderby)
         {
-            Q q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)), condition, orderby);
-            if (keyValue != null) q.And(Join(Primary(bizEntityID), bd) + "=" + q.P(keyValue), true);
+            SelectQuery q = Build(bd.DataEntityID, cols ?? Cols(bd, GetDataColumnInList(bd.ID)), condition, orderby);
+            if (keyValue != null) q.And(Join(Primary(bizEntityID), bd) + "=" + q.AddParameter(keyValue), true);
             DataSet ds = Run(q);
             ds.Tables[0].TableName = dem.Get(bd.DataEntityID).Name;
             return ds;
@@ -360,20 +373,22 @@ namespace Pelleren.SqlServer
         }
         public IList<BizColumn> GetDataColumnInList(string bizDataID)
         {
-            return SqlCommon.GetList<BizColumn>("SELECT * FROM Base_BizColumn WHERE BizDataID=@p0 AND InList=1 ORDER BY OrderNo", bizDataID).Where(b => ColumnHasRight(b.ID, b.DataColumnID)).ToList();
+            return SqlCommon.GetList<BizColumn>("SELECT * FROM Base_BizColumn WHERE BizDataID=@p0 AND InList=1 ORDER BY OrderNo", bizDataID)
+                .Where(b => ColumnHasRight(b.ID, b.DataColumnID)).ToList();
         }
         /// <summary>
         /// 树形参照的一层: 参照实体中 parentValue 的下一层(为空时为根).
         /// </summary>
         public DataTable GetRowSourceForRoot(DataColumn dc, string parentValue)
         {
-            Q q = Source(dc, dc.RSFilter);
+            SelectQuery q = Source(dc, dc.RSFilter);
             q.And(Level(q, parentValue), true);
             return Run(q).Tables[0];
         }
         public bool TreeHasChild(string entityCode, string parentValue)
         {
-            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM [" + entityCode + "] WHERE [ID] LIKE @p0 AND len([ID])>@p1", (parentValue ?? "") + "%", (parentValue ?? "").Length) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM [" + entityCode + "] WHERE [ID] LIKE @p0 AND len([ID])>@p1",
+                (parentValue ?? "") + "%", (parentValue ?? "").Length) > 0;
         }
         public DataSet GetSubData(string bizEntityID, BizData bd, string keyValue)
         {
@@ -407,9 +422,10 @@ namespace Pelleren.SqlServer
         }
         public object GetColumnValue(string dataEntityID, string columnID, string keyColumnID, string keyValue, string condition)
         {
-            Q q = new Q();
-            string c = "[" + dcm.Get(keyColumnID).Code + "]=" + q.P(keyValue);
-            return SqlCommon.ExecuteScalar("SELECT [" + dcm.Get(columnID).Code + "] FROM [" + Code(dataEntityID) + "] WHERE " + c + (string.IsNullOrEmpty(condition) ? "" : " AND (" + Logic(condition, q) + ")"), q.Ps.ToArray());
+            SelectQuery q = new SelectQuery();
+            string c = "[" + dcm.Get(keyColumnID).Code + "]=" + q.AddParameter(keyValue);
+            return SqlCommon.ExecuteScalar("SELECT [" + dcm.Get(columnID).Code + "] FROM [" + Code(dataEntityID) + "] WHERE " + c
+                + (string.IsNullOrEmpty(condition) ? "" : " AND (" + Logic(condition, q) + ")"), q.Parameters.ToArray());
         }
         public object GetColumnValueByCode(string dataEntityCode, string columnCode, string keyColumnCode, string keyValue)
         {
@@ -422,11 +438,12 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 参照列的可选记录: [~ID~] 为参照列的值, 其余为参照实体的列表列(无业务数据时为显示列).
         /// </summary>
-        Q Source(DataColumn dc, string condition)
+        SelectQuery Source(DataColumn dc, string condition)
         {
             BizData bd = GetBizDataFromDataEntity(dc.RsEntity);
-            Q q = Build(dc.RsEntity, bd == null ? Named(dc.RsEntity, new[] { dc.RsDisplayColumnCode }) : Cols(bd, GetDataColumnInList(bd.ID)), condition, "");
-            q.Sel = q.T + ".[" + dc.RsColumnCode + "] AS [~ID~]," + q.Sel;
+            SelectQuery q = Build(dc.RsEntity,
+                bd == null ? Named(dc.RsEntity, new[] { dc.RsDisplayColumnCode }) : Cols(bd, GetDataColumnInList(bd.ID)), condition, "");
+            q.SelectList = q.Table + ".[" + dc.RsColumnCode + "] AS [~ID~]," + q.SelectList;
             return q;
         }
         public DataTable GetRowSource(string dcid, string filter, string condition)
@@ -435,7 +452,7 @@ namespace Pelleren.SqlServer
         }
         DataTable GetRowSourceForMobi(DataColumn dc, string filter, string condition)
         {
-            Q q = Source(dc, filter);
+            SelectQuery q = Source(dc, filter);
             q.And(Logic(condition, q), false);
             return Run(q).Tables[0];
         }
@@ -545,7 +562,7 @@ namespace Pelleren.SqlServer
         public DataTable GetRowSource(DataColumn dc, string condition, int pageSize, int currentPage, out int totalRecord)
         {
             int all;
-            Q q = Source(dc, dc.RSFilter);
+            SelectQuery q = Source(dc, dc.RSFilter);
             q.And(Logic(condition, q), false);
             return Page(q, pageSize, currentPage, out all, out totalRecord).Tables[0];
         }
@@ -574,7 +591,7 @@ namespace Pelleren.SqlServer
         public DataSet GetFieldRecord(string dcID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
             DataColumn dc = dcm.Get(dcID);
-            Q q = Source(dc, dc.RSFilter);
+            SelectQuery q = Source(dc, dc.RSFilter);
             q.And(Logic(condition, q), false);
             if (!string.IsNullOrEmpty(orderby)) q.Order = Logic(orderby, q);
             return Page(q, pageSize, currentPage, out totalRecord, out realRecord);
@@ -584,8 +601,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataSet GetRecordCountByCondition(string bizEntityID, string condition)
         {
-            Q q = List(bizEntityID, new DataColumn[0], condition, "", true);
-            return SqlCommon.Query("SELECT COUNT(*) AS [记录数] FROM " + q.From + q.Where, q.Ps.ToArray());
+            SelectQuery q = List(bizEntityID, new DataColumn[0], condition, "", true);
+            return SqlCommon.Query("SELECT COUNT(*) AS [记录数] FROM " + q.From + q.Where, q.Parameters.ToArray());
         }
         public DataSet GetDataByConditionIgnoreFilter(string bizEntityID, string condition, string orderby)
         {
@@ -604,10 +621,10 @@ namespace Pelleren.SqlServer
         /// </summary>
         public bool CheckExpression(string condition)
         {
-            Q q = new Q();
+            SelectQuery q = new SelectQuery();
             try
             {
-                return SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(condition, q), q.Ps.ToArray()).Rows.Count > 0;
+                return SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(condition, q), q.Parameters.ToArray()).Rows.Count > 0;
             }
             catch (Exception)
             {
@@ -654,7 +671,8 @@ namespace Pelleren.SqlServer
             {
                 if (dc.SysColumn || dc.Code == "ID" || !cols.Contains(dc.Code, StringComparer.OrdinalIgnoreCase) || onlySet && dc.Value == null) continue;
                 v[dc.Code] = Val(dc);
-                if (markBE != null && Convert.ToString(dc.OldValue) != Convert.ToString(dc.Value)) mark += dc.Name + ": " + dc.OldValue + " -> " + dc.Value + "; ";
+                if (markBE != null && Convert.ToString(dc.OldValue) != Convert.ToString(dc.Value))
+                    mark += dc.Name + ": " + dc.OldValue + " -> " + dc.Value + "; ";
             }
             if (id != null)
             {
@@ -816,11 +834,13 @@ namespace Pelleren.SqlServer
         /// </summary>
         void Copy(string table, string key, string oldKey, string newKey, ArrayList sqls, ArrayList ps)
         {
-            List<string> cols = SqlCommon.GetTableColumns(table).Where(c => !c.Equals(key, StringComparison.OrdinalIgnoreCase) && !c.Equals("ID", StringComparison.OrdinalIgnoreCase)).ToList();
+            List<string> cols = SqlCommon.GetTableColumns(table)
+                .Where(c => !c.Equals(key, StringComparison.OrdinalIgnoreCase) && !c.Equals("ID", StringComparison.OrdinalIgnoreCase)).ToList();
             string s = cols.Count > 0 ? ",[" + string.Join("],[", cols) + "]" : "";
             foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID] FROM [" + table + "] WHERE [" + key + "]=@p0", oldKey).Rows)
             {
-                sqls.Add("INSERT INTO [" + table + "] ([ID]" + (key == "ID" ? "" : ",[" + key + "]") + s + ") SELECT @p0" + (key == "ID" ? "" : ",@p2") + s + " FROM [" + table + "] WHERE [ID]=@p1");
+                sqls.Add("INSERT INTO [" + table + "] ([ID]" + (key == "ID" ? "" : ",[" + key + "]") + s
+                    + ") SELECT @p0" + (key == "ID" ? "" : ",@p2") + s + " FROM [" + table + "] WHERE [ID]=@p1");
                 ps.Add(new object[] { key == "ID" ? newKey : SqlCommon.NewID(), r[0], newKey });
             }
         }
@@ -839,7 +859,9 @@ namespace Pelleren.SqlServer
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能修改!";
             if (GetRowUpdateVersion(Primary(bizEntityID).DataEntityID, keyValue) != updateVersion) return "记录已被其他用户修改, 请刷新后再修改!";
-            if (!InBizflow && SqlCommon.ExecuteScalar("SELECT (SELECT COUNT(*) FROM Base_WorkflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p2, @p3)) + (SELECT COUNT(*) FROM Base_BizflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p4, @p5))",
+            if (!InBizflow && SqlCommon.ExecuteScalar("SELECT "
+                + "(SELECT COUNT(*) FROM Base_WorkflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p2, @p3)) "
+                + "+ (SELECT COUNT(*) FROM Base_BizflowInstance WHERE BizEntityID=@p0 AND KeyValue=@p1 AND State IN (@p4, @p5))",
                 bizEntityID, keyValue, WorkflowActionState.处理中, WorkflowActionState.挂起, BizflowState.Processing, BizflowState.Suspended).ToString() != "0")
                 return "记录在流程中, 不能修改!";
             return "";
@@ -851,9 +873,11 @@ namespace Pelleren.SqlServer
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核, 不能删除!";
             string deid = Primary(bizEntityID).DataEntityID;
-            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT c.Code, e.Code, e.Name, k.Code FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID JOIN Base_DataColumn k ON k.ID=c.RsColumn WHERE c.RsEntity=@p0"
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT c.Code, e.Code, e.Name, k.Code "
+                + "FROM Base_DataColumn c JOIN Base_DataEntity e ON e.ID=c.DataEntityID JOIN Base_DataColumn k ON k.ID=c.RsColumn WHERE c.RsEntity=@p0"
                 + " AND c.DataEntityID NOT IN (SELECT DataEntityID FROM Base_BizData WHERE BizEntityID=@p1 AND IsPrimary=0)", deid, bizEntityID).Rows)
-                if (SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + r[1] + "] WHERE [" + r[0] + "]=@p0", GetColumnValueByCode(Code(deid), r[3].ToString(), "ID", keyValue)).ToString() != "0")
+                if (SqlCommon.ExecuteScalar("SELECT COUNT(*) FROM [" + r[1] + "] WHERE [" + r[0] + "]=@p0",
+                    GetColumnValueByCode(Code(deid), r[3].ToString(), "ID", keyValue)).ToString() != "0")
                     return "记录已被 " + r[2] + " 使用, 不能删除!";
             return "";
         }
@@ -864,16 +888,18 @@ namespace Pelleren.SqlServer
         string Rules(string bizDataID, IList<DataColumn> list, List<List<DataColumn>> listGrid)
         {
             string msg = "";
-            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT Expression, Message FROM Base_BizRule WHERE BizDataID=@p0 ORDER BY OrderNo", bizDataID).Rows)
+            foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT Expression, Message FROM Base_BizRule WHERE BizDataID=@p0 ORDER BY OrderNo",
+                bizDataID).Rows)
                 foreach (List<DataColumn> row in listGrid == null || listGrid.Count == 0 ? new List<List<DataColumn>> { new List<DataColumn>() } : listGrid)
                 {
-                    Q q = new Q();
+                    SelectQuery q = new SelectQuery();
                     string e = Regex.Replace(r[0].ToString(), @"\[[^\[\]]+\]\.\[([^\[\]]+)\]", m =>
                     {
                         DataColumn dc = row.Concat(list).FirstOrDefault(c => c.Name == m.Groups[1].Value);
-                        return dc == null ? m.Value : q.P(Val(dc));
+                        return dc == null ? m.Value : q.AddParameter(Val(dc));
                     });
-                    if (SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(e, q), q.Ps.ToArray()).Rows.Count == 0 && !msg.Contains(r[1].ToString())) msg += r[1];
+                    if (SqlCommon.GetTable("SELECT 1 AS x WHERE " + Logic(e, q), q.Parameters.ToArray()).Rows.Count == 0 && !msg.Contains(r[1].ToString()))
+                        msg += r[1];
                 }
             return msg;
         }
@@ -957,7 +983,8 @@ namespace Pelleren.SqlServer
         public string ApproveRecord(string bizEntityID, string keyValue)
         {
             if (RecordHasApproved(bizEntityID, keyValue)) return "记录已审核!";
-            SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [ApproveBy]=@p0, [ApproveOn]=@p1 WHERE [ID]=@p2", context.UserName, DateTime.Now, keyValue);
+            SqlCommon.Execute("UPDATE [" + MainTable(bizEntityID) + "] SET [ApproveBy]=@p0, [ApproveOn]=@p1 WHERE [ID]=@p2",
+                context.UserName, DateTime.Now, keyValue);
             return "";
         }
         public bool CancelApproveRecord(string bizEntityID, string keyValue)
@@ -997,7 +1024,8 @@ namespace Pelleren.SqlServer
             IList<DataColumn> src = GetPrimaryNonSysColumn(fromBEID);
             DataTable from = SqlCommon.GetTable("SELECT * FROM [" + MainTable(fromBEID) + "] WHERE [ID]=@p0", fromRowID);
             if (from.Rows.Count == 0) return false;
-            IList<DataColumn> cols = GetPrimaryNonSysColumn(toBEID).Where(c => src.Any(x => x.Name == c.Name) && (excludeCols == null || !excludeCols.Contains(c.Name))).ToList();
+            IList<DataColumn> cols = GetPrimaryNonSysColumn(toBEID)
+                .Where(c => src.Any(x => x.Name == c.Name) && (excludeCols == null || !excludeCols.Contains(c.Name))).ToList();
             foreach (DataColumn dc in cols)
             {
                 object v = from.Rows[0][src.First(x => x.Name == dc.Name).Code];
@@ -1010,8 +1038,9 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataSet GetApprover(string bizEntityID, string keyValues)
         {
-            Q q = new Q();
-            return SqlCommon.Query("SELECT [ID],[ApproveBy],[ApproveOn] FROM [" + MainTable(bizEntityID) + "] WHERE [ID] IN (" + string.Join(",", keyValues.Split(',').Select(k => q.P(k))) + ")", q.Ps.ToArray());
+            SelectQuery q = new SelectQuery();
+            return SqlCommon.Query("SELECT [ID],[ApproveBy],[ApproveOn] FROM [" + MainTable(bizEntityID) + "] WHERE [ID] IN ("
+                + string.Join(",", keyValues.Split(',').Select(k => q.AddParameter(k))) + ")", q.Parameters.ToArray());
         }
         /// <summary>
         /// 树中记录 id 及其下级的全称 [FullName]: 上级全称.本级名称 [Name].
@@ -1021,7 +1050,8 @@ namespace Pelleren.SqlServer
             string t = MainTable(bizEntityID);
             foreach (System.Data.DataRow r in SqlCommon.GetTable("SELECT [ID],[Name] FROM [" + t + "] WHERE [ID] LIKE @p0 ORDER BY [ID]", id + "%").Rows)
             {
-                string pid = r[0].ToString().Substring(0, Math.Max(0, r[0].ToString().Length - 3)), parent = pid.Length < 6 ? null : Convert.ToString(GetColumnValueByCode(t, "FullName", "ID", pid));
+                string pid = r[0].ToString().Substring(0, Math.Max(0, r[0].ToString().Length - 3));
+                string parent = pid.Length < 6 ? null : Convert.ToString(GetColumnValueByCode(t, "FullName", "ID", pid));
                 SqlCommon.Execute("UPDATE [" + t + "] SET [FullName]=@p0 WHERE [ID]=@p1", string.IsNullOrEmpty(parent) ? r[1] : parent + "." + r[1], r[0]);
             }
         }
@@ -1041,13 +1071,23 @@ namespace Pelleren.SqlServer
             foreach (DataColumnCodeRule r in rules.OrderBy(x => x.OrderNo))
             {
                 DataColumn dc = list == null ? null : list.FirstOrDefault(c => c.Name == r.RuleValue);
-                if (r.RuleType == "Serial") { pre = code; len = int.Parse(r.RuleValue); }
-                else code += r.RuleType == "Text" ? r.RuleValue : r.RuleType == "Date" ? DateTime.Now.ToString(r.RuleValue) : dc == null ? "" : Convert.ToString(dc.Value);
+                if (r.RuleType == "Serial")
+                {
+                    pre = code;
+                    len = int.Parse(r.RuleValue);
+                }
+                else
+                    code += r.RuleType == "Text" ? r.RuleValue : r.RuleType == "Date" ? DateTime.Now.ToString(r.RuleValue)
+                        : dc == null ? "" : Convert.ToString(dc.Value);
             }
             pre = pre ?? code;
-            string key = col.ID + "|" + pre + "|" + (increaseRule == IncreaseRules.None ? "" : DateTime.Now.ToString(increaseRule == IncreaseRules.Year ? "yyyy" : increaseRule == IncreaseRules.Month ? "yyyyMM" : "yyyyMMdd"));
+            string key = col.ID + "|" + pre + "|"
+                + (increaseRule == IncreaseRules.None ? ""
+                : DateTime.Now.ToString(increaseRule == IncreaseRules.Year ? "yyyy" : increaseRule == IncreaseRules.Month ? "yyyyMM" : "yyyyMMdd"));
             int n = Convert.ToInt32(SqlCommon.ExecuteScalar("SELECT Serial FROM Base_DocSerial WHERE Name=@p0", key) ?? 0) + 1;
-            if (take) SqlCommon.Execute(n == 1 ? "INSERT INTO Base_DocSerial (Serial, Name) VALUES (@p0, @p1)" : "UPDATE Base_DocSerial SET Serial=@p0 WHERE Name=@p1", n, key);
+            if (take)
+                SqlCommon.Execute(n == 1 ? "INSERT INTO Base_DocSerial (Serial, Name) VALUES (@p0, @p1)"
+                    : "UPDATE Base_DocSerial SET Serial=@p0 WHERE Name=@p1", n, key);
             return pre + n.ToString(new string('0', len)) + code.Substring(pre.Length);
         }
         /// <summary>
@@ -1074,7 +1114,9 @@ namespace Pelleren.SqlServer
         /// </summary>
         public string NewDocCode(string tableName, string columnCode, string preFix, int serialLength)
         {
-            object max = SqlCommon.ExecuteScalar("SELECT MAX([" + columnCode + "]) FROM [" + tableName + "] WHERE [" + columnCode + "] LIKE @p0 AND len([" + columnCode + "])=@p1", preFix + "%", preFix.Length + serialLength);
+            object max = SqlCommon.ExecuteScalar("SELECT MAX([" + columnCode + "]) FROM [" + tableName
+                + "] WHERE [" + columnCode + "] LIKE @p0 AND len([" + columnCode + "])=@p1",
+                preFix + "%", preFix.Length + serialLength);
             return preFix + (max == null ? 1 : long.Parse(max.ToString().Substring(preFix.Length)) + 1).ToString(new string('0', serialLength));
         }
         public void ClearDocRule()
@@ -1102,8 +1144,9 @@ namespace Pelleren.SqlServer
         {
             return SqlCommon.Insert("Base_Attach", new
             {
-                ID = SqlCommon.NewID(), BizEntityID = bizEntityID, KeyValue = keyValue, DataColumnID = dcid, AttachName = attachName, FileName = fileName, AttachType = attachType, Locked = locked,
-                AccessPath = accessPath, Content = System.IO.File.Exists(fullName) ? System.IO.File.ReadAllBytes(fullName) : null, CreateBy = createBy, CreateOn = DateTime.Now
+                ID = SqlCommon.NewID(), BizEntityID = bizEntityID, KeyValue = keyValue, DataColumnID = dcid, AttachName = attachName, FileName = fileName,
+                AttachType = attachType, Locked = locked, AccessPath = accessPath, CreateBy = createBy, CreateOn = DateTime.Now,
+                Content = System.IO.File.Exists(fullName) ? System.IO.File.ReadAllBytes(fullName) : null
             }) > 0;
         }
         public bool UpdateAttach(string id, string attachName, bool locked, string fileName)
@@ -1112,7 +1155,8 @@ namespace Pelleren.SqlServer
         }
         public bool UpdateAttach(string id, string attachName, bool locked, string fileName, string CreateBy, string CreateON)
         {
-            return UpdateAttach(id, attachName, locked, fileName) && SqlCommon.Execute("UPDATE Base_Attach SET CreateBy=@p0, CreateOn=@p1 WHERE ID=@p2", CreateBy, DateTime.Parse(CreateON), id) > 0;
+            return UpdateAttach(id, attachName, locked, fileName)
+                && SqlCommon.Execute("UPDATE Base_Attach SET CreateBy=@p0, CreateOn=@p1 WHERE ID=@p2", CreateBy, DateTime.Parse(CreateON), id) > 0;
         }
         public bool DeleteAttach(string id)
         {
@@ -1132,7 +1176,8 @@ namespace Pelleren.SqlServer
         {
             return (string)SqlCommon.ExecuteScalar("SELECT ID FROM Base_Attach WHERE KeyValue=@p0 AND DataColumnID=@p1", id, dcid);
         }
-        const string AttachCols = "SELECT ID, DataColumnID, AttachName, FileName, AttachType, Locked, AccessPath, CreateBy, CreateOn FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue=@p1 AND DataColumnID";
+        const string AttachCols = "SELECT ID, DataColumnID, AttachName, FileName, AttachType, Locked, AccessPath, CreateBy, CreateOn "
+            + "FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue=@p1 AND DataColumnID";
         public DataTable GetAllAttach(string bizEntityID, string keyValue)
         {
             return SqlCommon.GetTable(AttachCols + "='' ORDER BY CreateOn", bizEntityID, keyValue);
@@ -1142,9 +1187,10 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataTable GetAttachStatus(string bizEntityID, string keyValues)
         {
-            Q q = new Q();
-            q.P(bizEntityID);
-            return SqlCommon.GetTable("SELECT KeyValue, COUNT(*) AS AttachCount FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue IN (" + string.Join(",", keyValues.Split(',').Select(k => q.P(k))) + ") GROUP BY KeyValue", q.Ps.ToArray());
+            SelectQuery q = new SelectQuery();
+            q.AddParameter(bizEntityID);
+            return SqlCommon.GetTable("SELECT KeyValue, COUNT(*) AS AttachCount FROM Base_Attach WHERE BizEntityID=@p0 AND KeyValue IN ("
+                + string.Join(",", keyValues.Split(',').Select(k => q.AddParameter(k))) + ") GROUP BY KeyValue", q.Parameters.ToArray());
         }
         public string GetAttachName(string id)
         {
@@ -1174,7 +1220,8 @@ namespace Pelleren.SqlServer
         {
             CancelFocus(bizEntityID, keyValues);
             foreach (string key in keyValues)
-                SqlCommon.Execute("INSERT INTO Base_Focus (BizEntityID, KeyValue, UserName, FocusOn) VALUES (@p0, @p1, @p2, @p3)", bizEntityID, key, context.UserName, DateTime.Now);
+                SqlCommon.Execute("INSERT INTO Base_Focus (BizEntityID, KeyValue, UserName, FocusOn) VALUES (@p0, @p1, @p2, @p3)",
+                    bizEntityID, key, context.UserName, DateTime.Now);
             return true;
         }
         public bool CancelFocus(string bizEntityID, List<string> keyValues)
@@ -1192,8 +1239,9 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataSet GetMyFocus(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            Q q = List(bizEntityID, null, condition, orderby, true);
-            q.And(q.T + ".[ID] IN (SELECT KeyValue FROM Base_Focus WHERE BizEntityID=" + q.P(bizEntityID) + " AND UserName=" + q.P(context.UserName) + ")", true);
+            SelectQuery q = List(bizEntityID, null, condition, orderby, true);
+            q.And(q.Table + ".[ID] IN (SELECT KeyValue FROM Base_Focus WHERE BizEntityID=" + q.AddParameter(bizEntityID)
+                + " AND UserName=" + q.AddParameter(context.UserName) + ")", true);
             return Page(q, pageSize, currentPage, out totalRecord, out realRecord);
         }
         public DataSet GetUpdateMark(string bizEntityID, string keyValue)
@@ -1205,7 +1253,9 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataSet GetUpdateMark(string bizEntityID, string keyValue, string keyWords)
         {
-            return SqlCommon.Query("SELECT UserName, MarkDate, Remark FROM Base_UpdateMark WHERE BizEntityID=@p0 AND KeyValue=@p1" + (string.IsNullOrEmpty(keyWords) ? "" : " AND Remark LIKE @p2") + " ORDER BY MarkDate", bizEntityID, keyValue, "%" + keyWords + "%");
+            return SqlCommon.Query("SELECT UserName, MarkDate, Remark FROM Base_UpdateMark WHERE BizEntityID=@p0 AND KeyValue=@p1"
+                + (string.IsNullOrEmpty(keyWords) ? "" : " AND Remark LIKE @p2") + " ORDER BY MarkDate",
+                bizEntityID, keyValue, "%" + keyWords + "%");
         }
         /// <summary>
         /// XML 文件(DataSet 格式, 元素名为列的名称或编码)中的记录插入业务数据的表.
@@ -1234,7 +1284,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         public bool XMLRecordExist(string fileName, BizData bd)
         {
-            return XmlRows(fileName, bd).Any(l => l.Any(c => c.Code == "ID" && c.Value != null && GetColumnValueByCode(Code(bd.DataEntityID), "ID", "ID", c.Value.ToString()) != null));
+            return XmlRows(fileName, bd).Any(l => l.Any(c => c.Code == "ID" && c.Value != null
+                && GetColumnValueByCode(Code(bd.DataEntityID), "ID", "ID", c.Value.ToString()) != null));
         }
     }
 }

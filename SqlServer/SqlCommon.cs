@@ -60,12 +60,24 @@ namespace Pelleren.SqlServer
                 string value = node.Attributes["value"].Value;
                 switch (node.Attributes["key"].Value)
                 {
-                    case "DatabaseType": conn.DatabaseType = value; break;
-                    case "ServerName": conn.ServerName = value; break;
-                    case "DatabaseName": conn.DatabaseName = value; break;
-                    case "UserName": conn.UserName = value; break;
-                    case "Password": conn.Password = new Crypt().Decrypto(value); break;
-                    case "Port": conn.Port = value == "" ? 0 : int.Parse(value); break;
+                    case "DatabaseType":
+                        conn.DatabaseType = value;
+                        break;
+                    case "ServerName":
+                        conn.ServerName = value;
+                        break;
+                    case "DatabaseName":
+                        conn.DatabaseName = value;
+                        break;
+                    case "UserName":
+                        conn.UserName = value;
+                        break;
+                    case "Password":
+                        conn.Password = new Crypt().Decrypto(value);
+                        break;
+                    case "Port":
+                        conn.Port = value == "" ? 0 : int.Parse(value);
+                        break;
                 }
             }
             return conn;
@@ -349,7 +361,8 @@ namespace Pelleren.SqlServer
             EntityValues(table, entity, names, values);
             string[] ps = new string[names.Count];
             for (int i = 0; i < ps.Length; i++) ps[i] = "@p" + i;
-            return Execute("INSERT INTO [" + table + "] ([" + string.Join("],[", names.ToArray()) + "]) VALUES (" + string.Join(",", ps) + ")", values.ToArray());
+            return Execute("INSERT INTO [" + table + "] ([" + string.Join("],[", names.ToArray()) + "]) VALUES (" + string.Join(",", ps) + ")",
+                values.ToArray());
         }
 
         /// <summary>
@@ -365,7 +378,11 @@ namespace Pelleren.SqlServer
             List<object> paras = new List<object>();
             for (int i = 0; i < names.Count; i++)
             {
-                if (names[i].Equals(keyColumn, StringComparison.OrdinalIgnoreCase)) { key = values[i]; continue; }
+                if (names[i].Equals(keyColumn, StringComparison.OrdinalIgnoreCase))
+                {
+                    key = values[i];
+                    continue;
+                }
                 sb.Append(sb.Length > 0 ? "," : "").Append("[" + names[i] + "]=@p" + paras.Count);
                 paras.Add(values[i]);
             }
@@ -433,7 +450,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         public static string GetPinyin(string s)
         {
-            int[] starts = { 0xB0A1, 0xB0C5, 0xB2C1, 0xB4EE, 0xB6EA, 0xB7A2, 0xB8C1, 0xB9FE, 0xBBF7, 0xBFA6, 0xC0AC, 0xC2E8, 0xC4C3, 0xC5B6, 0xC5BE, 0xC6DA, 0xC8BB, 0xC8F6, 0xCBFA, 0xCDDA, 0xCEF4, 0xD1B9, 0xD4D1, 0xD7FA };
+            int[] starts = { 0xB0A1, 0xB0C5, 0xB2C1, 0xB4EE, 0xB6EA, 0xB7A2, 0xB8C1, 0xB9FE, 0xBBF7, 0xBFA6, 0xC0AC, 0xC2E8,
+                0xC4C3, 0xC5B6, 0xC5BE, 0xC6DA, 0xC8BB, 0xC8F6, 0xCBFA, 0xCDDA, 0xCEF4, 0xD1B9, 0xD4D1, 0xD7FA };
             Encoding gb = Encoding.GetEncoding("GB2312");
             StringBuilder sb = new StringBuilder();
             foreach (char c in s ?? "")
@@ -462,8 +480,9 @@ namespace Pelleren.SqlServer
             totalRecord = ExecuteInt("SELECT COUNT(*) FROM " + from, paras);
             realRecord = ExecuteInt("SELECT COUNT(*) FROM " + from + where, paras);
             List<object> ps = new List<object>(paras) { (currentPage - 1) * pageSize, currentPage * pageSize };
-            return Query("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? defaultOrder : orderby) + ") AS RowNo FROM " + from + where
-                + ") p WHERE RowNo > @p" + paras.Length + " AND RowNo <= @p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
+            return Query("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? defaultOrder : orderby)
+                + ") AS RowNo FROM " + from + where + ") p WHERE RowNo > @p" + paras.Length
+                + " AND RowNo <= @p" + (paras.Length + 1) + " ORDER BY RowNo", ps.ToArray());
         }
     }
 }

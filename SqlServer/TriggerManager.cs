@@ -21,11 +21,20 @@ namespace Pelleren.SqlServer
             this.Context = Context;
         }
 
-        public Trigger Get(string id) => SqlCommon.GetOne<Trigger>("SELECT * FROM Base_Trigger WHERE ID=@p0", id);
+        public Trigger Get(string id)
+        {
+            return SqlCommon.GetOne<Trigger>("SELECT * FROM Base_Trigger WHERE ID=@p0", id);
+        }
 
-        public IList<Trigger> GetTriggers(string beid) => SqlCommon.GetList<Trigger>("SELECT * FROM Base_Trigger WHERE BizEntityID=@p0 ORDER BY OrderNo", beid);
+        public IList<Trigger> GetTriggers(string beid)
+        {
+            return SqlCommon.GetList<Trigger>("SELECT * FROM Base_Trigger WHERE BizEntityID=@p0 ORDER BY OrderNo", beid);
+        }
 
-        public IList<Trigger> GetTriggers(string beid, string TriggerTiming) => SqlCommon.GetList<Trigger>("SELECT * FROM Base_Trigger WHERE BizEntityID=@p0 AND TriggerTiming=@p1 ORDER BY OrderNo", beid, TriggerTiming);
+        public IList<Trigger> GetTriggers(string beid, string TriggerTiming)
+        {
+            return SqlCommon.GetList<Trigger>("SELECT * FROM Base_Trigger WHERE BizEntityID=@p0 AND TriggerTiming=@p1 ORDER BY OrderNo", beid, TriggerTiming);
+        }
 
         private Dictionary<string, object> Values(string id)
         {
@@ -99,7 +108,10 @@ namespace Pelleren.SqlServer
             return "";
         }
 
-        private string Run(string beid, string timing, string id) => Run(beid, timing, Record(beid, id));
+        private string Run(string beid, string timing, string id)
+        {
+            return Run(beid, timing, Record(beid, id));
+        }
 
         /// <summary>
         /// 保存前: 主表的值, 以及每个明细行的值(明细行的值优先于主表的同名值).
@@ -118,9 +130,15 @@ namespace Pelleren.SqlServer
             return Run(beid, "BeforeSave", sets.ToArray());
         }
 
-        public string AfterSave(string beid, string id) => Run(beid, "AfterSave", id);
+        public string AfterSave(string beid, string id)
+        {
+            return Run(beid, "AfterSave", id);
+        }
 
-        public string BeforeDelete(string beid, string id) => Run(beid, "BeforeDelete", id);
+        public string BeforeDelete(string beid, string id)
+        {
+            return Run(beid, "BeforeDelete", id);
+        }
 
         /// <summary>
         /// 删除明细行前: 主表记录与该明细行(数据实体 deid 中 ID 为 rowid 者)的值.
@@ -132,27 +150,60 @@ namespace Pelleren.SqlServer
             return Run(beid, "BeforeDelete", v);
         }
 
-        public string BeforeLoad(string beid) => Run(beid, "BeforeLoad", Values(null));
+        public string BeforeLoad(string beid)
+        {
+            return Run(beid, "BeforeLoad", Values(null));
+        }
 
-        public string BeforeRefresh(string beid) => Run(beid, "BeforeRefresh", Values(null));
+        public string BeforeRefresh(string beid)
+        {
+            return Run(beid, "BeforeRefresh", Values(null));
+        }
 
-        public string AfterDelete(string beid, string id) => Run(beid, "AfterDelete", id);
+        public string AfterDelete(string beid, string id)
+        {
+            return Run(beid, "AfterDelete", id);
+        }
 
-        public string BeforeCommit(string beid, string id) => Run(beid, "BeforeCommit", id);
+        public string BeforeCommit(string beid, string id)
+        {
+            return Run(beid, "BeforeCommit", id);
+        }
 
-        public string AfterCommit(string beid, string id) => Run(beid, "AfterCommit", id);
+        public string AfterCommit(string beid, string id)
+        {
+            return Run(beid, "AfterCommit", id);
+        }
 
-        public string BeforeApprove(string beid, string id) => Run(beid, "BeforeApprove", id);
+        public string BeforeApprove(string beid, string id)
+        {
+            return Run(beid, "BeforeApprove", id);
+        }
 
-        public string AfterApprove(string beid, string id) => Run(beid, "AfterApprove", id);
+        public string AfterApprove(string beid, string id)
+        {
+            return Run(beid, "AfterApprove", id);
+        }
 
-        public string BeforeCancelApprove(string beid, string id) => Run(beid, "BeforeCancelApprove", id);
+        public string BeforeCancelApprove(string beid, string id)
+        {
+            return Run(beid, "BeforeCancelApprove", id);
+        }
 
-        public string AfterCancelApprove(string beid, string id) => Run(beid, "AfterCancelApprove", id);
+        public string AfterCancelApprove(string beid, string id)
+        {
+            return Run(beid, "AfterCancelApprove", id);
+        }
 
-        public string BeforePrint(string beid, string id) => Run(beid, "BeforePrint", id);
+        public string BeforePrint(string beid, string id)
+        {
+            return Run(beid, "BeforePrint", id);
+        }
 
-        public string AfterPrint(string beid, string id) => Run(beid, "AfterPrint", id);
+        public string AfterPrint(string beid, string id)
+        {
+            return Run(beid, "AfterPrint", id);
+        }
 
         /// <summary>
         /// 导入前: 正在导入的行的值.
@@ -164,13 +215,25 @@ namespace Pelleren.SqlServer
             return Run(beid, "BeforeImport", v);
         }
 
-        public string AfterImport(string beid, string id) => Run(beid, "AfterImport", id);
+        public string AfterImport(string beid, string id)
+        {
+            return Run(beid, "AfterImport", id);
+        }
 
-        public string AfterFlow(string beid, string id) => Run(beid, "AfterFlow", id);
+        public string AfterFlow(string beid, string id)
+        {
+            return Run(beid, "AfterFlow", id);
+        }
 
-        public string AfterAbortFlow(string beid, string id) => Run(beid, "AfterAbortFlow", id);
+        public string AfterAbortFlow(string beid, string id)
+        {
+            return Run(beid, "AfterAbortFlow", id);
+        }
 
-        public string AfterReturnFlow(string beid, string id) => Run(beid, "AfterReturnFlow", id);
+        public string AfterReturnFlow(string beid, string id)
+        {
+            return Run(beid, "AfterReturnFlow", id);
+        }
 
         /// <summary>
         /// 执行SQL, 返回异常信息(成功为空串), ret 为SQL返回的第一个值.
@@ -189,7 +252,10 @@ namespace Pelleren.SqlServer
             }
         }
 
-        public bool ExecuteSql(string sql) => ExecuteWithException(sql) == "";
+        public bool ExecuteSql(string sql)
+        {
+            return ExecuteWithException(sql) == "";
+        }
 
         public string ExecuteWithException(string sql)
         {
@@ -197,6 +263,9 @@ namespace Pelleren.SqlServer
             return Execute(sql, null, out ret);
         }
 
-        public string ExecuteWithException(string sql, out string ret) => Execute(sql, null, out ret);
+        public string ExecuteWithException(string sql, out string ret)
+        {
+            return Execute(sql, null, out ret);
+        }
     }
 }
