@@ -12,7 +12,10 @@ namespace Pelleren.SqlServer
     {
         private CurrentContext context;
 
-        public void SetContext(CurrentContext Context) => context = Context;
+        public void SetContext(CurrentContext Context)
+        {
+            context = Context;
+        }
 
         public BizData Insert(BizData bizData)
         {
@@ -21,9 +24,14 @@ namespace Pelleren.SqlServer
             return bizData;
         }
 
-        public bool Update(BizData bizData) => SqlCommon.Update("Base_BizData", bizData, "ID");
+        public bool Update(BizData bizData)
+        {
+            return SqlCommon.Update("Base_BizData", bizData, "ID");
+        }
 
-        // 删除业务数据及其业务列.
+        /// <summary>
+        /// 删除业务数据及其业务列.
+        /// </summary>
         public bool Delete(string id)
         {
             SqlCommon.Execute("DELETE FROM Base_BizColumnCustom WHERE BizColumnID IN (SELECT ID FROM Base_BizColumn WHERE BizDataID=@p0)", id);
@@ -31,26 +39,48 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("DELETE FROM Base_BizData WHERE ID=@p0", id) > 0;
         }
 
-        public IList<BizData> GetAll(string bizEntityID) => SqlCommon.GetList<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 ORDER BY OrderNo, ID", bizEntityID);
+        public IList<BizData> GetAll(string bizEntityID)
+        {
+            return SqlCommon.GetList<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 ORDER BY OrderNo, ID", bizEntityID);
+        }
 
-        public BizData Get(string id) => SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE ID=@p0", id);
+        public BizData Get(string id)
+        {
+            return SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE ID=@p0", id);
+        }
 
-        public BizData Get(string bizEntityID, string dataEntityID) => SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND DataEntityID=@p1", bizEntityID, dataEntityID);
+        public BizData Get(string bizEntityID, string dataEntityID)
+        {
+            return SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND DataEntityID=@p1", bizEntityID, dataEntityID);
+        }
 
-        public BizData GetByName(string bizEntityID, string name) => SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND Name=@p1", bizEntityID, name);
+        public BizData GetByName(string bizEntityID, string name)
+        {
+            return SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND Name=@p1", bizEntityID, name);
+        }
 
-        // 同一数据实体只能绑定一次, 只能有一个主业务数据, 明细数据实体须有参照主数据实体的列.
+        /// <summary>
+        /// 同一数据实体只能绑定一次, 只能有一个主业务数据, 明细数据实体须有参照主数据实体的列.
+        /// </summary>
         public string CheckAdd(BizData bizData)
         {
             string id = bizData.ID ?? "";
-            if (SqlCommon.ExecuteScalar("SELECT ID FROM Base_BizData WHERE BizEntityID=@p0 AND DataEntityID=@p1 AND ID<>@p2", bizData.BizEntityID, bizData.DataEntityID, id) != null) return "数据实体已在业务实体中";
+            if (SqlCommon.ExecuteScalar("SELECT ID FROM Base_BizData WHERE BizEntityID=@p0 AND DataEntityID=@p1 AND ID<>@p2",
+                bizData.BizEntityID, bizData.DataEntityID, id) != null)
+            {
+                return "数据实体已在业务实体中";
+            }
             BizData primary = GetPrimaryEntity(bizData.BizEntityID);
             if (primary != null && primary.ID != id && bizData.IsPrimary) return "业务实体已有主业务数据";
-            if (primary != null && !bizData.IsPrimary && new DataColumnManager().GetForMainSubJoin(primary.DataEntityID, bizData.DataEntityID) == null) return "明细数据实体没有参照主数据实体的列";
+            if (primary != null && !bizData.IsPrimary && new DataColumnManager().GetForMainSubJoin(primary.DataEntityID, bizData.DataEntityID) == null)
+                return "明细数据实体没有参照主数据实体的列";
             return "";
         }
 
-        public string CheckUpdate(BizData bizData) => CheckAdd(bizData);
+        public string CheckUpdate(BizData bizData)
+        {
+            return CheckAdd(bizData);
+        }
 
         public string CheckDelete(string bizDataID)
         {
@@ -59,12 +89,27 @@ namespace Pelleren.SqlServer
             return "";
         }
 
-        // 业务实体在列表中显示的列: 业务列及其数据列的名称、编码、类型, 数据实体的名称与编码.
-        public DataSet ColumnInList(string bizEntityID) => SqlCommon.Query("SELECT b.*, c.Name, c.Code, c.DataType, e.Name AS DataEntityName, e.Code AS DataEntityCode FROM Base_BizColumn b JOIN Base_DataColumn c ON c.ID=b.DataColumnID JOIN Base_BizData d ON d.ID=b.BizDataID JOIN Base_DataEntity e ON e.ID=d.DataEntityID WHERE b.BizEntityID=@p0 AND b.InList=1 ORDER BY d.OrderNo, d.ID, b.OrderNo, b.ID", bizEntityID);
+        /// <summary>
+        /// 业务实体在列表中显示的列: 业务列及其数据列的名称、编码、类型, 数据实体的名称与编码.
+        /// </summary>
+        public DataSet ColumnInList(string bizEntityID)
+        {
+            return SqlCommon.Query("SELECT b.*, c.Name, c.Code, c.DataType, e.Name AS DataEntityName, e.Code AS DataEntityCode FROM Base_BizColumn b " +
+                "JOIN Base_DataColumn c ON c.ID=b.DataColumnID JOIN Base_BizData d ON d.ID=b.BizDataID JOIN Base_DataEntity e ON e.ID=d.DataEntityID " +
+                "WHERE b.BizEntityID=@p0 AND b.InList=1 ORDER BY d.OrderNo, d.ID, b.OrderNo, b.ID", bizEntityID);
+        }
 
-        public BizData GetPrimaryEntity(string bizEntityID) => SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND IsPrimary=1", bizEntityID);
+        public BizData GetPrimaryEntity(string bizEntityID)
+        {
+            return SqlCommon.GetOne<BizData>("SELECT * FROM Base_BizData WHERE BizEntityID=@p0 AND IsPrimary=1", bizEntityID);
+        }
 
-        // 业务数据的排序(OrderBy), 未设定时为 "".
-        public string GetOrderBy(BizData bizData) => (string)SqlCommon.ExecuteScalar("SELECT OrderBy FROM Base_BizData WHERE ID=@p0", bizData.ID) ?? "";
+        /// <summary>
+        /// 业务数据的排序(OrderBy), 未设定时为 "".
+        /// </summary>
+        public string GetOrderBy(BizData bizData)
+        {
+            return (string)SqlCommon.ExecuteScalar("SELECT OrderBy FROM Base_BizData WHERE ID=@p0", bizData.ID) ?? "";
+        }
     }
 }

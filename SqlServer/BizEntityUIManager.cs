@@ -8,7 +8,7 @@ namespace Pelleren.SqlServer
     /// </summary>
     public class BizEntityUIManager : IBizEntityUIManager
     {
-        private const string select = "SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1 ";
+        private const string selectBizEntityUI = "SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1 ";
 
         public bool Insert(BizEntityUI bizEntityUI)
         {
@@ -18,20 +18,45 @@ namespace Pelleren.SqlServer
             return SqlCommon.Insert("Base_BizEntityUI", bizEntityUI) > 0;
         }
 
-        public bool Delete(string bizEntityID, string bizDataID) => SqlCommon.Execute("DELETE FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1", bizEntityID, bizDataID ?? "") > 0;
+        public bool Delete(string bizEntityID, string bizDataID)
+        {
+            return SqlCommon.Execute("DELETE FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND COALESCE(BizDataID,'')=@p1", bizEntityID, bizDataID ?? "") > 0;
+        }
 
-        public BizEntityUI GetByControlID(string bizEntityID, string controlID) => SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND ControlID=@p1", bizEntityID, controlID);
+        public BizEntityUI GetByControlID(string bizEntityID, string controlID)
+        {
+            return SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE BizEntityID=@p0 AND ControlID=@p1", bizEntityID, controlID);
+        }
 
-        public BizEntityUI GetByControlID(string bizEntityID, string bizDataID, string controlID) => SqlCommon.GetOne<BizEntityUI>(select + "AND ControlID=@p2", bizEntityID, bizDataID ?? "", controlID);
+        public BizEntityUI GetByControlID(string bizEntityID, string bizDataID, string controlID)
+        {
+            return SqlCommon.GetOne<BizEntityUI>(selectBizEntityUI + "AND ControlID=@p2", bizEntityID, bizDataID ?? "", controlID);
+        }
 
-        public BizEntityUI GetByID(string id) => SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE ID=@p0", id);
+        public BizEntityUI GetByID(string id)
+        {
+            return SqlCommon.GetOne<BizEntityUI>("SELECT * FROM Base_BizEntityUI WHERE ID=@p0", id);
+        }
 
-        // 运行时显示的控件(Visible).
-        public IList<BizEntityUI> GetAllControl(string bizEntityID, string bizDataID) => ((List<BizEntityUI>)GetAllControlForDesign(bizEntityID, bizDataID)).FindAll(c => c.Visible);
+        /// <summary>
+        /// 运行时显示的控件(Visible).
+        /// </summary>
+        public IList<BizEntityUI> GetAllControl(string bizEntityID, string bizDataID)
+        {
+            return ((List<BizEntityUI>)GetAllControlForDesign(bizEntityID, bizDataID)).FindAll(c => c.Visible);
+        }
 
-        // 设计时的所有控件, 按保存的顺序.
-        public IList<BizEntityUI> GetAllControlForDesign(string bizEntityID, string bizDataID) => SqlCommon.GetList<BizEntityUI>(select + "ORDER BY ID", bizEntityID, bizDataID ?? "");
+        /// <summary>
+        /// 设计时的所有控件, 按保存的顺序.
+        /// </summary>
+        public IList<BizEntityUI> GetAllControlForDesign(string bizEntityID, string bizDataID)
+        {
+            return SqlCommon.GetList<BizEntityUI>(selectBizEntityUI + "ORDER BY ID", bizEntityID, bizDataID ?? "");
+        }
 
-        public bool HasCustom(string bizEntityID, string bizDataID) => GetAllControlForDesign(bizEntityID, bizDataID).Count > 0;
+        public bool HasCustom(string bizEntityID, string bizDataID)
+        {
+            return GetAllControlForDesign(bizEntityID, bizDataID).Count > 0;
+        }
     }
 }
