@@ -1,6 +1,8 @@
 namespace Pelleren.DataAccess
 {
-    // 业务流定义(树形), Xoml 为设计器的文本
+    /// <summary>
+    /// 业务流定义(树形), Xoml 为设计器的文本
+    /// </summary>
     public class Bizflow
     {
         public string ID { get; set; }

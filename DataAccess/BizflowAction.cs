@@ -1,6 +1,8 @@
 namespace Pelleren.DataAccess
 {
-    // 业务流的步骤: 操作人为逗号分隔的用户与角色ID, 完成条件为记录主表上的SQL条件
+    /// <summary>
+    /// 业务流的步骤: 操作人为逗号分隔的用户与角色ID, 完成条件为记录主表上的SQL条件
+    /// </summary>
     public class BizflowAction
     {
         public string ID { get; set; }

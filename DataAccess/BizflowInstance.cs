@@ -3,7 +3,9 @@ using System.Collections.Generic;
 
 namespace Pelleren.DataAccess
 {
-    // 业务流实例, Details 为各步骤的明细
+    /// <summary>
+    /// 业务流实例, Details 为各步骤的明细
+    /// </summary>
     public class BizflowInstance
     {
         public string ID { get; set; }

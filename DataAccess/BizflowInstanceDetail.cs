@@ -2,7 +2,9 @@ using System;
 
 namespace Pelleren.DataAccess
 {
-    // 步骤给一个操作人的明细: 所处理的记录, 状态, 意见; Seq 为步骤的先后
+    /// <summary>
+    /// 步骤给一个操作人的明细: 所处理的记录, 状态, 意见; Seq 为步骤的先后
+    /// </summary>
     public class BizflowInstanceDetail
     {
         public string ID { get; set; }

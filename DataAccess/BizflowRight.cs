@@ -6,7 +6,9 @@ namespace Pelleren.DataAccess
         public string BizflowID { get; set; }
         public string UserID { get; set; }
         public string RoleID { get; set; }
-        // 2 所有者, 1 查看者
+        /// <summary>
+        /// 2 所有者, 1 查看者
+        /// </summary>
         public int RightLevel { get; set; }
     }
 }

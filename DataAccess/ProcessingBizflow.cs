@@ -1,6 +1,8 @@
 namespace Pelleren.DataAccess
 {
-    // 带业务流与步骤名称的明细
+    /// <summary>
+    /// 带业务流与步骤名称的明细
+    /// </summary>
     public class ProcessingBizflow : BizflowInstanceDetail
     {
         public string BizflowID { get; set; }

@@ -1,6 +1,8 @@
 namespace Pelleren.DataAccess
 {
-    // 当前用户在一个步骤上待处理的数量
+    /// <summary>
+    /// 当前用户在一个步骤上待处理的数量
+    /// </summary>
     public class ProcessingBizflowAction
     {
         public string BizflowID { get; set; }

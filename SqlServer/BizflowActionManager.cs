@@ -3,19 +3,21 @@ using Pelleren.DataAccess;
 
 namespace Pelleren.SqlServer
 {
-    // 步骤名称在一个业务流内唯一
+    /// <summary>
+    /// 步骤名称在一个业务流内唯一
+    /// </summary>
     public class BizflowActionManager : IBizflowActionManager
     {
-        private const string T = "Base_BizflowAction";
+        private const string TableName = "Base_BizflowAction";
 
         public bool Insert(BizflowAction BizflowAction)
         {
             if (string.IsNullOrEmpty(BizflowAction.ID)) BizflowAction.ID = SqlCommon.NewID();
-            return SqlCommon.Insert(T, BizflowAction) > 0;
+            return SqlCommon.Insert(TableName, BizflowAction) > 0;
         }
         public bool Update(BizflowAction BizflowAction)
         {
-            return SqlCommon.Update(T, BizflowAction, "ID");
+            return SqlCommon.Update(TableName, BizflowAction, "ID");
         }
         public bool Delete(string id)
         {

@@ -4,19 +4,24 @@ using Pelleren.DataAccess;
 
 namespace Pelleren.SqlServer
 {
-    // 业务流定义(树形); 业务流的业务实体即其各步骤的业务实体
+    /// <summary>
+    /// 业务流定义(树形); 业务流的业务实体即其各步骤的业务实体
+    /// </summary>
     public class BizflowManager : IBizflowManager
     {
-        private const string T = "Base_Bizflow";
-        private BizflowActionManager am = new BizflowActionManager();
+        private const string TableName = "Base_Bizflow";
+        private BizflowActionManager actions = new BizflowActionManager();
 
-        // dt 中编号为 id 下一级的 (id 为空时为根下的)
+        /// <summary>
+        /// dt 中编号为 id 下一级的 (id 为空时为根下的)
+        /// </summary>
         public IList<Bizflow> GetChild(DataTable dt, string id)
         {
             id = id ?? "";
             List<Bizflow> list = new List<Bizflow>();
             foreach (System.Data.DataRow dr in dt.Rows)
-                if (dr["ID"].ToString().StartsWith(id) && dr["ID"].ToString().Length == id.Length + (id == "" ? 6 : 3)) list.Add(SqlCommon.ToEntity<Bizflow>(dr));
+                if (dr["ID"].ToString().StartsWith(id) && dr["ID"].ToString().Length == id.Length + (id == "" ? 6 : 3))
+                    list.Add(SqlCommon.ToEntity<Bizflow>(dr));
             return list;
         }
         public bool HasChild(string id)
@@ -29,9 +34,11 @@ namespace Pelleren.SqlServer
         }
         public string NewID(string id)
         {
-            return SqlCommon.NewTreeID(T, id);
+            return SqlCommon.NewTreeID(TableName, id);
         }
-        // 业务层不提供粘贴 (BizflowManager.PasteNode 自己抛出异常)
+        /// <summary>
+        /// 业务层不提供粘贴 (BizflowManager.PasteNode 自己抛出异常)
+        /// </summary>
         public void PasteNode(string fromID, string toID)
         {
             throw new System.NotSupportedException();
@@ -39,12 +46,12 @@ namespace Pelleren.SqlServer
         public string Insert(Bizflow Bizflow, string parentID)
         {
             Bizflow.ID = NewID(parentID);
-            SqlCommon.Insert(T, Bizflow);
+            SqlCommon.Insert(TableName, Bizflow);
             return Bizflow.ID;
         }
         public bool Update(Bizflow Bizflow)
         {
-            return SqlCommon.Update(T, Bizflow, "ID");
+            return SqlCommon.Update(TableName, Bizflow, "ID");
         }
         public bool Delete(string id)
         {
@@ -52,18 +59,20 @@ namespace Pelleren.SqlServer
             SqlCommon.Execute("DELETE FROM Base_BizflowRight WHERE BizflowID=@p0", id);
             return SqlCommon.Execute("DELETE FROM Base_Bizflow WHERE ID=@p0", id) > 0;
         }
-        // 复制设计文本与步骤(替换目标的步骤); 目标已有实例时不复制
+        /// <summary>
+        /// 复制设计文本与步骤(替换目标的步骤); 目标已有实例时不复制
+        /// </summary>
         public bool Copy(string originalID, string distID)
         {
             Bizflow o = Get(originalID);
             if (o == null || Get(distID) == null || Has("Base_BizflowInstance WHERE BizflowID=@p0", distID)) return false;
             SaveXoml(o.Xoml, distID);
             SqlCommon.Execute("DELETE FROM Base_BizflowAction WHERE BizflowID=@p0", distID);
-            foreach (BizflowAction a in am.GetAll(originalID))
+            foreach (BizflowAction a in actions.GetAll(originalID))
             {
                 a.ID = null;
                 a.BizflowID = distID;
-                am.Insert(a);
+                actions.Insert(a);
             }
             return true;
         }
@@ -86,7 +95,8 @@ namespace Pelleren.SqlServer
         }
         public List<Bizflow> GetBizflowsFromBizEntity(string bizEntityID)
         {
-            return SqlCommon.GetList<Bizflow>("SELECT * FROM Base_Bizflow WHERE ID IN (SELECT BizflowID FROM Base_BizflowAction WHERE BizEntityID=@p0) ORDER BY ID", bizEntityID);
+            return SqlCommon.GetList<Bizflow>("SELECT * FROM Base_Bizflow WHERE ID IN (SELECT BizflowID FROM Base_BizflowAction WHERE BizEntityID=@p0) " +
+                "ORDER BY ID", bizEntityID);
         }
         public string CheckAdd(Bizflow Bizflow)
         {
@@ -104,13 +114,16 @@ namespace Pelleren.SqlServer
         }
         public IList<BizEntity> GetAllBizEntity(string bizflowID)
         {
-            return SqlCommon.GetList<BizEntity>("SELECT * FROM Base_BizEntity WHERE ID IN (SELECT BizEntityID FROM Base_BizflowAction WHERE BizflowID=@p0) ORDER BY ID", bizflowID);
+            return SqlCommon.GetList<BizEntity>("SELECT * FROM Base_BizEntity WHERE ID IN (SELECT BizEntityID FROM Base_BizflowAction WHERE BizflowID=@p0) " +
+                "ORDER BY ID", bizflowID);
         }
         public BizflowAction GetFirstAction(Bizflow bizflow)
         {
-            return End(bizflow, "");
+            return EndAction(bizflow, "");
         }
-        // 第一步在该业务实体上且自动完成
+        /// <summary>
+        /// 第一步在该业务实体上且自动完成
+        /// </summary>
         public bool FirstActionAutoComplete(Bizflow bizflow, string bizEntityID)
         {
             BizflowAction a = GetFirstAction(bizflow);
@@ -118,7 +131,7 @@ namespace Pelleren.SqlServer
         }
         public BizflowAction GetLastAction(Bizflow bizflow)
         {
-            return End(bizflow, " DESC");
+            return EndAction(bizflow, " DESC");
         }
         public string GetFirstActionID(Bizflow bizflow)
         {
@@ -130,7 +143,7 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("UPDATE Base_Bizflow SET Xoml=@p0 WHERE ID=@p1", xoml, id) > 0;
         }
 
-        private BizflowAction End(Bizflow bizflow, string desc)
+        private BizflowAction EndAction(Bizflow bizflow, string desc)
         {
             return SqlCommon.GetOne<BizflowAction>("SELECT TOP 1 * FROM Base_BizflowAction WHERE BizflowID=@p0 ORDER BY OrderNo" + desc, bizflow.ID);
         }

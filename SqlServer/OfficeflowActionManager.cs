@@ -32,7 +32,8 @@ namespace Pelleren.SqlServer
         }
         internal OfficeflowAction Next(OfficeflowAction action)
         {
-            return SqlCommon.GetOne<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE OfficeflowID=@p0 AND OrderNo>@p1 ORDER BY OrderNo", action.OfficeflowID, action.OrderNo);
+            return SqlCommon.GetOne<OfficeflowAction>("SELECT * FROM Base_OfficeflowAction WHERE OfficeflowID=@p0 AND OrderNo>@p1 ORDER BY OrderNo",
+                action.OfficeflowID, action.OrderNo);
         }
         public string CheckAdd(OfficeflowAction officeflowAction)
         {
@@ -46,7 +47,8 @@ namespace Pelleren.SqlServer
         }
         public string CheckDelete(string id)
         {
-            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0 ? "该活动有待处理的明细, 不能删除" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0
+                ? "该活动有待处理的明细, 不能删除" : "";
         }
         public bool Delete(string officeflowID, string actionName)
         {

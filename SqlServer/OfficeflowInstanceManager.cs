@@ -7,11 +7,15 @@ using State = Pelleren.DataAccess.EnumOfficeflowActionState;
 
 namespace Pelleren.SqlServer
 {
-    /// <summary>公文的流转, 同工作流实例; 一步的明细都处理完才转到下一步.</summary>
+    /// <summary>
+    /// 公文的流转, 同工作流实例; 一步的明细都处理完才转到下一步.
+    /// </summary>
     public class OfficeflowInstanceManager : IOfficeflowInstanceManager
     {
-        private const string details = "SELECT * FROM (SELECT d.*, a.Name ActionName, o.Title, o.BizEntityID, o.KeyValue, o.CreateUser FROM Base_OfficeflowInstanceDetail d JOIN Base_Officeflow o ON o.ID=d.OfficeflowID JOIN Base_OfficeflowAction a ON a.ID=d.ActionID) t WHERE ";
-        private const string pending = "UserID=@p0 AND State=@p1 AND NOT EXISTS (SELECT 1 FROM Base_OfficeflowInstanceDetail e WHERE e.OfficeflowID=t.OfficeflowID AND e.ActionID=t.ActionID AND e.State=@p1 AND e.SignOrder<t.SignOrder)";
+        private const string details = "SELECT * FROM (SELECT d.*, a.Name ActionName, o.Title, o.BizEntityID, o.KeyValue, o.CreateUser " +
+            "FROM Base_OfficeflowInstanceDetail d JOIN Base_Officeflow o ON o.ID=d.OfficeflowID JOIN Base_OfficeflowAction a ON a.ID=d.ActionID) t WHERE ";
+        private const string pending = "UserID=@p0 AND State=@p1 AND NOT EXISTS (SELECT 1 FROM Base_OfficeflowInstanceDetail e " +
+            "WHERE e.OfficeflowID=t.OfficeflowID AND e.ActionID=t.ActionID AND e.State=@p1 AND e.SignOrder<t.SignOrder)";
         private CurrentContext context;
         private OfficeflowActionManager actions = new OfficeflowActionManager();
         public void SetContext(CurrentContext Context)
@@ -36,16 +40,20 @@ namespace Pelleren.SqlServer
         }
         public IList<ProcessingOfficeflow> GetAllProcessingOfficeflow(string condition)
         {
-            return Items<ProcessingOfficeflow>(pending + (string.IsNullOrEmpty(condition) ? "" : " AND (" + condition + ")") + " ORDER BY CreateDate", context.UserID, State.Untreated);
+            return Items<ProcessingOfficeflow>(pending + (string.IsNullOrEmpty(condition) ? "" : " AND (" + condition + ")") + " ORDER BY CreateDate",
+                context.UserID, State.Untreated);
         }
         public ProcessingOfficeflow GetProcessingOfficeflow(string id)
         {
             return Items<ProcessingOfficeflow>("ID=@p0", id).FirstOrDefault();
         }
-        /// <summary>已提交而没有未处理明细的视为完成.</summary>
+        /// <summary>
+        /// 已提交而没有未处理明细的视为完成.
+        /// </summary>
         public void CheckProcessingOfficeflow()
         {
-            SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0 WHERE State=@p1 AND CommitDate IS NOT NULL AND NOT EXISTS (SELECT 1 FROM Base_OfficeflowInstanceDetail d WHERE d.OfficeflowID=Base_Officeflow.ID AND d.ProcessDate IS NULL)", State.Agreed, State.Untreated);
+            SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0 WHERE State=@p1 AND CommitDate IS NOT NULL AND NOT EXISTS (SELECT 1 " +
+                "FROM Base_OfficeflowInstanceDetail d WHERE d.OfficeflowID=Base_Officeflow.ID AND d.ProcessDate IS NULL)", State.Agreed, State.Untreated);
         }
         public IList<ProcessingOfficeflow> GetAllProcessedOfficeflow()
         {
@@ -65,7 +73,8 @@ namespace Pelleren.SqlServer
         }
         internal static void AddDetail(string officeflowID, string actionID, string user, int signOrder, DateTime now)
         {
-            SqlCommon.Insert("Base_OfficeflowInstanceDetail", new OfficeflowInstanceDetail { ID = SqlCommon.NewID(), OfficeflowID = officeflowID, ActionID = actionID, UserID = user, State = State.Untreated, SignOrder = signOrder, CreateDate = now });
+            SqlCommon.Insert("Base_OfficeflowInstanceDetail", new OfficeflowInstanceDetail { ID = SqlCommon.NewID(), OfficeflowID = officeflowID,
+                ActionID = actionID, UserID = user, State = State.Untreated, SignOrder = signOrder, CreateDate = now });
         }
         /// <summary>
         /// detail.State 为决定, Result 为意见: Agreed 在该步都处理完后转到下一活动, 没有时完成; Backed 退回
@@ -82,10 +91,16 @@ namespace Pelleren.SqlServer
                 : s == State.Backed && !string.IsNullOrEmpty(returnToAction) ? actions.Get(d.OfficeflowID, returnToAction) : null;
             List<string> users = next == null ? null : WorkflowInstanceManager.Operators(next.Users, next.Roles, next.Name);
             DateTime now = DateTime.Now;
-            SqlCommon.Execute("UPDATE Base_OfficeflowInstanceDetail SET State=@p0, Result=@p1, ProcessDate=@p2 WHERE ID=@p3", s, detail.Result, decided ? (object)now : null, d.ID);
-            if (!decided || s == State.Agreed && SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID) > 0) return true;
+            SqlCommon.Execute("UPDATE Base_OfficeflowInstanceDetail SET State=@p0, Result=@p1, ProcessDate=@p2 WHERE ID=@p3", s, detail.Result,
+                decided ? (object)now : null, d.ID);
+            if (!decided || s == State.Agreed && SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail " +
+                "WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID) > 0)
+            {
+                return true;
+            }
             SqlCommon.Execute("DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL", d.OfficeflowID);
-            if (next == null) SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0" + (s == State.Backed ? ", CommitDate=NULL" : "") + " WHERE ID=@p1", s, d.OfficeflowID);
+            if (next == null)
+                SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0" + (s == State.Backed ? ", CommitDate=NULL" : "") + " WHERE ID=@p1", s, d.OfficeflowID);
             else foreach (string u in users) AddDetail(d.OfficeflowID, next.ID, u, 0, now);
             return true;
         }
@@ -99,16 +114,24 @@ namespace Pelleren.SqlServer
         }
         private bool Switch(string id, State from, State to)
         {
-            if (SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0 WHERE ID=@p1 AND State=@p2 AND CommitDate IS NOT NULL", to, id, from) == 0) return false;
+            if (SqlCommon.Execute("UPDATE Base_Officeflow SET State=@p0 WHERE ID=@p1 AND State=@p2 AND CommitDate IS NOT NULL", to, id, from) == 0)
+                return false;
             SqlCommon.Execute("UPDATE Base_OfficeflowInstanceDetail SET State=@p0 WHERE OfficeflowID=@p1 AND State=@p2", to, id, from);
             return true;
         }
         public bool UnProcessAction(OfficeflowInstanceDetail detail)
         {
             OfficeflowInstanceDetail d = GetOfficeflowInstanceDetail(detail.ID);
-            if (d == null || d.ProcessDate == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate>@p1", d.OfficeflowID, d.ProcessDate) > 0) return false;
+            if (d == null || d.ProcessDate == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_OfficeflowInstanceDetail " +
+                "WHERE OfficeflowID=@p0 AND ProcessDate>@p1", d.OfficeflowID, d.ProcessDate) > 0)
+            {
+                return false;
+            }
             object[] p = { d.OfficeflowID, State.Untreated, d.ID, d.ProcessDate };
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL AND CreateDate>=@p3", "UPDATE Base_OfficeflowInstanceDetail SET State=@p1, ProcessDate=NULL WHERE ID=@p2", "UPDATE Base_Officeflow SET State=@p1, CommitDate=COALESCE(CommitDate, @p3) WHERE ID=@p0" }, new[] { p, p, p });
+            SqlCommon.ExecuteInTransaction(new[] {
+                "DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ProcessDate IS NULL AND CreateDate>=@p3",
+                "UPDATE Base_OfficeflowInstanceDetail SET State=@p1, ProcessDate=NULL WHERE ID=@p2",
+                "UPDATE Base_Officeflow SET State=@p1, CommitDate=COALESCE(CommitDate, @p3) WHERE ID=@p0" }, new[] { p, p, p });
             return true;
         }
         public void SendHurryInfo(OfficeflowHurryInfo officeflowHurryInfo)
@@ -121,33 +144,42 @@ namespace Pelleren.SqlServer
         {
             return SqlCommon.GetList<OfficeflowHurryInfo>("SELECT * FROM Base_OfficeflowHurryInfo WHERE OfficeflowID=@p0 ORDER BY SendDate", officeflowID);
         }
-        public DataSet GetProccessing(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetProccessing(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return SqlCommon.GetPage("(" + details + pending + " AND (@p2='' OR BizEntityID=@p2)) w", condition, orderby, "ID", pageSize, currentPage, out totalRecord, out realRecord, context.UserID, State.Untreated, bizEntityID ?? "");
+            return SqlCommon.GetPage("(" + details + pending + " AND (@p2='' OR BizEntityID=@p2)) w", condition, orderby, "ID", pageSize, currentPage,
+                out totalRecord, out realRecord, context.UserID, State.Untreated, bizEntityID ?? "");
         }
-        public DataSet GetProccessed(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetProccessed(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return SqlCommon.GetPage("(" + details + "UserID=@p0 AND ProcessDate IS NOT NULL AND (@p1='' OR BizEntityID=@p1)) w", condition, orderby, "ID", pageSize, currentPage, out totalRecord, out realRecord, context.UserID, bizEntityID ?? "");
+            return SqlCommon.GetPage("(" + details + "UserID=@p0 AND ProcessDate IS NOT NULL AND (@p1='' OR BizEntityID=@p1)) w", condition, orderby, "ID",
+                pageSize, currentPage, out totalRecord, out realRecord, context.UserID, bizEntityID ?? "");
         }
-        public DataSet GetUnCommited(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetUnCommited(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return Docs("CreateUser=@p0 AND CommitDate IS NULL", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return Documents("CreateUser=@p0 AND CommitDate IS NULL", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
         }
         public DataSet GetCommited(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return Docs("CreateUser=@p0 AND CommitDate IS NOT NULL", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return Documents("CreateUser=@p0 AND CommitDate IS NOT NULL", bizEntityID, condition, orderby, pageSize, currentPage,
+                out totalRecord, out realRecord);
         }
-        public DataSet GetAllProccessing(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetAllProccessing(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return Docs("State=@p1 AND CommitDate IS NOT NULL", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return Documents("State=@p1 AND CommitDate IS NOT NULL", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
         }
         public DataSet GetAll(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return Docs("1=1", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return Documents("1=1", bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
         }
-        private DataSet Docs(string where, string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        private DataSet Documents(string where, string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return SqlCommon.GetPage("(SELECT * FROM Base_Officeflow WHERE " + where + " AND (@p2='' OR BizEntityID=@p2)) w", condition, orderby, "ID", pageSize, currentPage, out totalRecord, out realRecord, context.UserID, State.Untreated, bizEntityID ?? "");
+            return SqlCommon.GetPage("(SELECT * FROM Base_Officeflow WHERE " + where + " AND (@p2='' OR BizEntityID=@p2)) w", condition, orderby, "ID",
+                pageSize, currentPage, out totalRecord, out realRecord, context.UserID, State.Untreated, bizEntityID ?? "");
         }
         public bool Save(OfficeflowInstanceDetail detail)
         {
@@ -171,15 +203,19 @@ namespace Pelleren.SqlServer
         {
             return SqlCommon.GetOne<OfficeflowAttach>("SELECT * FROM Base_OfficeflowAttach WHERE ID=@p0", id);
         }
-        /// <summary>给公文列表的条件加上: 当前用户起草或经手的.</summary>
+        /// <summary>
+        /// 给公文列表的条件加上: 当前用户起草或经手的.
+        /// </summary>
         public string GetCondition(string condition)
         {
             string user = "'" + context.UserID.Replace("'", "''") + "'";
-            return (string.IsNullOrEmpty(condition) ? "" : "(" + condition + ") AND ") + "(CreateUser=" + user + " OR ID IN (SELECT OfficeflowID FROM Base_OfficeflowInstanceDetail WHERE UserID=" + user + "))";
+            return (string.IsNullOrEmpty(condition) ? "" : "(" + condition + ") AND ") + "(CreateUser=" + user +
+                " OR ID IN (SELECT OfficeflowID FROM Base_OfficeflowInstanceDetail WHERE UserID=" + user + "))";
         }
         public Dictionary<string, string> GetOfficeflow(string bizEntityID, string keyValue)
         {
-            return SqlCommon.GetList<Officeflow>("SELECT ID, Title FROM Base_Officeflow WHERE BizEntityID=@p0 AND KeyValue=@p1 ORDER BY CreateDate", bizEntityID, keyValue).ToDictionary(o => o.ID, o => o.Title);
+            return SqlCommon.GetList<Officeflow>("SELECT ID, Title FROM Base_Officeflow WHERE BizEntityID=@p0 AND KeyValue=@p1 ORDER BY CreateDate",
+                bizEntityID, keyValue).ToDictionary(o => o.ID, o => o.Title);
         }
         public void SetProcessingStatus(string detailID, string status)
         {

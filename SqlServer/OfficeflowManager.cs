@@ -16,12 +16,15 @@ namespace Pelleren.SqlServer
         }
         public bool Update(Officeflow officeflow)
         {
-            return SqlCommon.Execute("UPDATE Base_Officeflow SET Title=@p0, Content=@p1, BizEntityID=@p2, KeyValue=@p3 WHERE ID=@p4", officeflow.Title, officeflow.Content, officeflow.BizEntityID, officeflow.KeyValue, officeflow.ID) > 0;
+            return SqlCommon.Execute("UPDATE Base_Officeflow SET Title=@p0, Content=@p1, BizEntityID=@p2, KeyValue=@p3 WHERE ID=@p4", officeflow.Title,
+                officeflow.Content, officeflow.BizEntityID, officeflow.KeyValue, officeflow.ID) > 0;
         }
         public bool Delete(string id)
         {
             object[] p = { id };
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0", "DELETE FROM Base_OfficeflowAction WHERE OfficeflowID=@p0", "DELETE FROM Base_OfficeflowAttach WHERE OfficeflowID=@p0", "DELETE FROM Base_OfficeflowHurryInfo WHERE OfficeflowID=@p0", "DELETE FROM Base_Officeflow WHERE ID=@p0" }, new[] { p, p, p, p, p });
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0",
+                "DELETE FROM Base_OfficeflowAction WHERE OfficeflowID=@p0", "DELETE FROM Base_OfficeflowAttach WHERE OfficeflowID=@p0",
+                "DELETE FROM Base_OfficeflowHurryInfo WHERE OfficeflowID=@p0", "DELETE FROM Base_Officeflow WHERE ID=@p0" }, new[] { p, p, p, p, p });
             return true;
         }
         public bool SaveXoml(string id, string xoml)
@@ -35,8 +38,10 @@ namespace Pelleren.SqlServer
         {
             OfficeflowAction a = new OfficeflowActionManager().Get(officeflow.ID, currentAction);
             if (a == null) return false;
-            int order = SqlCommon.ExecuteInt("SELECT COALESCE(MAX(SignOrder), 0) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ActionID=@p1 AND ProcessDate IS NULL", officeflow.ID, a.ID);
-            for (int i = 0; i < users.Count; i++) OfficeflowInstanceManager.AddDetail(officeflow.ID, a.ID, users[i], order + 1 + (serial ? i : 0), DateTime.Now);
+            int order = SqlCommon.ExecuteInt("SELECT COALESCE(MAX(SignOrder), 0) FROM Base_OfficeflowInstanceDetail WHERE OfficeflowID=@p0 AND ActionID=@p1 " +
+                "AND ProcessDate IS NULL", officeflow.ID, a.ID);
+            for (int i = 0; i < users.Count; i++)
+                OfficeflowInstanceManager.AddDetail(officeflow.ID, a.ID, users[i], order + 1 + (serial ? i : 0), DateTime.Now);
             return true;
         }
     }

@@ -33,7 +33,8 @@ namespace Pelleren.SqlServer
         internal WorkflowAction Next(WorkflowAction action)
         {
             if (!string.IsNullOrEmpty(action.NextAction)) return Get(action.WorkflowID, action.NextAction);
-            return SqlCommon.GetOne<WorkflowAction>("SELECT * FROM Base_WorkflowAction WHERE WorkflowID=@p0 AND OrderNo>@p1 ORDER BY OrderNo", action.WorkflowID, action.OrderNo);
+            return SqlCommon.GetOne<WorkflowAction>("SELECT * FROM Base_WorkflowAction WHERE WorkflowID=@p0 AND OrderNo>@p1 ORDER BY OrderNo",
+                action.WorkflowID, action.OrderNo);
         }
         public string CheckAdd(WorkflowAction workflowAction)
         {
@@ -46,7 +47,8 @@ namespace Pelleren.SqlServer
         }
         public string CheckDelete(string id)
         {
-            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0 ? "该活动有待处理的实例, 不能删除" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstanceDetail WHERE ActionID=@p0 AND ProcessDate IS NULL", id) > 0
+                ? "该活动有待处理的实例, 不能删除" : "";
         }
         public bool Delete(string workflowID, string actionName)
         {

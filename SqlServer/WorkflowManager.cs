@@ -6,7 +6,9 @@ using DataRow = System.Data.DataRow;
 
 namespace Pelleren.SqlServer
 {
-    /// <summary>工作流定义(按层级编号的树, 绑定业务实体)与当前用户的常用语. Check* 返回空串表示可以, 否则为原因.</summary>
+    /// <summary>
+    /// 工作流定义(按层级编号的树, 绑定业务实体)与当前用户的常用语. Check* 返回空串表示可以, 否则为原因.
+    /// </summary>
     public class WorkflowManager : IWorkFlowManager
     {
         private CurrentContext context;
@@ -27,14 +29,18 @@ namespace Pelleren.SqlServer
         public bool Delete(string id)
         {
             object[] p = { id };
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_WorkflowAction WHERE WorkflowID=@p0", "DELETE FROM Base_WorkflowRight WHERE WorkflowID=@p0", "DELETE FROM Base_Workflow WHERE ID=@p0" }, new[] { p, p, p });
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_WorkflowAction WHERE WorkflowID=@p0",
+                "DELETE FROM Base_WorkflowRight WHERE WorkflowID=@p0", "DELETE FROM Base_Workflow WHERE ID=@p0" }, new[] { p, p, p });
             return true;
         }
-        /// <summary>设计文本与活动复制到目标(替换其活动), 目标有实例时不复制.</summary>
+        /// <summary>
+        /// 设计文本与活动复制到目标(替换其活动), 目标有实例时不复制.
+        /// </summary>
         public bool Copy(string originalID, string distID)
         {
             Workflow original = Get(originalID);
-            if (original == null || Get(distID) == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", distID) > 0) return false;
+            if (original == null || Get(distID) == null || SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_WorkflowInstance WHERE WorkflowID=@p0", distID) > 0)
+                return false;
             SaveXoml(original.Xoml, distID);
             SqlCommon.Execute("DELETE FROM Base_WorkflowAction WHERE WorkflowID=@p0", distID);
             foreach (WorkflowAction a in new WorkflowActionManager().GetAll(originalID))
@@ -64,7 +70,8 @@ namespace Pelleren.SqlServer
         public string CheckAdd(Workflow workflow)
         {
             if (string.IsNullOrEmpty(workflow.Name)) return "工作流名称不能为空";
-            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Workflow WHERE Name=@p0 AND ID<>@p1", workflow.Name, workflow.ID ?? "") > 0 ? "工作流名称已存在" : "";
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Workflow WHERE Name=@p0 AND ID<>@p1", workflow.Name, workflow.ID ?? "") > 0
+                ? "工作流名称已存在" : "";
         }
         public string CheckUpdate(Workflow workflow)
         {
@@ -95,7 +102,8 @@ namespace Pelleren.SqlServer
         public List<string> GetPhrse()
         {
             List<string> list = new List<string>();
-            foreach (DataRow dr in SqlCommon.GetTable("SELECT Phrase FROM Base_WorkflowPhrase WHERE UserID=@p0 ORDER BY Phrase", context.UserID).Rows) list.Add(dr[0].ToString());
+            foreach (DataRow dr in SqlCommon.GetTable("SELECT Phrase FROM Base_WorkflowPhrase WHERE UserID=@p0 ORDER BY Phrase", context.UserID).Rows)
+                list.Add(dr[0].ToString());
             return list;
         }
         public IList<Workflow> GetChild(DataTable dt, string id)
@@ -121,7 +129,9 @@ namespace Pelleren.SqlServer
         {
             return SqlCommon.NewTreeID("Base_Workflow", id);
         }
-        /// <summary>业务层不转来 (其 PasteNode 自己抛出异常).</summary>
+        /// <summary>
+        /// 业务层不转来 (其 PasteNode 自己抛出异常).
+        /// </summary>
         public void PasteNode(string fromID, string toID)
         {
             throw new NotSupportedException();

@@ -3,7 +3,9 @@ using Pelleren.DataAccess;
 
 namespace Pelleren.SqlServer
 {
-    /// <summary>工作流的权限: 授予用户或角色, 级别 2 为所有者, 1 为查看者.</summary>
+    /// <summary>
+    /// 工作流的权限: 授予用户或角色, 级别 2 为所有者, 1 为查看者.
+    /// </summary>
     public class WorkflowRightManager : IWorkflowRightManager
     {
         private CurrentContext context;
@@ -30,7 +32,8 @@ namespace Pelleren.SqlServer
         }
         internal int Level(string id)
         {
-            return SqlCommon.ExecuteInt("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_WorkflowRight WHERE WorkflowID=@p0 AND (UserID=@p1 OR RoleID IN (SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, context.UserID);
+            return SqlCommon.ExecuteInt("SELECT COALESCE(MAX(RightLevel), 0) FROM Base_WorkflowRight WHERE WorkflowID=@p0 AND (UserID=@p1 OR RoleID IN " +
+                "(SELECT RoleID FROM Base_UserRole WHERE UserID=@p1))", id, context.UserID);
         }
     }
 }
