@@ -20,20 +20,80 @@ namespace Pelleren.DataAccess
             lock (Cache) Cache.Clear();
         }
 
-        public static string UserID { get { return Current.UserID; } set { Current.UserID = value; } }
-        public static string UserName { get { return Current.UserName; } set { Current.UserName = value; } }
-        public static string LoginName { get { return Current.LoginName; } set { Current.LoginName = value; } }
-        public static DateTime LoginDate { get { return Current.LoginDate; } set { Current.LoginDate = value; } }
-        public static string ORGID { get { return Current.ORGID; } set { Current.ORGID = value; } }
-        public static string ORGName { get { return Current.ORGName; } set { Current.ORGName = value; } }
-        public static string OrgFullID { get { return Current.OrgFullID; } set { Current.OrgFullID = value; } }
-        public static Dictionary<string, object> SysPara { get { return Current.SysPara; } set { Current.SysPara = value; } }
-        public static List<Role> RoleList { get { return Current.RoleList; } set { Current.RoleList = value; } }
-        public static List<Role> AccreditRole { get { return Current.AccreditRole; } set { Current.AccreditRole = value; } }
-        public static IList<RoleSysRight> SysRight { get { return Current.SysRight; } set { Current.SysRight = value; } }
-        public static List<RoleRight> Right { get { return Current.Right; } set { Current.Right = value; } }
-        public static IList<RoleDataRight> RoleDataRight { get { return Current.RoleDataRight; } set { Current.RoleDataRight = value; } }
-        public static List<User> AccreditUser { get { return Current.AccreditUser; } set { Current.AccreditUser = value; } }
-        public static List<User> AccreditFromUser { get { return Current.AccreditFromUser; } set { Current.AccreditFromUser = value; } }
+        public static string UserID
+        {
+            get { return Current.UserID; }
+            set { Current.UserID = value; }
+        }
+        public static string UserName
+        {
+            get { return Current.UserName; }
+            set { Current.UserName = value; }
+        }
+        public static string LoginName
+        {
+            get { return Current.LoginName; }
+            set { Current.LoginName = value; }
+        }
+        public static DateTime LoginDate
+        {
+            get { return Current.LoginDate; }
+            set { Current.LoginDate = value; }
+        }
+        public static string ORGID
+        {
+            get { return Current.ORGID; }
+            set { Current.ORGID = value; }
+        }
+        public static string ORGName
+        {
+            get { return Current.ORGName; }
+            set { Current.ORGName = value; }
+        }
+        public static string OrgFullID
+        {
+            get { return Current.OrgFullID; }
+            set { Current.OrgFullID = value; }
+        }
+        public static Dictionary<string, object> SysPara
+        {
+            get { return Current.SysPara; }
+            set { Current.SysPara = value; }
+        }
+        public static List<Role> RoleList
+        {
+            get { return Current.RoleList; }
+            set { Current.RoleList = value; }
+        }
+        public static List<Role> AccreditRole
+        {
+            get { return Current.AccreditRole; }
+            set { Current.AccreditRole = value; }
+        }
+        public static IList<RoleSysRight> SysRight
+        {
+            get { return Current.SysRight; }
+            set { Current.SysRight = value; }
+        }
+        public static List<RoleRight> Right
+        {
+            get { return Current.Right; }
+            set { Current.Right = value; }
+        }
+        public static IList<RoleDataRight> RoleDataRight
+        {
+            get { return Current.RoleDataRight; }
+            set { Current.RoleDataRight = value; }
+        }
+        public static List<User> AccreditUser
+        {
+            get { return Current.AccreditUser; }
+            set { Current.AccreditUser = value; }
+        }
+        public static List<User> AccreditFromUser
+        {
+            get { return Current.AccreditFromUser; }
+            set { Current.AccreditFromUser = value; }
+        }
     }
 }

@@ -10,14 +10,14 @@ namespace Pelleren.DataAccess
     public class Crypt
     {
         private static readonly byte[] key = Encoding.ASCII.GetBytes("Pelleren.GMIS.ConfigKey!");
-        private static readonly byte[] iv = Encoding.ASCII.GetBytes("GmisConf");
+        private static readonly byte[] initVector = Encoding.ASCII.GetBytes("GmisConf");
 
         public string Encrypto(string source)
         {
             byte[] data = Encoding.UTF8.GetBytes(source ?? "");
             using (TripleDES des = TripleDES.Create())
             {
-                return Convert.ToBase64String(des.CreateEncryptor(key, iv).TransformFinalBlock(data, 0, data.Length));
+                return Convert.ToBase64String(des.CreateEncryptor(key, initVector).TransformFinalBlock(data, 0, data.Length));
             }
         }
 
@@ -27,7 +27,7 @@ namespace Pelleren.DataAccess
             byte[] data = Convert.FromBase64String(source);
             using (TripleDES des = TripleDES.Create())
             {
-                return Encoding.UTF8.GetString(des.CreateDecryptor(key, iv).TransformFinalBlock(data, 0, data.Length));
+                return Encoding.UTF8.GetString(des.CreateDecryptor(key, initVector).TransformFinalBlock(data, 0, data.Length));
             }
         }
     }

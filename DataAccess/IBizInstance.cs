@@ -70,17 +70,22 @@ namespace Pelleren.DataAccess
         string CheckBizRule(string bizDataID, IList<DataColumn> list, EditModes editMode, string keyValue);
         string CheckBizRule(string bizDataID, IList<DataColumn> list, List<List<DataColumn>> listGrid);
         int GetRowUpdateVersion(string dataEntityID, string keyValue);
-        string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys);
-        string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable, string parentValue, ArrayList arrayList, ArrayList paraList);
-        bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList);
-        bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable, IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys);
+        string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable,
+            string parentValue, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys);
+        string InsertMultiTable(string bizEntityID, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable,
+            string parentValue, ArrayList arrayList, ArrayList paraList);
+        bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable,
+            IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList);
+        bool UpdateMultiTable(string bizEntityID, IList<DataColumn> list, string keyValue, List<List<List<DataColumn>>> listMultiTable,
+            IList<DataRow> listDeleted, ArrayList arrayList, ArrayList paraList, out List<List<DataRow>> subKeys);
         bool RecordHasApproved(string bizEntityID, string keyValue);
         string ApproveRecord(string bizEntityID, string keyValue);
         bool CancelApproveRecord(string bizEntityID, string keyValue);
         string GetCreator(string bizEntityID, string keyValue);
         string GetApproveBy(string bizEntityID, string keyValue);
         string OutputAttachFile(string id, string path);
-        bool InsertAttach(string bizEntityID, string keyValue, string attachName, string fileName, string fullName, AttachType attachType, bool locked, string accessPath);
+        bool InsertAttach(string bizEntityID, string keyValue, string attachName, string fileName, string fullName,
+            AttachType attachType, bool locked, string accessPath);
         bool UpdateAttach(string id, string attachName, bool locked, string fileName);
         bool UpdateAttach(string id, string attachName, bool locked, string fileName, string CreateBy, string CreateON);
         bool DeleteAttach(string id);
@@ -106,8 +111,10 @@ namespace Pelleren.DataAccess
         string ExecuteWithException(string sql);
         DataSet GetData(string bizEntityID, int pageSize, int currentPage, out int totalRecord);
         DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord);
-        DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
-        DataSet GetDataForListDrill(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        DataSet GetDataByCondition(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
+        DataSet GetDataForListDrill(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
         DataTable GetRowSource(DataColumn dc, string condition, int pageSize, int currentPage, out int totalRecord);
         string GetCondition(string bizEntityID, IList<DataColumn> dataColumns);
         string ChangeCreateBy(string bizEntityID, IList<string> keys, string userName);

@@ -24,7 +24,8 @@ namespace Pelleren.DataAccess
         bool CommitRow(string bizEntityID, string keyValue, Bizflow bizflow, string actionName);
         bool CommitRowToAction(string bizEntityID, string keyValue, Bizflow bizflow, string actionName);
         BizflowState ProcessAction(ProcessingBizflow processingBizflow, BizflowActionState BizflowActionState, string result, string bizEntityID, string rowID);
-        BizflowState ProcessAction(ProcessingBizflow processingBizflow, BizflowActionState BizflowActionState, string result, string bizEntityID, string rowID, string returnToAction);
+        BizflowState ProcessAction(ProcessingBizflow processingBizflow, BizflowActionState BizflowActionState,
+            string result, string bizEntityID, string rowID, string returnToAction);
         void UpdateBizflowMessage(string bizflowID, string bizflowInstanceID, string bizEntityID, string rowID);
         bool SuspendBizflow(string BizflowInstanceID);
         bool UnSuspendBizflow(string BizflowInstanceID);
@@ -42,7 +43,8 @@ namespace Pelleren.DataAccess
         bool BizflowHasInstance(string bizflowid);
         string CheckCompleteCondition(string completeCondition, ProcessingBizflow pb);
         DataSet GetActionStatistics(string bizflowName);
-        DataSet GetBizflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        DataSet GetBizflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
         bool InsertBizflowMessage(string bizflowInstanceID, string content, string userid);
         bool DeleteBizflowMessage(string id);
         DataSet GetBizflowMessage(string bizflowInstanceID);

@@ -9,7 +9,8 @@ namespace Pelleren.DataAccess
         void SetContext(CurrentContext Context);
         void RegisterLog(string userName, string logDate, string moduleName, string OperateType, string remark, string ip);
         DataTable GetLog(DateTime beginDate, DateTime endDate, string userName);
-        System.Data.DataSet GetLog(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        System.Data.DataSet GetLog(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
         void DeleteLog(string condition);
         IList<BizEntity> GetRecentlyLogByCount(string userName);
         IList<BizEntity> GetLogByCount(string userName);
@@ -19,7 +20,8 @@ namespace Pelleren.DataAccess
         System.Data.DataSet GetActiveUser();
         DataSet GetActiveModule();
         DataTable GetMark(DateTime beginDate, DateTime endDate, string userName);
-        System.Data.DataSet GetMark(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        System.Data.DataSet GetMark(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
         void DeleteMark(string condition);
     }
 }

@@ -17,7 +17,9 @@ namespace Pelleren.DataAccess
         bool DeleteSuccessSendMessage(string beginDate, string endDate);
         bool DeleteErrorSendMessage(string beginDate, string endDate);
         bool ReSendMessage(List<MessageSend> list);
-        DataSet GetSuccessSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
-        DataSet GetErrorSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        DataSet GetSuccessSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
+        DataSet GetErrorSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
     }
 }

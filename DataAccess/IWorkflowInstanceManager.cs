@@ -37,7 +37,8 @@ namespace Pelleren.DataAccess
         DataSet GetRefusedDoc(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
         DataSet GetWorkflowStatistics(string condition);
         DataSet GetActionStatistics(string bizflowName);
-        DataSet GetWorkflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord);
+        DataSet GetWorkflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord);
         bool InsertWorkflowMessage(string workflowInstanceID, string content, string userid);
         bool DeleteWorkflowMessage(string id);
         DataSet GetWorkflowMessage(string workflowInstanceID);

@@ -27,8 +27,10 @@ namespace Pelleren.Tests
             BizColumnManager bcm = new BizColumnManager();
             DataColumnManager dcm = new DataColumnManager();
             DataEntityManager dem = new DataEntityManager();
-            string order = dem.Insert(new DataEntity { Name = "订单", Code = "T_Order", EntityClass = EntityClasses.BusinessEntity }, ""), line = dem.Insert(new DataEntity { Name = "明细", Code = "T_Line", EntityClass = EntityClasses.BusinessEntity }, "");
-            DataColumn no = new DataColumn { DataEntityID = order, Name = "No", Code = "No" }, join = new DataColumn { DataEntityID = line, Name = "O", Code = "O", RsEntity = order };
+            string order = dem.Insert(new DataEntity { Name = "订单", Code = "T_Order", EntityClass = EntityClasses.BusinessEntity }, "");
+            string line = dem.Insert(new DataEntity { Name = "明细", Code = "T_Line", EntityClass = EntityClasses.BusinessEntity }, "");
+            DataColumn no = new DataColumn { DataEntityID = order, Name = "No", Code = "No" };
+            DataColumn join = new DataColumn { DataEntityID = line, Name = "O", Code = "O", RsEntity = order };
             dcm.Insert(no);
             string idCol = dcm.GetByCode(order, "ID").ID, item = dcm.GetByCode(line, "ID").ID;
             BizData master = bdm.Insert(new BizData { BizEntityID = beID, DataEntityID = order, IsPrimary = true });

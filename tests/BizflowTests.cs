@@ -4,7 +4,7 @@ using System.Linq;
 using Pelleren.Business;
 using Pelleren.DataAccess;
 using Xunit;
-using S = Pelleren.DataAccess.BizflowActionState;
+using State = Pelleren.DataAccess.BizflowActionState;
 
 namespace Pelleren.Tests
 {
@@ -14,7 +14,9 @@ namespace Pelleren.Tests
         BizflowInstanceManager wi = new BizflowInstanceManager();
         Bizflow bf = new Bizflow { Name = "采购" };
 
-        // 订单 E1 (T_Order, 列 C1); 申请(u1, 自动完成) -> 审核(角色 r1: u2) -> 批准(u1)
+        /// <summary>
+        /// 订单 E1 (T_Order, 列 C1); 申请(u1, 自动完成) -> 审核(角色 r1: u2) -> 批准(u1)
+        /// </summary>
         public BizflowTests()
         {
             TestDatabase.Create();
@@ -28,10 +30,11 @@ namespace Pelleren.Tests
             new BizflowManager().Insert(bf, null);
             string[] names = { "申请", "审核", "批准" }, ops = { "u1", "", "u1" };
             for (int i = 0; i < 3; i++)
-                new BizflowActionManager().Insert(new BizflowAction { BizflowID = bf.ID, Name = names[i], OrderNo = i, BizEntityID = "E1", Users = ops[i], Roles = i == 1 ? "r1" : null, AutoComplete = i == 0, CompleteCondition = "Amount>60" });
+                new BizflowActionManager().Insert(new BizflowAction { BizflowID = bf.ID, Name = names[i], OrderNo = i, BizEntityID = "E1", Users = ops[i],
+                    Roles = i == 1 ? "r1" : null, AutoComplete = i == 0, CompleteCondition = "Amount>60" });
         }
 
-        BizflowInstanceManager As(string user)
+        BizflowInstanceManager AsUser(string user)
         {
             wi.SetContext(new CurrentContext { UserID = user });
             return wi;
@@ -39,7 +42,7 @@ namespace Pelleren.Tests
 
         ProcessingBizflow Todo(string user, string condition = null)
         {
-            return As(user).GetAllProcessingBizflow(condition).Single();
+            return AsUser(user).GetAllProcessingBizflow(condition).Single();
         }
 
         [Fact]
@@ -47,7 +50,7 @@ namespace Pelleren.Tests
         {
             Assert.True(wi.CommitRow("E1", "k1", bf, "审核"));
             Assert.False(wi.CommitRow("E1", "k1", bf));
-            Assert.Empty(As("u1").GetAllProcessingBizflow());
+            Assert.Empty(AsUser("u1").GetAllProcessingBizflow());
             ProcessingBizflow pb = Todo("u2");
             string id = pb.BizflowInstanceID;
             Assert.Equal("审核", pb.ActionName);
@@ -56,15 +59,15 @@ namespace Pelleren.Tests
             db.Execute("UPDATE T_Order SET Amount=150 WHERE ID='k1'");
             Assert.Equal("", wi.CheckCompleteCondition("Amount>100", pb));
 
-            Assert.Equal(BizflowState.Processing, wi.ProcessAction(pb, S.拒绝, "重填", "E1", "k1", "申请"));
+            Assert.Equal(BizflowState.Processing, wi.ProcessAction(pb, State.拒绝, "重填", "E1", "k1", "申请"));
             Assert.Equal("申请", Todo("u1").ActionName);
-            wi.ProcessAction(Todo("u1"), S.完成, "", "E1", "k1");
-            wi.ProcessAction(Todo("u2"), S.完成, "", "E1", "k1");
+            wi.ProcessAction(Todo("u1"), State.完成, "", "E1", "k1");
+            wi.ProcessAction(Todo("u2"), State.完成, "", "E1", "k1");
             bool self;
-            Assert.Equal(S.处理中, As("u1").GetBizflowState(bf.ID, "E1", "k1", out self));
+            Assert.Equal(State.处理中, AsUser("u1").GetBizflowState(bf.ID, "E1", "k1", out self));
             Assert.True(self);
-            Assert.Equal(BizflowState.Completed, wi.ProcessAction(Todo("u1"), S.完成, "同意", null, null));
-            Assert.Equal(S.完成, wi.GetBizflowState(bf.ID, "E1", "k1"));
+            Assert.Equal(BizflowState.Completed, wi.ProcessAction(Todo("u1"), State.完成, "同意", null, null));
+            Assert.Equal(State.完成, wi.GetBizflowState(bf.ID, "E1", "k1"));
             Assert.Equal("同意", wi.GetBizflowResult(id));
             int total, real;
             Assert.Equal("同意", wi.GetProccessed("E1", "Result<>''", null, 1, 1, out total, out real).Tables[0].Rows[0]["Result"]);
@@ -83,7 +86,7 @@ namespace Pelleren.Tests
         public void AutoMoveSuspendAndUndo()
         {
             string id;
-            Assert.Equal(BizflowState.Processing, As("u1").processBizflow("E1", "k1", out id));
+            Assert.Equal(BizflowState.Processing, AsUser("u1").processBizflow("E1", "k1", out id));
             Assert.Equal("申请", Todo("u1").ActionName);
             Assert.Equal(BizflowState.Processing, wi.processBizflow("E1", "k2", out id));
             ProcessingBizflow pb = Todo("u2");
@@ -91,18 +94,18 @@ namespace Pelleren.Tests
             Assert.Equal("该业务流已有实例, 不能删除", new BizflowManager().CheckDelete(bf.ID));
 
             Assert.True(wi.SuspendBizflow(id));
-            Assert.Equal(S.挂起, wi.GetBizflowState(bf.ID, "E1", "k2"));
+            Assert.Equal(State.挂起, wi.GetBizflowState(bf.ID, "E1", "k2"));
             Assert.Empty(wi.GetAllProcessingBizflow());
             Assert.True(wi.UnSuspendBizflow(id));
 
-            wi.ProcessAction(Todo("u2"), S.完成, "", null, null);
-            Assert.Equal("只能撤回本人已处理的步骤", As("u1").UnProcessAction(pb, null, null));
-            Assert.Equal("", As("u2").UnProcessAction(pb, null, null));
+            wi.ProcessAction(Todo("u2"), State.完成, "", null, null);
+            Assert.Equal("只能撤回本人已处理的步骤", AsUser("u1").UnProcessAction(pb, null, null));
+            Assert.Equal("", AsUser("u2").UnProcessAction(pb, null, null));
             Assert.Equal(pb.ID, Todo("u2").ID);
-            wi.ProcessAction(pb, S.完成, "", null, null);
+            wi.ProcessAction(pb, State.完成, "", null, null);
             Assert.Equal(BizflowState.Processing, wi.processBizflow("E1", "k2", out id));
-            wi.ProcessAction(Todo("u1", "KeyValue='k2'"), S.完成, "", null, null);
-            Assert.Equal("后续步骤已处理, 不能撤回", As("u2").UnProcessAction(pb, null, null));
+            wi.ProcessAction(Todo("u1", "KeyValue='k2'"), State.完成, "", null, null);
+            Assert.Equal("后续步骤已处理, 不能撤回", AsUser("u2").UnProcessAction(pb, null, null));
         }
     }
 }

@@ -12,14 +12,18 @@ namespace Pelleren.Tests
         [Fact]
         public void IsNumericIntUnsign()
         {
-            foreach (string s in new[] { "", "-.5", "3.", "+1,234.5" }) Assert.True(Check.IsNumeric(s), s);
-            foreach (string s in new[] { ".", " - ", " 5", "1.2.3" }) Assert.False(Check.IsNumeric(s), s);
+            foreach (string s in new[] { "", "-.5", "3.", "+1,234.5" })
+                Assert.True(Check.IsNumeric(s), s);
+            foreach (string s in new[] { ".", " - ", " 5", "1.2.3" })
+                Assert.False(Check.IsNumeric(s), s);
             Assert.True(Check.IsInt("-12") && Check.IsUnsign("3.5"));
             Assert.False(Check.IsInt("1.5") || Check.IsUnsign("-1") || Check.IsDate(" "));
         }
 
-        // 错误信息 + (改写后的)值
-        static string F(DataColumn dc, object value)
+        /// <summary>
+        /// 错误信息 + (改写后的)值
+        /// </summary>
+        static string Format(DataColumn dc, object value)
         {
             dc.Value = value;
             return Check.CheckDataFormat(dc) + dc.Value;
@@ -29,32 +33,32 @@ namespace Pelleren.Tests
         public void DataFormatByType()
         {
             DataColumn s = new DataColumn { Name = "项", MaxLength = 4, OnlyDigit = true, RegexExp = @"\d{3}", RegexDesc = "三位" };
-            Assert.Contains("长度太长(5)", F(s, "汉字x"));
-            Assert.Contains("只能输入数字", F(s, "1a"));
+            Assert.Contains("长度太长(5)", Format(s, "汉字x"));
+            Assert.Contains("只能输入数字", Format(s, "1a"));
             s.OnlyDigit = false;
-            Assert.Contains("不能为空", F(s, " "));
-            Assert.Contains("规则:三位", F(s, "12"));
-            Assert.Equal("a123", F(s, "a123"));
+            Assert.Contains("不能为空", Format(s, " "));
+            Assert.Contains("规则:三位", Format(s, "12"));
+            Assert.Equal("a123", Format(s, "a123"));
 
             DataColumn n = new DataColumn { DataType = DataTypes.NUMBER, MinValue = 5 };
-            Assert.Equal("0", F(n, " "));
-            Assert.Contains("只能输入数值", F(n, "x"));
-            Assert.Contains("不能小于5", F(n, "3"));
+            Assert.Equal("0", Format(n, " "));
+            Assert.Contains("只能输入数值", Format(n, "x"));
+            Assert.Contains("不能小于5", Format(n, "3"));
             n.AutoIncrease = true;
-            Assert.Equal("x", F(n, "x"));
+            Assert.Equal("x", Format(n, "x"));
 
             DataColumn d = new DataColumn { DataType = DataTypes.DATE, DateFormat = "yyyy-MM-dd" };
-            Assert.Contains("不能为空", F(d, "1800-01-01"));
-            Assert.Contains("必须输入合法日期", F(d, "abc"));
-            Assert.Equal("2023-03-15", F(d, "45000"));
-            Assert.Equal("2026-03-04", F(d, "2026/3/4 8:00"));
+            Assert.Contains("不能为空", Format(d, "1800-01-01"));
+            Assert.Contains("必须输入合法日期", Format(d, "abc"));
+            Assert.Equal("2023-03-15", Format(d, "45000"));
+            Assert.Equal("2026-03-04", Format(d, "2026/3/4 8:00"));
             d.DateFormat = "yyyy";
-            Assert.Equal("2026", F(d, "2026"));
+            Assert.Equal("2026", Format(d, "2026"));
 
             DataColumn b = new DataColumn { DataType = DataTypes.BLOB };
-            Assert.Contains("不能为空", F(b, ""));
-            Assert.Equal("AQI=", F(b, "AQI="));
-            Assert.Throws<FormatException>(() => F(b, "*"));
+            Assert.Contains("不能为空", Format(b, ""));
+            Assert.Equal("AQI=", Format(b, "AQI="));
+            Assert.Throws<FormatException>(() => Format(b, "*"));
         }
 
         [Fact]

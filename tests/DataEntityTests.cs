@@ -18,9 +18,16 @@ namespace Pelleren.Tests
             dcm = new DataColumnManager();
         }
 
-        static string[] Physical(string table) { SqlCommon.ClearTableColumns(); return SqlCommon.GetTableColumns(table).ToArray(); }
+        static string[] Physical(string table)
+        {
+            SqlCommon.ClearTableColumns();
+            return SqlCommon.GetTableColumns(table).ToArray();
+        }
 
-        string Entity(string name, string parentID = "") => dem.Insert(new DataEntity { Name = name, Code = "T_" + name, EntityClass = EntityClasses.BusinessEntity }, parentID);
+        string Entity(string name, string parentID = "")
+        {
+            return dem.Insert(new DataEntity { Name = name, Code = "T_" + name, EntityClass = EntityClasses.BusinessEntity }, parentID);
+        }
 
         DataColumn Column(string entityID, string name, DataTypes type = DataTypes.VarChar)
         {

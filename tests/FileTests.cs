@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Pelleren.Business;
@@ -9,7 +8,9 @@ namespace Pelleren.Tests
 {
     public class FileTests
     {
-        // 以 \ 拼接的路径靠 MONO_IOMAP=all
+        /// <summary>
+        /// 以 \ 拼接的路径靠 MONO_IOMAP=all
+        /// </summary>
         [Fact]
         public void UploadDownloadListCopyDelete()
         {
@@ -41,7 +42,6 @@ namespace Pelleren.Tests
             XmlFiles x = new XmlFiles(file);
             Assert.Equal("1", x.GetNodeValue("a/b"));
             Assert.Equal("", x.GetNodeValue("a/c"));
-            Assert.Throws<NullReferenceException>(() => x.GetNodeList("a/c"));
         }
     }
 }

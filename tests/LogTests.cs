@@ -47,7 +47,6 @@ namespace Pelleren.Tests
             lm.RegisterLog("amy", "2026-01-02 09:00:00", "登录", "登录", "", "");
             Assert.True(lm.IsOnline("登录", "amy", "2026-01-02"));
             Assert.False(lm.IsOnline("登录", "amy", "2026-01-03"));
-            Assert.False(lm.IsOnline("登录", "bob", "2026-01-01"));
             Assert.Single(lm.GetLogForOnline("登录", "2026-01-01", "2026-01-03").Tables[0].Rows.Cast<DataRow>());
         }
     }

@@ -48,11 +48,13 @@ namespace Pelleren.Tests
         {
             string mail = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mail");
             if (Directory.Exists(mail)) Directory.Delete(mail, true);
-            new DatabaseManager().Execute("INSERT INTO Base_User (ID, Name, Email, WeixinUserID, Mobile) VALUES ('u1', 'amy', 'amy@example.com', 'wx-amy', '139')");
+            new DatabaseManager().Execute("INSERT INTO Base_User (ID, Name, Email, WeixinUserID, Mobile) " +
+                "VALUES ('u1', 'amy', 'amy@example.com', 'wx-amy', '139')");
             UserMessageManager um = new UserMessageManager();
             using (WeChatServer wx = new WeChatServer())
             {
-                um.SaveMessageServicePara(new MessageServerPara { MailServer = "smtp.example.com", MailPort = 25, MailFrom = "gmis@example.com", WeixinUrl = wx.Url, WeixinCorpID = "corp", WeixinSecret = "secret", WeixinAgentID = 7 });
+                um.SaveMessageServicePara(new MessageServerPara { MailServer = "smtp.example.com", MailPort = 25, MailFrom = "gmis@example.com",
+                    WeixinUrl = wx.Url, WeixinCorpID = "corp", WeixinSecret = "secret", WeixinAgentID = 7 });
                 um.SaveUserMessageSet(new UserMessageSet { UserID = "u1", MessageCode = MessageCode.Message, ByMail = true, ByWeixin = true });
                 um.SendMessage("u1", "请审批 \"合同\"", "000002", "1", new CurrentContext { UserName = "bob" });
 

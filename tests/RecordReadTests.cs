@@ -44,8 +44,14 @@ namespace Pelleren.Tests
             string de = new DataEntityManager().Insert(new DataEntity { Name = name, Code = code, EntityClass = EntityClasses.BusinessEntity }, "");
             foreach (string[] a in cols.Split(';').Select(c => c.Split(',')))
             {
-                DataColumn dc = new DataColumn { DataEntityID = de, Name = a[0], Code = a[1], DataType = (DataTypes)Enum.Parse(typeof(DataTypes), a[2]), AllowNull = true, IsUnique = a[1] == "No" };
-                if (a.Length > 3) { dc.RsEntity = a[3]; dc.RsColumn = dcm.GetByCode(a[3], "ID").ID; dc.RsDisplayColumn = dcm.GetAll(a[3]).First(c => !c.SysColumn).ID; }
+                DataColumn dc = new DataColumn { DataEntityID = de, Name = a[0], Code = a[1], DataType = (DataTypes)Enum.Parse(typeof(DataTypes), a[2]),
+                    AllowNull = true, IsUnique = a[1] == "No" };
+                if (a.Length > 3)
+                {
+                    dc.RsEntity = a[3];
+                    dc.RsColumn = dcm.GetByCode(a[3], "ID").ID;
+                    dc.RsDisplayColumn = dcm.GetAll(a[3]).First(c => !c.SysColumn).ID;
+                }
                 dcm.Insert(dc);
             }
             return de;
@@ -54,7 +60,8 @@ namespace Pelleren.Tests
         BizData Biz(string name, string de)
         {
             var bem = new BizEntityManager();
-            if (bem.GetByName(name) == null) bem.Insert(new BizEntity { Name = name, EntityClass = EntityClasses.BusinessEntity }, "");
+            if (bem.GetByName(name) == null)
+                bem.Insert(new BizEntity { Name = name, EntityClass = EntityClasses.BusinessEntity }, "");
             string be = bem.GetByName(name).ID;
             BizData bd = new BizDataManager().Insert(new BizData { BizEntityID = be, DataEntityID = de, Name = name, IsPrimary = de != Line });
             foreach (DataColumn dc in dcm.GetAll(de).Where(c => !c.SysColumn))
@@ -65,7 +72,8 @@ namespace Pelleren.Tests
         public List<DataColumn> Values(string de, params object[] nameValues)
         {
             var list = dcm.GetAll(de).ToList();
-            for (int i = 0; i < nameValues.Length; i += 2) list.First(c => c.Name == (string)nameValues[i]).Value = nameValues[i + 1];
+            for (int i = 0; i < nameValues.Length; i += 2)
+                list.First(c => c.Name == (string)nameValues[i]).Value = nameValues[i + 1];
             return list;
         }
 
@@ -93,7 +101,8 @@ namespace Pelleren.Tests
         public void ListsPagesConditionsAndSecurity()
         {
             string a = r.Customer1("甲"), b = r.Customer1("乙");
-            for (int i = 1; i <= 5; i++) r.Add("S" + i, i % 2 == 1 ? a : b, i * 100);
+            for (int i = 1; i <= 5; i++)
+                r.Add("S" + i, i % 2 == 1 ? a : b, i * 100);
 
             Assert.Equal("甲", r.Bi.GetData(r.OrderBE).Tables[0].Select("单号='S3'")[0]["客户"]);
 

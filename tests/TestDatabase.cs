@@ -20,7 +20,8 @@ namespace Pelleren.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void FixBaseDirectory()
         {
-            System.Reflection.PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            System.Reflection.PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             if (pi != null && !AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
                 ((AppDomainSetup)pi.GetValue(AppDomain.CurrentDomain)).ApplicationBase = AppDomain.CurrentDomain.BaseDirectory + "/";
         }
