@@ -25,10 +25,12 @@ namespace Pelleren.SqlServer
         public IList<AlertInfo> GetAlertInfo()
         {
             List<AlertInfo> list = new List<AlertInfo>();
-            foreach (AlertInfo a in SqlCommon.GetList<AlertInfo>("SELECT * FROM Base_Alert WHERE COALESCE(UserID,'')='' OR UserID=@p0 ORDER BY OrderNo, Name", context.UserID))
+            foreach (AlertInfo alert in SqlCommon.GetList<AlertInfo>("SELECT * FROM Base_Alert WHERE COALESCE(UserID,'')='' OR UserID=@p0 " +
+                "ORDER BY OrderNo, Name", context.UserID))
             {
-                a.Count = Records(a).Rows.Count;
-                if (a.Count > 0) list.Add(a);
+                alert.Count = GetRecords(alert).Rows.Count;
+                if (alert.Count > 0)
+                    list.Add(alert);
             }
             return list;
         }
@@ -48,7 +50,8 @@ namespace Pelleren.SqlServer
             alertCount = list.Count;
             announceCount = new AnnounceManager().GetAll().Count;
             StringBuilder sb = new StringBuilder("您有 " + alertCount + " 条提醒, " + announceCount + " 条公告.");
-            foreach (AlertInfo a in list) sb.Append("\n" + a.Name + ": " + a.Count);
+            foreach (AlertInfo alert in list)
+                sb.Append("\n" + alert.Name + ": " + alert.Count);
             return sb.ToString();
         }
 
@@ -62,8 +65,9 @@ namespace Pelleren.SqlServer
         /// </summary>
         public DataTable Get(string name)
         {
-            AlertInfo a = SqlCommon.GetOne<AlertInfo>("SELECT * FROM Base_Alert WHERE Name=@p0 AND (COALESCE(UserID,'')='' OR UserID=@p1)", name, context.UserID);
-            return a == null ? new DataTable() : Records(a);
+            AlertInfo alert = SqlCommon.GetOne<AlertInfo>("SELECT * FROM Base_Alert WHERE Name=@p0 AND (COALESCE(UserID,'')='' OR UserID=@p1)",
+                name, context.UserID);
+            return alert == null ? new DataTable() : GetRecords(alert);
         }
 
         public string GetAlertCondition(string id)
@@ -74,11 +78,11 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 当前用户可见的满足提醒条件的业务实体记录.
         /// </summary>
-        private DataTable Records(AlertInfo a)
+        private DataTable GetRecords(AlertInfo alert)
         {
-            BizInstance bi = new BizInstance();
-            bi.SetContext(context);
-            return bi.GetDataByCondition(a.BizEntityID, a.Condition ?? "", "").Tables[0];
+            BizInstance bizInstance = new BizInstance();
+            bizInstance.SetContext(context);
+            return bizInstance.GetDataByCondition(alert.BizEntityID, alert.Condition ?? "", "").Tables[0];
         }
     }
 }

@@ -38,16 +38,17 @@ namespace Pelleren.SqlServer
         /// </summary>
         public bool RestoreDatabase(string fileName, string serverName, string userName, string password)
         {
-            ConnectionPara p = SqlCommon.GetConnectionPara();
+            ConnectionPara connectionPara = SqlCommon.GetConnectionPara();
             SqlCommon.CloseConnection();
-            RunOn(serverName, userName, password, "master", conn =>
-                Run(conn, "RESTORE DATABASE [" + p.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", fileName), serverName == p.ServerName ? p.Port : 0);
+            RunOnDatabase(serverName, userName, password, "master", conn =>
+                ExecuteNonQuery(conn, "RESTORE DATABASE [" + connectionPara.DatabaseName + "] FROM DISK = @p0 WITH REPLACE", fileName),
+                serverName == connectionPara.ServerName ? connectionPara.Port : 0);
             return true;
         }
         public bool RestoreDatabase(string fileName)
         {
-            ConnectionPara p = SqlCommon.GetConnectionPara();
-            return RestoreDatabase(fileName, p.ServerName, p.UserName, p.Password);
+            ConnectionPara connectionPara = SqlCommon.GetConnectionPara();
+            return RestoreDatabase(fileName, connectionPara.ServerName, connectionPara.UserName, connectionPara.Password);
         }
         public string GetDatabaseName()
         {
@@ -61,10 +62,10 @@ namespace Pelleren.SqlServer
         {
             using (DbCommand cmd = SqlCommon.CreateCommand(sql))
             {
-                DbParameter p = cmd.CreateParameter();
-                p.ParameterName = fieldPara;
-                p.Value = File.ReadAllBytes(fileName);
-                cmd.Parameters.Add(p);
+                DbParameter parameter = cmd.CreateParameter();
+                parameter.ParameterName = fieldPara;
+                parameter.Value = File.ReadAllBytes(fileName);
+                cmd.Parameters.Add(parameter);
                 cmd.ExecuteNonQuery();
             }
         }
@@ -72,11 +73,13 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 在指定服务器上建立数据库, 执行建库脚本, 并加入初始用户.
         /// </summary>
-        public bool CreateNewDatabase(string strServerName, string strUserID, string strPassword, string databaseName, string fileName, string user, string password)
+        public bool CreateNewDatabase(string strServerName, string strUserID, string strPassword,
+            string databaseName, string fileName, string user, string password)
         {
             CreateNewDatabase(strServerName, strUserID, strPassword, databaseName, fileName);
-            RunOn(strServerName, strUserID, strPassword, databaseName, conn =>
-                Run(conn, "INSERT INTO Base_User (ID, Name, Password, RealName, IsManager) VALUES (@p0, @p1, @p2, @p1, 1)", SqlCommon.NewID(), user, password));
+            RunOnDatabase(strServerName, strUserID, strPassword, databaseName, conn =>
+                ExecuteNonQuery(conn, "INSERT INTO Base_User (ID, Name, Password, RealName, IsManager) VALUES (@p0, @p1, @p2, @p1, 1)",
+                    SqlCommon.NewID(), user, password));
             return true;
         }
 
@@ -88,14 +91,16 @@ namespace Pelleren.SqlServer
             string sql = "CREATE DATABASE [" + databaseName + "]";
             if (!string.IsNullOrEmpty(fileName))
                 sql += " ON PRIMARY (NAME = [" + databaseName + "], FILENAME = '" + fileName.Replace("'", "''") + "')";
-            RunOn(strServerName, strUserID, strPassword, "master", conn => Run(conn, sql + " COLLATE Chinese_PRC_CI_AS"));
+            RunOnDatabase(strServerName, strUserID, strPassword, "master", conn => ExecuteNonQuery(conn, sql + " COLLATE Chinese_PRC_CI_AS"));
             string script;
-            using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream("Pelleren.SqlServer.CreateDatabase.sql"))
-            using (StreamReader reader = new StreamReader(s)) script = reader.ReadToEnd();
-            RunOn(strServerName, strUserID, strPassword, databaseName, conn =>
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Pelleren.SqlServer.CreateDatabase.sql"))
+            using (StreamReader reader = new StreamReader(stream))
+                script = reader.ReadToEnd();
+            RunOnDatabase(strServerName, strUserID, strPassword, databaseName, conn =>
             {
                 foreach (string batch in Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline))
-                    if (Regex.Replace(batch, @"--[^\n]*", "").Trim() != "") Run(conn, batch);
+                    if (Regex.Replace(batch, @"--[^\n]*", "").Trim() != "")
+                        ExecuteNonQuery(conn, batch);
             });
             return true;
         }
@@ -103,7 +108,7 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 在指定服务器的数据库上打开一个独立连接执行操作.
         /// </summary>
-        private static void RunOn(string serverName, string userID, string password, string databaseName, Action<DbConnection> action, int port = 0)
+        private static void RunOnDatabase(string serverName, string userID, string password, string databaseName, Action<DbConnection> action, int port = 0)
         {
             using (DbConnection conn = SqlCommon.CreateConnection(SqlCommon.GetConnectionString(serverName, databaseName, userID, password, port)))
             {
@@ -112,7 +117,7 @@ namespace Pelleren.SqlServer
             }
         }
 
-        private static void Run(DbConnection conn, string sql, params object[] paras)
+        private static void ExecuteNonQuery(DbConnection conn, string sql, params object[] paras)
         {
             using (DbCommand cmd = conn.CreateCommand())
             {

@@ -7,12 +7,24 @@ namespace Pelleren.SqlServer
     /// </summary>
     public class ExtendComponentManager : IExtendComponentManager
     {
-        public ExtentComponent Get(string bizEntityID) => SqlCommon.GetOne<ExtentComponent>("SELECT * FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID);
+        public ExtentComponent Get(string bizEntityID)
+        {
+            return SqlCommon.GetOne<ExtentComponent>("SELECT * FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID);
+        }
 
-        public bool Insert(ExtentComponent extendComponent) => SqlCommon.Insert("Base_ExtendComponent", extendComponent) > 0;
+        public bool Insert(ExtentComponent extendComponent)
+        {
+            return SqlCommon.Insert("Base_ExtendComponent", extendComponent) > 0;
+        }
 
-        public bool Update(ExtentComponent extendComponent) => SqlCommon.Update("Base_ExtendComponent", extendComponent, "BizEntityID");
+        public bool Update(ExtentComponent extendComponent)
+        {
+            return SqlCommon.Update("Base_ExtendComponent", extendComponent, "BizEntityID");
+        }
 
-        public bool Delete(string bizEntityID) => SqlCommon.Execute("DELETE FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID) > 0;
+        public bool Delete(string bizEntityID)
+        {
+            return SqlCommon.Execute("DELETE FROM Base_ExtendComponent WHERE BizEntityID=@p0", bizEntityID) > 0;
+        }
     }
 }

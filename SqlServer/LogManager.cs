@@ -28,7 +28,7 @@ namespace Pelleren.SqlServer
 
         public DataTable GetLog(DateTime beginDate, DateTime endDate, string userName)
         {
-            return ByDate("Base_Log", "LogDate", beginDate, endDate, userName);
+            return GetByDate("Base_Log", "LogDate", beginDate, endDate, userName);
         }
 
         public DataSet GetLog(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
@@ -46,7 +46,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<BizEntity> GetRecentlyLogByCount(string userName)
         {
-            return Modules(userName, "TOP 10 ", "COUNT(*) DESC, MAX(l.LogDate) DESC");
+            return GetModules(userName, "TOP 10 ", "COUNT(*) DESC, MAX(l.LogDate) DESC");
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<BizEntity> GetLogByCount(string userName)
         {
-            return Modules(userName, "", "COUNT(*) DESC, MAX(l.LogDate) DESC");
+            return GetModules(userName, "", "COUNT(*) DESC, MAX(l.LogDate) DESC");
         }
 
         /// <summary>
@@ -62,12 +62,13 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<BizEntity> GetRecentlyLogByDate(string userName)
         {
-            return Modules(userName, "TOP 10 ", "MAX(l.LogDate) DESC");
+            return GetModules(userName, "TOP 10 ", "MAX(l.LogDate) DESC");
         }
 
-        private static IList<BizEntity> Modules(string userName, string top, string orderby)
+        private static IList<BizEntity> GetModules(string userName, string top, string orderby)
         {
-            return SqlCommon.GetList<BizEntity>("SELECT " + top + "e.ID, e.Name FROM Base_Log l JOIN Base_BizEntity e ON e.Name=l.ModuleName WHERE l.UserName=@p0 GROUP BY e.ID, e.Name ORDER BY " + orderby, userName);
+            return SqlCommon.GetList<BizEntity>("SELECT " + top + "e.ID, e.Name FROM Base_Log l JOIN Base_BizEntity e ON e.Name=l.ModuleName " +
+                "WHERE l.UserName=@p0 GROUP BY e.ID, e.Name ORDER BY " + orderby, userName);
         }
 
         /// <summary>
@@ -75,12 +76,14 @@ namespace Pelleren.SqlServer
         /// </summary>
         public bool IsOnline(string moduleName, string userName, string beginDate)
         {
-            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Log WHERE ModuleName=@p0 AND UserName=@p1 AND LogDate>=@p2", moduleName, userName, DateTime.Parse(beginDate)) > 0;
+            return SqlCommon.ExecuteInt("SELECT COUNT(*) FROM Base_Log WHERE ModuleName=@p0 AND UserName=@p1 AND LogDate>=@p2",
+                moduleName, userName, DateTime.Parse(beginDate)) > 0;
         }
 
         public DataSet GetLogForOnline(string moduleName, string beginDate, string endDate)
         {
-            return SqlCommon.Query("SELECT * FROM Base_Log WHERE ModuleName=@p0 AND LogDate BETWEEN @p1 AND @p2 ORDER BY LogDate DESC", moduleName, DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return SqlCommon.Query("SELECT * FROM Base_Log WHERE ModuleName=@p0 AND LogDate BETWEEN @p1 AND @p2 ORDER BY LogDate DESC",
+                moduleName, DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         public DataSet GetActiveUser()
@@ -95,7 +98,7 @@ namespace Pelleren.SqlServer
 
         public DataTable GetMark(DateTime beginDate, DateTime endDate, string userName)
         {
-            return ByDate("Base_UpdateMark", "MarkDate", beginDate, endDate, userName);
+            return GetByDate("Base_UpdateMark", "MarkDate", beginDate, endDate, userName);
         }
 
         public DataSet GetMark(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
@@ -111,9 +114,10 @@ namespace Pelleren.SqlServer
         /// <summary>
         /// 时间范围内的行, userName 为空时为所有用户的, 最新的在前.
         /// </summary>
-        private static DataTable ByDate(string table, string dateColumn, DateTime beginDate, DateTime endDate, string userName)
+        private static DataTable GetByDate(string table, string dateColumn, DateTime beginDate, DateTime endDate, string userName)
         {
-            return SqlCommon.GetTable("SELECT * FROM " + table + " WHERE " + dateColumn + " BETWEEN @p0 AND @p1 AND (COALESCE(@p2,'')='' OR UserName=@p2) ORDER BY " + dateColumn + " DESC", beginDate, endDate, userName);
+            return SqlCommon.GetTable("SELECT * FROM " + table + " WHERE " + dateColumn + " BETWEEN @p0 AND @p1 AND (COALESCE(@p2,'')='' OR UserName=@p2) " +
+                "ORDER BY " + dateColumn + " DESC", beginDate, endDate, userName);
         }
 
         private static void Delete(string table, string condition)

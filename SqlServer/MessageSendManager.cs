@@ -12,7 +12,8 @@ namespace Pelleren.SqlServer
     {
         public List<MessageSend> GetMessage(MessageType messageType, string beginDate, string endDate)
         {
-            return List("", "State=0 AND MessageType=@p0 AND CreateDate BETWEEN @p1 AND @p2", messageType, DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return GetMessages("", "State=0 AND MessageType=@p0 AND CreateDate BETWEEN @p1 AND @p2",
+                messageType, DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         /// <summary>
@@ -20,7 +21,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public List<MessageSend> GetSystemMessage(string beginDate, string endDate, string userName)
         {
-            return List("", "State=0 AND UserName=@p0 AND CreateDate BETWEEN @p1 AND @p2", userName, DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return GetMessages("", "State=0 AND UserName=@p0 AND CreateDate BETWEEN @p1 AND @p2", userName, DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         /// <summary>
@@ -28,7 +29,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         public MessageSend GetOneMessage(MessageType messageType, string beginDate, string endDate)
         {
-            return First(List("TOP 1 ", "State=0 AND MessageType=@p0 AND CreateDate BETWEEN @p1 AND @p2", messageType, DateTime.Parse(beginDate), DateTime.Parse(endDate)));
+            return GetFirst(GetMessages("TOP 1 ", "State=0 AND MessageType=@p0 AND CreateDate BETWEEN @p1 AND @p2",
+                messageType, DateTime.Parse(beginDate), DateTime.Parse(endDate)));
         }
 
         /// <summary>
@@ -43,7 +45,8 @@ namespace Pelleren.SqlServer
 
         public bool InsertMessage(List<MessageSend> list)
         {
-            foreach (MessageSend ms in list) InsertMessage(ms);
+            foreach (MessageSend ms in list)
+                InsertMessage(ms);
             return true;
         }
 
@@ -52,8 +55,10 @@ namespace Pelleren.SqlServer
         /// </summary>
         public string InsertMessage(MessageSend ms)
         {
-            if (string.IsNullOrEmpty(ms.ID)) ms.ID = SqlCommon.NewID();
-            if (ms.CreateDate == default(DateTime)) ms.CreateDate = DateTime.Now;
+            if (string.IsNullOrEmpty(ms.ID))
+                ms.ID = SqlCommon.NewID();
+            if (ms.CreateDate == default(DateTime))
+                ms.CreateDate = DateTime.Now;
             ms.State = 0;
             SqlCommon.Insert("Base_MessageSend", ms);
             return ms.ID;
@@ -61,28 +66,30 @@ namespace Pelleren.SqlServer
 
         public List<MessageSend> GetSuccessSendMessage(string beginDate, string endDate)
         {
-            return List("", "State=1 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return GetMessages("", "State=1 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         public List<MessageSend> GetErrorSendMessage(string beginDate, string endDate)
         {
-            return List("", "State=2 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return GetMessages("", "State=2 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         public MessageSend GetErrorSendMessage(string id)
         {
-            return First(List("", "State=2 AND ID=@p0", id));
+            return GetFirst(GetMessages("", "State=2 AND ID=@p0", id));
         }
 
         public bool DeleteSuccessSendMessage(string beginDate, string endDate)
         {
-            SqlCommon.Execute("DELETE FROM Base_MessageSend WHERE State=1 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            SqlCommon.Execute("DELETE FROM Base_MessageSend WHERE State=1 AND SendDate BETWEEN @p0 AND @p1",
+                DateTime.Parse(beginDate), DateTime.Parse(endDate));
             return true;
         }
 
         public bool DeleteErrorSendMessage(string beginDate, string endDate)
         {
-            SqlCommon.Execute("DELETE FROM Base_MessageSend WHERE State=2 AND SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            SqlCommon.Execute("DELETE FROM Base_MessageSend WHERE State=2 AND SendDate BETWEEN @p0 AND @p1",
+                DateTime.Parse(beginDate), DateTime.Parse(endDate));
             return true;
         }
 
@@ -95,22 +102,26 @@ namespace Pelleren.SqlServer
             return true;
         }
 
-        public DataSet GetSuccessSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetSuccessSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return SqlCommon.GetPage("(SELECT * FROM Base_MessageSend WHERE State=1) m", condition, orderby, "SendDate DESC", pageSize, currentPage, out totalRecord, out realRecord);
+            return SqlCommon.GetPage("(SELECT * FROM Base_MessageSend WHERE State=1) m", condition, orderby, "SendDate DESC",
+                pageSize, currentPage, out totalRecord, out realRecord);
         }
 
-        public DataSet GetErrorSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetErrorSendMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
-            return SqlCommon.GetPage("(SELECT * FROM Base_MessageSend WHERE State=2) m", condition, orderby, "SendDate DESC", pageSize, currentPage, out totalRecord, out realRecord);
+            return SqlCommon.GetPage("(SELECT * FROM Base_MessageSend WHERE State=2) m", condition, orderby, "SendDate DESC",
+                pageSize, currentPage, out totalRecord, out realRecord);
         }
 
-        private static List<MessageSend> List(string top, string where, params object[] paras)
+        private static List<MessageSend> GetMessages(string top, string where, params object[] paras)
         {
             return SqlCommon.GetList<MessageSend>("SELECT " + top + "* FROM Base_MessageSend WHERE " + where + " ORDER BY CreateDate", paras);
         }
 
-        private static MessageSend First(List<MessageSend> list)
+        private static MessageSend GetFirst(List<MessageSend> list)
         {
             return list.Count > 0 ? list[0] : null;
         }
@@ -121,7 +132,8 @@ namespace Pelleren.SqlServer
         private static void SetState(List<MessageSend> list, int state)
         {
             foreach (MessageSend ms in list)
-                SqlCommon.Execute("UPDATE Base_MessageSend SET State=@p0, SendDate=@p1, ErrorInfo=@p2 WHERE ID=@p3", state, state == 0 ? (object)null : DateTime.Now, state == 2 ? ms.ErrorInfo : null, ms.ID);
+                SqlCommon.Execute("UPDATE Base_MessageSend SET State=@p0, SendDate=@p1, ErrorInfo=@p2 WHERE ID=@p3",
+                    state, state == 0 ? (object)null : DateTime.Now, state == 2 ? ms.ErrorInfo : null, ms.ID);
         }
     }
 }

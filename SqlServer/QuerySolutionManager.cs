@@ -21,12 +21,16 @@ namespace Pelleren.SqlServer
         public string Insert(QuerySolution query)
         {
             query.ID = query.ID ?? SqlCommon.NewID();
-            if (!query.IsPublic && string.IsNullOrEmpty(query.UserID)) query.UserID = Context.UserID;
+            if (!query.IsPublic && string.IsNullOrEmpty(query.UserID))
+                query.UserID = Context.UserID;
             SqlCommon.Insert("Base_QuerySolution", query);
             return query.ID;
         }
 
-        public bool Update(QuerySolution query) => SqlCommon.Update("Base_QuerySolution", query, "ID");
+        public bool Update(QuerySolution query)
+        {
+            return SqlCommon.Update("Base_QuerySolution", query, "ID");
+        }
 
         public bool Delete(string id)
         {
@@ -34,11 +38,21 @@ namespace Pelleren.SqlServer
             return SqlCommon.Execute("DELETE FROM Base_QuerySolution WHERE ID=@p0", id) > 0;
         }
 
-        public IList<QuerySolution> GetPubQuerySolution(string bizEntityID) => SqlCommon.GetList<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE BizEntityID=@p0 AND IsPublic=1 ORDER BY Name", bizEntityID);
+        public IList<QuerySolution> GetPubQuerySolution(string bizEntityID)
+        {
+            return SqlCommon.GetList<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE BizEntityID=@p0 AND IsPublic=1 ORDER BY Name", bizEntityID);
+        }
 
-        public IList<QuerySolution> GetPrivateQuerySolution(string bizEntityID, string userID) => SqlCommon.GetList<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE BizEntityID=@p0 AND IsPublic=0 AND UserID=@p1 ORDER BY Name", bizEntityID, userID);
+        public IList<QuerySolution> GetPrivateQuerySolution(string bizEntityID, string userID)
+        {
+            return SqlCommon.GetList<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE BizEntityID=@p0 AND IsPublic=0 AND UserID=@p1 ORDER BY Name",
+                bizEntityID, userID);
+        }
 
-        public QuerySolution Get(string id) => SqlCommon.GetOne<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE ID=@p0", id);
+        public QuerySolution Get(string id)
+        {
+            return SqlCommon.GetOne<QuerySolution>("SELECT * FROM Base_QuerySolution WHERE ID=@p0", id);
+        }
 
         /// <summary>
         /// 设为当前用户在该业务实体上的默认方案, 取代原默认方案.
@@ -46,12 +60,21 @@ namespace Pelleren.SqlServer
         public bool SetDefault(string bizEntityID, string id)
         {
             object[] paras = { bizEntityID, Context.UserID, id };
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_QuerySolutionDefault WHERE BizEntityID=@p0 AND UserID=@p1", "INSERT INTO Base_QuerySolutionDefault (BizEntityID, UserID, QuerySolutionID) VALUES (@p0, @p1, @p2)" }, new[] { paras, paras });
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_QuerySolutionDefault WHERE BizEntityID=@p0 AND UserID=@p1",
+                "INSERT INTO Base_QuerySolutionDefault (BizEntityID, UserID, QuerySolutionID) VALUES (@p0, @p1, @p2)" }, new[] { paras, paras });
             return true;
         }
 
-        public bool CancelDefault(string bizEntityID, string id) => SqlCommon.Execute("DELETE FROM Base_QuerySolutionDefault WHERE BizEntityID=@p0 AND UserID=@p1 AND QuerySolutionID=@p2", bizEntityID, Context.UserID, id) > 0;
+        public bool CancelDefault(string bizEntityID, string id)
+        {
+            return SqlCommon.Execute("DELETE FROM Base_QuerySolutionDefault WHERE BizEntityID=@p0 AND UserID=@p1 AND QuerySolutionID=@p2",
+                bizEntityID, Context.UserID, id) > 0;
+        }
 
-        public QuerySolution GetDefaultSolution(string bizEntityID) => SqlCommon.GetOne<QuerySolution>("SELECT s.* FROM Base_QuerySolution s JOIN Base_QuerySolutionDefault d ON d.QuerySolutionID=s.ID WHERE d.BizEntityID=@p0 AND d.UserID=@p1", bizEntityID, Context.UserID);
+        public QuerySolution GetDefaultSolution(string bizEntityID)
+        {
+            return SqlCommon.GetOne<QuerySolution>("SELECT s.* FROM Base_QuerySolution s JOIN Base_QuerySolutionDefault d ON d.QuerySolutionID=s.ID " +
+                "WHERE d.BizEntityID=@p0 AND d.UserID=@p1", bizEntityID, Context.UserID);
+        }
     }
 }

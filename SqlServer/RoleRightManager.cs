@@ -12,8 +12,12 @@ namespace Pelleren.SqlServer
     public class RoleRightManager : IRoleRightManager
     {
         private const string roleSql = "SELECT DISTINCT r.ID AS RoleID, r.RoleName, r.RoleNo FROM Base_Role r JOIN Base_UserRole ur ON ur.RoleID=r.ID ";
-        private const string rightSql = "SELECT e.ID AS BizEntityID, e.Name AS BizEntityName, @p0 AS RoleID, AllowAdd, AllowEdit, AllowDelete, AllowRead, AllowOutput, OutputToExcel, ImportFromExcel, UpdateFromExcel, AllowApprove, UiDesign, OrgSecurity, RoleSecurity, UserSecurity FROM Base_BizEntity e LEFT JOIN Base_RoleRight r ON r.BizEntityID=e.ID AND r.RoleID=@p0 ";
-        // 委托生效: 已开始且未结束(@p1 为现在)
+        private const string rightSql = "SELECT e.ID AS BizEntityID, e.Name AS BizEntityName, @p0 AS RoleID, AllowAdd, AllowEdit, AllowDelete, " +
+            "AllowRead, AllowOutput, OutputToExcel, ImportFromExcel, UpdateFromExcel, AllowApprove, UiDesign, OrgSecurity, RoleSecurity, UserSecurity " +
+            "FROM Base_BizEntity e LEFT JOIN Base_RoleRight r ON r.BizEntityID=e.ID AND r.RoleID=@p0 ";
+        /// <summary>
+        /// 委托生效: 已开始且未结束(@p1 为现在)
+        /// </summary>
         private const string accreditSql = " AND a.StartDate<=@p1 AND (a.EndDate IS NULL OR a.EndDate>@p1)";
 
         public void DeleteRoleRight(string roleID)
@@ -58,32 +62,36 @@ namespace Pelleren.SqlServer
         }
         public DataSet GetSysRight(string roleID)
         {
-            return SqlCommon.Query("SELECT f.ID AS SysFunctionID, f.Name AS SysFunctionName, @p0 AS RoleID, AllowRead, AllowWrite FROM Base_SysFunction f LEFT JOIN Base_RoleSysRight r ON r.SysFunctionID=f.ID AND r.RoleID=@p0 ORDER BY f.ID", roleID);
+            return SqlCommon.Query("SELECT f.ID AS SysFunctionID, f.Name AS SysFunctionName, @p0 AS RoleID, AllowRead, AllowWrite " +
+                "FROM Base_SysFunction f LEFT JOIN Base_RoleSysRight r ON r.SysFunctionID=f.ID AND r.RoleID=@p0 ORDER BY f.ID", roleID);
         }
         /// <summary>
         /// 每个业务列一行; 角色未设置的列可读可写.
         /// </summary>
         public DataSet GetDataRight(string roleID)
         {
-            return SqlCommon.Query("SELECT c.ID AS BizColumnID, @p0 AS RoleID, COALESCE(r.AllowRead, 1) AS AllowRead, COALESCE(r.AllowWrite, 1) AS AllowWrite FROM Base_BizColumn c LEFT JOIN Base_RoleDataRight r ON r.BizColumnID=c.ID AND r.RoleID=@p0 ORDER BY c.ID", roleID);
+            return SqlCommon.Query("SELECT c.ID AS BizColumnID, @p0 AS RoleID, COALESCE(r.AllowRead, 1) AS AllowRead, " +
+                "COALESCE(r.AllowWrite, 1) AS AllowWrite FROM Base_BizColumn c " +
+                "LEFT JOIN Base_RoleDataRight r ON r.BizColumnID=c.ID AND r.RoleID=@p0 ORDER BY c.ID", roleID);
         }
         /// <summary>
         /// 该用户委托给的用户(委托生效中).
         /// </summary>
         public List<User> GetAllUserAccredit(string userID)
         {
-            return AccreditUsers("AccreditUserID", "UserID", userID);
+            return GetAccreditUsers("AccreditUserID", "UserID", userID);
         }
         /// <summary>
         /// 委托给该用户的用户(委托生效中).
         /// </summary>
         public List<User> GetAllFromUserAccredit(string userID)
         {
-            return AccreditUsers("UserID", "AccreditUserID", userID);
+            return GetAccreditUsers("UserID", "AccreditUserID", userID);
         }
-        private static List<User> AccreditUsers(string userColumn, string byColumn, string userID)
+        private static List<User> GetAccreditUsers(string userColumn, string byColumn, string userID)
         {
-            return SqlCommon.GetList<User>("SELECT DISTINCT u.* FROM Base_User u JOIN Base_RoleAccredit a ON a." + userColumn + "=u.ID WHERE a." + byColumn + "=@p0" + accreditSql, userID, DateTime.Now);
+            return SqlCommon.GetList<User>("SELECT DISTINCT u.* FROM Base_User u JOIN Base_RoleAccredit a ON a." + userColumn + "=u.ID " +
+                "WHERE a." + byColumn + "=@p0" + accreditSql, userID, DateTime.Now);
         }
         public IList<SysFunction> GetAllSysFunction()
         {
@@ -95,7 +103,8 @@ namespace Pelleren.SqlServer
         }
         public bool Insert(RoleAccredit roleAccredit)
         {
-            if (string.IsNullOrEmpty(roleAccredit.ID)) roleAccredit.ID = SqlCommon.NewID();
+            if (string.IsNullOrEmpty(roleAccredit.ID))
+                roleAccredit.ID = SqlCommon.NewID();
             return SqlCommon.Insert("Base_RoleAccredit", roleAccredit) > 0;
         }
         public bool CancelAccredit(string id, string endDate)
@@ -114,7 +123,8 @@ namespace Pelleren.SqlServer
         /// </summary>
         public List<Role> GetUserRoleFromAccredit(string userID)
         {
-            return SqlCommon.GetList<Role>(roleSql + "JOIN Base_RoleAccredit a ON a.UserID=ur.UserID WHERE a.AccreditUserID=@p0" + accreditSql + " ORDER BY r.RoleNo", userID, DateTime.Now);
+            return SqlCommon.GetList<Role>(roleSql + "JOIN Base_RoleAccredit a ON a.UserID=ur.UserID WHERE a.AccreditUserID=@p0" + accreditSql +
+                " ORDER BY r.RoleNo", userID, DateTime.Now);
         }
         public IList<RoleDataRight> GetAllDataRight(string roleID)
         {
@@ -137,15 +147,17 @@ namespace Pelleren.SqlServer
         {
             List<string> sets = new List<string>();
             List<object> paras = new List<object>();
-            foreach (string col in SqlCommon.GetTableColumns(table))
+            foreach (string column in SqlCommon.GetTableColumns(table))
             {
-                if (col == "RoleID" || col == key) continue;
-                sets.Add(col + "=@p" + paras.Count);
-                paras.Add(entity.GetType().GetProperty(col).GetValue(entity, null));
+                if (column == "RoleID" || column == key)
+                    continue;
+                sets.Add(column + "=@p" + paras.Count);
+                paras.Add(entity.GetType().GetProperty(column).GetValue(entity, null));
             }
             paras.Add(entity.GetType().GetProperty("RoleID").GetValue(entity, null));
             paras.Add(entity.GetType().GetProperty(key).GetValue(entity, null));
-            return SqlCommon.Execute("UPDATE " + table + " SET " + string.Join(",", sets.ToArray()) + " WHERE RoleID=@p" + (paras.Count - 2) + " AND " + key + "=@p" + (paras.Count - 1), paras.ToArray()) > 0;
+            return SqlCommon.Execute("UPDATE " + table + " SET " + string.Join(",", sets.ToArray()) +
+                " WHERE RoleID=@p" + (paras.Count - 2) + " AND " + key + "=@p" + (paras.Count - 1), paras.ToArray()) > 0;
         }
     }
 }

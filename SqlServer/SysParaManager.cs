@@ -13,13 +13,15 @@ namespace Pelleren.SqlServer
         public Dictionary<string, object> GetAll()
         {
             Dictionary<string, object> paras = new Dictionary<string, object>();
-            foreach (SysPara para in GetAllPara()) paras[para.Name] = para.Value ?? "";
+            foreach (SysPara para in GetAllPara())
+                paras[para.Name] = para.Value ?? "";
             return paras;
         }
 
         public void Save(SysPara sysPara)
         {
-            if (!SqlCommon.Update("Base_SysPara", sysPara, "Name")) SqlCommon.Insert("Base_SysPara", sysPara);
+            if (!SqlCommon.Update("Base_SysPara", sysPara, "Name"))
+                SqlCommon.Insert("Base_SysPara", sysPara);
         }
 
         public IList<SysPara> GetAllPara()
@@ -40,7 +42,8 @@ namespace Pelleren.SqlServer
 
         public void Register(Register reg)
         {
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_Register", "INSERT INTO Base_Register (ID, CompanyName, SerialNo, RegisterCode, UserQty, RegisterDate) VALUES (1, @p0, @p1, @p2, @p3, @p4)" },
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_Register",
+                "INSERT INTO Base_Register (ID, CompanyName, SerialNo, RegisterCode, UserQty, RegisterDate) VALUES (1, @p0, @p1, @p2, @p3, @p4)" },
                 new[] { null, new object[] { reg.CompanyName, reg.SerialNo, reg.RegisterCode, reg.UserQty, reg.RegisterDate } });
         }
 

@@ -9,8 +9,10 @@ namespace Pelleren.SqlServer
     /// </summary>
     public class UserManager : IUserManager
     {
-        private const string select = "SELECT * FROM Base_User ";
-        // 各用户的自定义布局与设置所在的表(每行有 UserID 列), 由 CopyCustom 复制
+        private const string selectSql = "SELECT * FROM Base_User ";
+        /// <summary>
+        /// 各用户的自定义布局与设置所在的表(每行有 UserID 列), 由 CopyCustom 复制
+        /// </summary>
         private static readonly string[] customTables = { "Base_BizColumnCustom", "Base_PersonalFilter", "Base_UserMessageSet" };
         private CurrentContext context = new CurrentContext();
 
@@ -20,9 +22,11 @@ namespace Pelleren.SqlServer
         }
         public bool Insert(User user)
         {
-            if (string.IsNullOrEmpty(user.ID)) user.ID = NewID();
+            if (string.IsNullOrEmpty(user.ID))
+                user.ID = NewID();
             bool ok = SqlCommon.Insert("Base_User", user) > 0;
-            if (ok) SaveRoles(user);
+            if (ok)
+                SaveRoles(user);
             return ok;
         }
         /// <summary>
@@ -32,12 +36,14 @@ namespace Pelleren.SqlServer
         {
             bool ok = SqlCommon.Execute("UPDATE Base_User SET Name=@p1, RealName=@p2, ORG=@p3, Mobile=@p4, Email=@p5, IsManager=@p6 WHERE ID=@p0",
                 user.ID, user.Name, user.RealName, user.ORG, user.Mobile, user.Email, user.IsManager) > 0;
-            if (ok) SaveRoles(user);
+            if (ok)
+                SaveRoles(user);
             return ok;
         }
         private static void SaveRoles(User user)
         {
-            if (user.RoleIDs == null) return;
+            if (user.RoleIDs == null)
+                return;
             List<string> sqls = new List<string> { "DELETE FROM Base_UserRole WHERE UserID=@p0" };
             List<object> paras = new List<object> { new object[] { user.ID } };
             foreach (string roleID in user.RoleIDs)
@@ -49,8 +55,9 @@ namespace Pelleren.SqlServer
         }
         public bool Delete(string id)
         {
-            object[] p = { id };
-            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_UserRole WHERE UserID=@p0", "DELETE FROM Base_RoleAccredit WHERE UserID=@p0 OR AccreditUserID=@p0", "DELETE FROM Base_User WHERE ID=@p0" }, new[] { p, p, p });
+            object[] paras = { id };
+            SqlCommon.ExecuteInTransaction(new[] { "DELETE FROM Base_UserRole WHERE UserID=@p0",
+                "DELETE FROM Base_RoleAccredit WHERE UserID=@p0 OR AccreditUserID=@p0", "DELETE FROM Base_User WHERE ID=@p0" }, new[] { paras, paras, paras });
             return true;
         }
         public string GetLastPCIP(string userID)
@@ -59,51 +66,51 @@ namespace Pelleren.SqlServer
         }
         public void SaveLastPCIP(string userID, string ip)
         {
-            Set(userID, "LastPCIP", ip);
+            SetColumn(userID, "LastPCIP", ip);
         }
         public IList<User> GetAll()
         {
-            return SqlCommon.GetList<User>(select + "ORDER BY ID");
+            return SqlCommon.GetList<User>(selectSql + "ORDER BY ID");
         }
         public IList<User> GetAllByRole(string roleID)
         {
-            return SqlCommon.GetList<User>(select + "WHERE ID IN (SELECT UserID FROM Base_UserRole WHERE RoleID=@p0) ORDER BY Name", roleID);
+            return SqlCommon.GetList<User>(selectSql + "WHERE ID IN (SELECT UserID FROM Base_UserRole WHERE RoleID=@p0) ORDER BY Name", roleID);
         }
         public IList<User> GetAllOrderName()
         {
-            return SqlCommon.GetList<User>(select + "ORDER BY Name");
+            return SqlCommon.GetList<User>(selectSql + "ORDER BY Name");
         }
         public IList<User> GetAll(string org)
         {
-            return SqlCommon.GetList<User>(select + "WHERE ORG=@p0 ORDER BY Name", org);
+            return SqlCommon.GetList<User>(selectSql + "WHERE ORG=@p0 ORDER BY Name", org);
         }
         public IList<User> GetByCondition(string condition)
         {
-            return string.IsNullOrEmpty(condition) ? GetAll() : SqlCommon.GetList<User>(select + "WHERE " + condition);
+            return string.IsNullOrEmpty(condition) ? GetAll() : SqlCommon.GetList<User>(selectSql + "WHERE " + condition);
         }
         public User Get(string id)
         {
-            return GetBy("ID", id);
+            return GetByColumn("ID", id);
         }
         public User GetByName(string name)
         {
-            return GetBy("Name", name);
+            return GetByColumn("Name", name);
         }
         public User GetByMobile(string mobile)
         {
-            return GetBy("Mobile", mobile);
+            return GetByColumn("Mobile", mobile);
         }
         public User GetByEmail(string email)
         {
-            return GetBy("Email", email);
+            return GetByColumn("Email", email);
         }
         public User GetByWeixinUserID(string weixinUserID)
         {
-            return GetBy("WeixinUserID", weixinUserID);
+            return GetByColumn("WeixinUserID", weixinUserID);
         }
-        private static User GetBy(string column, string value)
+        private static User GetByColumn(string column, string value)
         {
-            return SqlCommon.GetOne<User>(select + "WHERE " + column + "=@p0", value);
+            return SqlCommon.GetOne<User>(selectSql + "WHERE " + column + "=@p0", value);
         }
         /// <summary>
         /// 允许时返回 "", 否则返回原因.
@@ -118,12 +125,14 @@ namespace Pelleren.SqlServer
         }
         private static string CheckName(User user, string id)
         {
-            if (string.IsNullOrEmpty(user.Name)) return "用户名不能为空";
+            if (string.IsNullOrEmpty(user.Name))
+                return "用户名不能为空";
             return Exists("Name=@p0 AND ID<>@p1", user.Name, id) ? "用户名[" + user.Name + "]已存在" : "";
         }
         public string CheckDelete(string id)
         {
-            if (IsManager(id)) return "不能删除系统管理员";
+            if (IsManager(id))
+                return "不能删除系统管理员";
             return id == context.UserID ? "不能删除当前登录的用户" : "";
         }
         public string NewID()
@@ -135,7 +144,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<User> GetAllOnline()
         {
-            return SqlCommon.GetList<User>(select + "WHERE LastLoginDate>=@p0 ORDER BY Name", DateTime.Today);
+            return SqlCommon.GetList<User>(selectSql + "WHERE LastLoginDate>=@p0 ORDER BY Name", DateTime.Today);
         }
         public bool IsManager(string userID)
         {
@@ -147,7 +156,7 @@ namespace Pelleren.SqlServer
         }
         public bool UpdatePassword(string id, string password)
         {
-            return Set(id, "Password", password);
+            return SetColumn(id, "Password", password);
         }
         /// <summary>
         /// 重设密码并清除登录失败次数.
@@ -158,7 +167,7 @@ namespace Pelleren.SqlServer
         }
         public User GetManager()
         {
-            return SqlCommon.GetOne<User>(select + "WHERE IsManager=1 ORDER BY Name");
+            return SqlCommon.GetOne<User>(selectSql + "WHERE IsManager=1 ORDER BY Name");
         }
         public string GetNoteBook(string userID)
         {
@@ -166,7 +175,7 @@ namespace Pelleren.SqlServer
         }
         public void UpdateNoteBook(string userID, string notebook)
         {
-            Set(userID, "NoteBook", notebook);
+            SetColumn(userID, "NoteBook", notebook);
         }
         public int GetUserQty()
         {
@@ -179,19 +188,22 @@ namespace Pelleren.SqlServer
         {
             foreach (string table in customTables)
             {
-                List<string> cols = SqlCommon.GetTableColumns(table);
+                List<string> columns = SqlCommon.GetTableColumns(table);
                 SqlCommon.Execute("DELETE FROM " + table + " WHERE UserID=@p0", toUserID);
                 foreach (System.Data.DataRow dr in SqlCommon.GetTable("SELECT * FROM " + table + " WHERE UserID=@p0", fromUserID).Rows)
                 {
                     object[] values = dr.ItemArray;
-                    string[] ps = new string[cols.Count];
-                    for (int i = 0; i < cols.Count; i++)
+                    string[] parameterNames = new string[columns.Count];
+                    for (int i = 0; i < columns.Count; i++)
                     {
-                        ps[i] = "@p" + i;
-                        if (cols[i] == "UserID") values[i] = toUserID;
-                        if (cols[i] == "ID") values[i] = SqlCommon.NewID();
+                        parameterNames[i] = "@p" + i;
+                        if (columns[i] == "UserID")
+                            values[i] = toUserID;
+                        if (columns[i] == "ID")
+                            values[i] = SqlCommon.NewID();
                     }
-                    SqlCommon.Execute("INSERT INTO " + table + " (" + string.Join(",", cols.ToArray()) + ") VALUES (" + string.Join(",", ps) + ")", values);
+                    SqlCommon.Execute("INSERT INTO " + table + " (" + string.Join(",", columns.ToArray()) + ") VALUES (" +
+                        string.Join(",", parameterNames) + ")", values);
                 }
             }
         }
@@ -205,13 +217,13 @@ namespace Pelleren.SqlServer
         }
         public void BindWxUser(string userID, string weixinUserID)
         {
-            Set(userID, "WeixinUserID", weixinUserID);
+            SetColumn(userID, "WeixinUserID", weixinUserID);
         }
         public void UnBindWxUser(string userID)
         {
-            Set(userID, "WeixinUserID", null);
+            SetColumn(userID, "WeixinUserID", null);
         }
-        private static bool Set(string id, string column, object value)
+        private static bool SetColumn(string id, string column, object value)
         {
             return SqlCommon.Execute("UPDATE Base_User SET " + column + "=@p1 WHERE ID=@p0", id, value) > 0;
         }

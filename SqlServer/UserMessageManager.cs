@@ -39,7 +39,7 @@ namespace Pelleren.SqlServer
 
         public IList<UserMessageInstance> GetMessageInstance(string userID)
         {
-            return Messages("", "UserID=@p0", userID);
+            return GetMessages("", "UserID=@p0", userID);
         }
 
         public void SetMessageRead(string id)
@@ -49,14 +49,16 @@ namespace Pelleren.SqlServer
 
         public UserMessageInstance GetMessage(string id)
         {
-            IList<UserMessageInstance> list = Messages("", "ID=@p0", id);
+            IList<UserMessageInstance> list = GetMessages("", "ID=@p0", id);
             return list.Count > 0 ? list[0] : null;
         }
 
         public bool InsertUserMessage(UserMessageInstance userMessageInstance)
         {
-            if (string.IsNullOrEmpty(userMessageInstance.ID)) userMessageInstance.ID = SqlCommon.NewID();
-            if (userMessageInstance.SendDate == default(DateTime)) userMessageInstance.SendDate = DateTime.Now;
+            if (string.IsNullOrEmpty(userMessageInstance.ID))
+                userMessageInstance.ID = SqlCommon.NewID();
+            if (userMessageInstance.SendDate == default(DateTime))
+                userMessageInstance.SendDate = DateTime.Now;
             return SqlCommon.Insert("Base_UserMessage", userMessageInstance) > 0;
         }
 
@@ -71,7 +73,7 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<UserMessageInstance> GetUserMessage(string beginDate, string endDate)
         {
-            return Messages("", "SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
+            return GetMessages("", "SendDate BETWEEN @p0 AND @p1", DateTime.Parse(beginDate), DateTime.Parse(endDate));
         }
 
         /// <summary>
@@ -79,17 +81,18 @@ namespace Pelleren.SqlServer
         /// </summary>
         public IList<UserMessageInstance> GetUserMessage(int count)
         {
-            return Messages("TOP " + count + " ", "UserID=@p0", context.UserID);
+            return GetMessages("TOP " + count + " ", "UserID=@p0", context.UserID);
         }
 
-        public DataSet GetUserMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
+        public DataSet GetUserMessage(string bizEntityID, string condition, string orderby, int pageSize, int currentPage,
+            out int totalRecord, out int realRecord)
         {
             return SqlCommon.GetPage("Base_UserMessage", condition, orderby, "SendDate DESC", pageSize, currentPage, out totalRecord, out realRecord);
         }
 
         public IList<UserMessageInstance> GetUnReadMessage(string userID)
         {
-            return Messages("", "UserID=@p0 AND IsRead=0", userID);
+            return GetMessages("", "UserID=@p0 AND IsRead=0", userID);
         }
 
         /// <summary>
@@ -117,26 +120,29 @@ namespace Pelleren.SqlServer
         /// </summary>
         public void SendWeixin(string userID, string result)
         {
-            string weixinUser = UserColumn(userID, "WeixinUserID");
-            if (string.IsNullOrEmpty(weixinUser)) return;
+            string weixinUser = GetUserColumn(userID, "WeixinUserID");
+            if (string.IsNullOrEmpty(weixinUser))
+                return;
             MessageServerPara para = GetMessageServicePara();
             string url = para.WeixinUrl.TrimEnd('/') + "/cgi-bin/";
-            using (WebClient wc = new WebClient { Encoding = Encoding.UTF8 })
+            using (WebClient webClient = new WebClient { Encoding = Encoding.UTF8 })
             {
-                string token = Regex.Match(Weixin(wc, url + "gettoken?corpid=" + Uri.EscapeDataString(para.WeixinCorpID) + "&corpsecret=" + Uri.EscapeDataString(para.WeixinSecret), null),
-                    "\"access_token\"\\s*:\\s*\"([^\"]*)\"").Groups[1].Value;
-                Weixin(wc, url + "message/send?access_token=" + Uri.EscapeDataString(token), "{\"touser\":" + HttpUtility.JavaScriptStringEncode(weixinUser, true)
-                    + ",\"msgtype\":\"text\",\"agentid\":" + para.WeixinAgentID + ",\"text\":{\"content\":" + HttpUtility.JavaScriptStringEncode(result, true) + "}}");
+                string token = Regex.Match(GetWeixinReply(webClient, url + "gettoken?corpid=" + Uri.EscapeDataString(para.WeixinCorpID) +
+                    "&corpsecret=" + Uri.EscapeDataString(para.WeixinSecret), null), "\"access_token\"\\s*:\\s*\"([^\"]*)\"").Groups[1].Value;
+                GetWeixinReply(webClient, url + "message/send?access_token=" + Uri.EscapeDataString(token),
+                    "{\"touser\":" + HttpUtility.JavaScriptStringEncode(weixinUser, true) + ",\"msgtype\":\"text\",\"agentid\":" + para.WeixinAgentID +
+                    ",\"text\":{\"content\":" + HttpUtility.JavaScriptStringEncode(result, true) + "}}");
             }
         }
 
         /// <summary>
         /// 企业微信接口的应答, errcode 不为0时抛出异常. body 为 null 时用 GET, 否则 POST.
         /// </summary>
-        private static string Weixin(WebClient wc, string url, string body)
+        private static string GetWeixinReply(WebClient webClient, string url, string body)
         {
-            string reply = body == null ? wc.DownloadString(url) : wc.UploadString(url, body);
-            if (Regex.Match(reply, "\"errcode\"\\s*:\\s*(-?\\d+)").Groups[1].Value != "0") throw new Exception("企业微信: " + reply);
+            string reply = body == null ? webClient.DownloadString(url) : webClient.UploadString(url, body);
+            if (Regex.Match(reply, "\"errcode\"\\s*:\\s*(-?\\d+)").Groups[1].Value != "0")
+                throw new Exception("企业微信: " + reply);
             return reply;
         }
 
@@ -145,19 +151,22 @@ namespace Pelleren.SqlServer
         /// </summary>
         public void SendMail(string userID, string result)
         {
-            string email = UserColumn(userID, "Email");
-            if (string.IsNullOrEmpty(email)) return;
+            string email = GetUserColumn(userID, "Email");
+            if (string.IsNullOrEmpty(email))
+                return;
             MessageServerPara para = GetMessageServicePara();
             using (SmtpClient client = new SmtpClient(para.MailServer, para.MailPort) { EnableSsl = para.MailSSL })
             using (MailMessage mail = new MailMessage(para.MailFrom, email, "消息提醒", result))
             {
-                if (!string.IsNullOrEmpty(para.MailUser)) client.Credentials = new NetworkCredential(para.MailUser, para.MailPassword);
+                if (!string.IsNullOrEmpty(para.MailUser))
+                    client.Credentials = new NetworkCredential(para.MailUser, para.MailPassword);
                 // Mono 的 SmtpClient 不按 system.net/mailSettings 的投递方式, 故在此照配置设置取件目录(相对于程序目录).
-                SmtpSection cfg = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
-                if (cfg != null && cfg.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                SmtpSection smtpSection = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                if (smtpSection != null && smtpSection.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                 {
-                    client.DeliveryMethod = cfg.DeliveryMethod;
-                    client.PickupDirectoryLocation = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, cfg.SpecifiedPickupDirectory.PickupDirectoryLocation)).FullName;
+                    client.DeliveryMethod = smtpSection.DeliveryMethod;
+                    client.PickupDirectoryLocation = Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                        smtpSection.SpecifiedPickupDirectory.PickupDirectoryLocation)).FullName;
                 }
                 client.Send(mail);
             }
@@ -168,20 +177,26 @@ namespace Pelleren.SqlServer
         /// </summary>
         public void SendMessage(string userid, string desc, string bizEntityID, string keyValue, CurrentContext Context)
         {
-            InsertUserMessage(new UserMessageInstance { UserID = userid, Content = desc, BizEntityID = bizEntityID, KeyValue = keyValue, Sender = Context == null ? null : Context.UserName });
-            UserMessageSet set = GetUserMessageSet(userid, MessageCode.Message);
-            if (set == null) return;
-            if (set.ByMail) SendMail(userid, desc);
-            if (set.ByWeixin) SendWeixin(userid, desc);
-            if (set.BySMS) new MessageSendManager().InsertMessage(new MessageSend { MessageType = MessageType.SMS, UserName = UserColumn(userid, "Name"), Mobile = UserColumn(userid, "Mobile"), Content = desc });
+            InsertUserMessage(new UserMessageInstance { UserID = userid, Content = desc, BizEntityID = bizEntityID, KeyValue = keyValue,
+                Sender = Context == null ? null : Context.UserName });
+            UserMessageSet messageSet = GetUserMessageSet(userid, MessageCode.Message);
+            if (messageSet == null)
+                return;
+            if (messageSet.ByMail)
+                SendMail(userid, desc);
+            if (messageSet.ByWeixin)
+                SendWeixin(userid, desc);
+            if (messageSet.BySMS)
+                new MessageSendManager().InsertMessage(new MessageSend { MessageType = MessageType.SMS, UserName = GetUserColumn(userid, "Name"),
+                    Mobile = GetUserColumn(userid, "Mobile"), Content = desc });
         }
 
-        private static string UserColumn(string userID, string column)
+        private static string GetUserColumn(string userID, string column)
         {
             return (string)SqlCommon.ExecuteScalar("SELECT " + column + " FROM Base_User WHERE ID=@p0", userID);
         }
 
-        private static IList<UserMessageInstance> Messages(string top, string where, params object[] paras)
+        private static IList<UserMessageInstance> GetMessages(string top, string where, params object[] paras)
         {
             return SqlCommon.GetList<UserMessageInstance>("SELECT " + top + "* FROM Base_UserMessage WHERE " + where + " ORDER BY SendDate DESC", paras);
         }
