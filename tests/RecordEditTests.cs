@@ -90,7 +90,8 @@ namespace Pelleren.Tests
         public void ApprovalRules()
         {
             string id = r.Add("A", null, 1);
-            foreach (string p in new[] { "ApproveMustNotEqualsCreator", "CancelMustEqualsApprover" }) new SysParaManager().Save(new SysPara { Name = p, Value = "是" });
+            foreach (string p in new[] { "ApproveMustNotEqualsCreator", "CancelMustEqualsApprover" })
+                new SysParaManager().Save(new SysPara { Name = p, Value = "是" });
             r.SetUser("admin");
             Assert.Contains("制单人", r.Bi.ApproveValid(r.OrderBE, id));
             r.SetUser("bob");

@@ -11,9 +11,15 @@ namespace Pelleren.Tests
         Orders o = new Orders();
         TriggerManager tm = new TriggerManager();
 
-        void Add(string timing, string sql) => Pelleren.SqlServer.SqlCommon.Insert("Base_Trigger", new Trigger { ID = sql, BizEntityID = o.Biz, TriggerTiming = timing, TriggerSql = sql });
+        void Add(string timing, string sql)
+        {
+            Pelleren.SqlServer.SqlCommon.Insert("Base_Trigger", new Trigger { ID = sql, BizEntityID = o.Biz, TriggerTiming = timing, TriggerSql = sql });
+        }
 
-        static List<DataColumn> Row(string name, object value) => new List<DataColumn> { new DataColumn { Name = name, Value = value } };
+        static List<DataColumn> Row(string name, object value)
+        {
+            return new List<DataColumn> { new DataColumn { Name = name, Value = value } };
+        }
 
         [Fact]
         public void TriggersRunWithTheRecordValues()
