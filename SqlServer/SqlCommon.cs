@@ -457,13 +457,13 @@ namespace Pelleren.SqlServer
             foreach (char c in s ?? "")
             {
                 byte[] b = gb.GetBytes(c.ToString());
-                int i = b.Length == 2 ? Array.FindLastIndex(starts, x => b[0] * 256 + b[1] >= x) : -1;
                 if (b.Length == 2 && b[0] >= 0xD8)
                 {
                     sb.Append(Level2Initials[(b[0] - 0xD8) * 94 + b[1] - 0xA1]);
                 }
                 else
                 {
+                    int i = b.Length == 2 ? Array.FindLastIndex(starts, x => b[0] * 256 + b[1] >= x) : -1;
                     sb.Append(i >= 0 && i < 23 ? "ABCDEFGHJKLMNOPQRSTWXYZ"[i] : c);
                 }
             }
