@@ -46,7 +46,7 @@ namespace Pelleren.Business
         public IList<BizData> GetAllSub(string bizEntityID)
         {
             IList<BizData> l = bd.GetAll(bizEntityID);
-            for(int i=0;i<l.Count;i++)
+            for(int i=l.Count-1;i>=0;i--)
             { 
                 if(l[i].IsPrimary)
                 {

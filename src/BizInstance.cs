@@ -1042,6 +1042,7 @@ namespace Pelleren.Business
 				targetX = (targetWidth - targetW) / 2;
 				targetY = (targetHeight - targetH) / 2;
 				g.DrawImage(sourceImage, targetX, targetY, targetW, targetH);
+				g.Dispose();
 				// The source image is disposed here, so a caller must not use the image it passed
 				// in after this call returns. On the failure path the source is not disposed, and
 				// null is returned.

@@ -138,12 +138,12 @@ namespace Pelleren.Business
                 else
                 {
                     // Columns with RsEntity compare old and new with object Equals, so a case
-                    // change counts as a change, but a null old value skips the check. Other
+                    // change counts as a change, and so does a null old value. Other
                     // columns compare text ignoring case: "ABC" to "abc" is no change, while null
                     // to any value is.
                     if(dc.RsEntity!="")
                     {
-                        if (dc.OldValue != null && !dc.OldValue.Equals(dc.Value) && dc.Value != null)
+                        if ((dc.OldValue == null || !dc.OldValue.Equals(dc.Value)) && dc.Value != null)
                         {    
                             string ret = checkUnique(bizInstance, bizDataID, dc); 
                             if (ret != "")
@@ -283,10 +283,13 @@ namespace Pelleren.Business
                             if (dc.Value != null && dc.Value.ToString() != "" && dc.DateFormat != "yyyy")
                             {
                                 // Any other non-empty value is normalized to DateFormat, so the
-                                // uniqueness lookup and business rules see one text form.
+                                // uniqueness lookup and business rules see one text form; text
+                                // that is no date is an error.
                                 DateTime dateTemp;
-                                DateTime.TryParse(dc.Value.ToString(), out dateTemp);
-                                dc.Value = dateTemp.ToString(dc.DateFormat);
+                                if (DateTime.TryParse(dc.Value.ToString(), out dateTemp))
+                                    dc.Value = dateTemp.ToString(dc.DateFormat);
+                                else
+                                    errorMsg = "数据项 <" + dc.Name + "> 必须输入合法日期！ ";
                             }
                         }
                     }

@@ -96,12 +96,20 @@ namespace Pelleren.Business
             long offset = file.Offset;
 
             BinaryWriter bw = new BinaryWriter(sysFileToUpLoadWriteStream);
-            bw.Seek(0, SeekOrigin.End);
-            bw.Write(file.Data);
-            file.Offset = sysFileToUpLoadWriteStream.Length;
-            file.Data = null;//清除文件数据
-            bw.Close();
-            sysFileToUpLoadWriteStream.Close();
+            try
+            {
+                //从 offset 处续写, 重传的块覆盖上次写了一半的数据
+                sysFileToUpLoadWriteStream.SetLength(offset);
+                bw.Seek(0, SeekOrigin.End);
+                bw.Write(file.Data);
+                file.Offset = sysFileToUpLoadWriteStream.Length;
+                file.Data = null;//清除文件数据
+            }
+            finally
+            {
+                bw.Close();
+                sysFileToUpLoadWriteStream.Close();
+            }
             return file;
             #endregion
         }

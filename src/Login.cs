@@ -86,14 +86,18 @@ namespace Pelleren.Business
                     IList<RoleDataRight> lstRDR = roleRightManger.GetAllDataRight(role.RoleID);
                     foreach (RoleDataRight rdr in lstRDR)
                     {
+                        bool found = false;
                         for (int j = 0; j < Context.RoleDataRight.Count; j++)
                         {
                             if (rdr.BizColumnID == Context.RoleDataRight[j].BizColumnID)
                             {
+                                found = true;
                                 if (rdr.AllowRead) Context.RoleDataRight[j].AllowRead = true;
                                 if (rdr.AllowWrite) Context.RoleDataRight[j].AllowWrite = true;
                             }
                         }
+                        //前面的角色没有该列时, 加上本角色的数据权限
+                        if (!found) Context.RoleDataRight.Add(rdr);
                     }
                 }
             }

@@ -383,17 +383,19 @@ namespace Pelleren.Business
             findValue = "";
             if (relation.Contains("like"))
             {
+                //not like 的各值须都不包含
+                string join = relation == "not like" ? " and " : " or ";
                 foreach (string a in arr)
                 {
                     if (findValue == "")
                     {
                         findValue = "'" + a + "'";
-                        filter = "[" + dataEntityName + "].[" + columnName + "] like '%" + a + "%'";
+                        filter = "[" + dataEntityName + "].[" + columnName + "] " + relation + " '%" + a + "%'";
                     }
                     else
                     {
                         findValue += ",'" + a + "'";
-                        filter += " or [" + dataEntityName + "].[" + columnName + "] like '%" + a + "%'";
+                        filter += join + "[" + dataEntityName + "].[" + columnName + "] " + relation + " '%" + a + "%'";
                     }
                 }
                 filter = "(" + filter + ")";
@@ -409,6 +411,8 @@ namespace Pelleren.Business
 
                 }
                 filter = "[" + dataEntityName + "].[" + columnName + "] in (" + findValue + ")";
+                if (relation == "<>")
+                    filter = "[" + dataEntityName + "].[" + columnName + "] not in (" + findValue + ")";
             }
 
 
@@ -434,7 +438,8 @@ namespace Pelleren.Business
                     break;
                 case DataTypes.VarChar:
 
-                    if (findValue != "" && findValue.Substring(0, 1) == "[")//如果条件是"[...]"用动态表达式替换。
+                    //如果条件是一个"[...]"名称, 用动态表达式替换; 其余的值加引号。
+                    if (findValue != "" && findValue.Substring(0, 1) == "[" && findValue.IndexOf("]") == findValue.Length - 1)
                     {
                         if (relation.IndexOf("like") >= 0)
                             filter = columnName + " " + relation + " '%'+" + findValue + "+'%'";

@@ -55,9 +55,11 @@ namespace Pelleren.Business
 
         public XmlNodeList GetNodeList(string xPath)
         {
-            // A path that matches nothing makes SelectSingleNode return null and this line throw
-            // NullReferenceException.
-            XmlNodeList node = this.SelectSingleNode(xPath).ChildNodes;
+            // A path that matches nothing gives null, as FindNode does.
+            XmlNode parent = this.SelectSingleNode(xPath);
+            if (parent == null)
+                return null;
+            XmlNodeList node = parent.ChildNodes;
             return node;
         }
     }

@@ -52,6 +52,8 @@ namespace Pelleren.Tests
             Assert.Equal("请先删除明细业务数据", bdm.CheckDelete(master.ID));
             Pelleren.SqlServer.SqlCommon.Execute("INSERT INTO T_Order (ID) VALUES ('1')");
             Assert.Equal("业务实体已有记录, 不能删除", bem.CheckDelete(beID));
+            bdm.Insert(new BizData { BizEntityID = beID, DataEntityID = order, IsPrimary = true });
+            Assert.Equal(new[] { detail.ID }, bdm.GetAllSub(beID).Select(d => d.ID));
             bem.Delete(beID);
             Assert.Empty(bcm.GetAll(master.ID));
         }

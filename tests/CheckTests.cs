@@ -52,6 +52,8 @@ namespace Pelleren.Tests
             Assert.Contains("必须输入合法日期", Format(d, "abc"));
             Assert.Equal("2023-03-15", Format(d, "45000"));
             Assert.Equal("2026-03-04", Format(d, "2026/3/4 8:00"));
+            d.AllowNull = true;
+            Assert.Contains("必须输入合法日期", Format(d, "abc"));
             d.DateFormat = "yyyy";
             Assert.Equal("2026", Format(d, "2026"));
 

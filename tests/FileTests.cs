@@ -23,6 +23,9 @@ namespace Pelleren.Tests
             Assert.Equal(3, fi.Offset);
             fi.Data = new byte[] { 4, 5 };
             Assert.Equal(5, fm.UplodaFile(fi).Offset);
+            fi.Offset = 3;
+            fi.Data = new byte[] { 4, 5 };
+            Assert.Equal(5, fm.UplodaFile(fi).Offset);
             Assert.Equal(new byte[] { 3, 4, 5 }, fm.DownloadFile(new FileInfo { ServerPath = dir + @"\a", Offset = 2, Length = 5 }).Data);
 
             fm.CopyFile(dir + @"\a", dir + @"\s\b");
@@ -42,6 +45,7 @@ namespace Pelleren.Tests
             XmlFiles x = new XmlFiles(file);
             Assert.Equal("1", x.GetNodeValue("a/b"));
             Assert.Equal("", x.GetNodeValue("a/c"));
+            Assert.Null(x.GetNodeList("a/c"));
         }
     }
 }

@@ -116,6 +116,9 @@ namespace Pelleren.Tests
             Assert.Equal("数据项 <单号> 不能重复，必须是唯一值!数据项 <日期> 不能为空！ 金额不能为负", Check.CheckValid(r.Bi, list, EditModes.ADDNEW, r.Master.ID, ""));
             Assert.Equal("", Check.CheckValid(r.Bi, r.Values(r.Order, "单号", "B", "金额", "5"), EditModes.ADDNEW, r.Master.ID, ""));
             Assert.Contains("使用", r.Bi.CheckDelete(r.CustomerBE, c));
+            DataColumn customer = r.Values(r.Order, "客户", c).First(x => x.Name == "客户");
+            customer.IsUnique = true;
+            Assert.Contains("不能重复", Check.CheckValid(r.Bi, customer, EditModes.EDIT, r.Master.ID));
         }
     }
 }

@@ -113,12 +113,17 @@ namespace Pelleren.Tests
 
             Assert.Equal(3, r.Bi.GetDataByCondition(r.OrderBE, SimpleQuery.GetFilter("订单", "客户", "=", "甲", true), "").Tables[0].Rows.Count);
             Assert.Throws<ArgumentException>(() => SimpleQuery.GetFilter("订单", "单号", "between", "1", false));
+            Assert.Equal(new[] { "S2", "S4" }, r.Nos(r.Bi.GetDataByCondition(r.OrderBE, SimpleQuery.GetFilter("订单", "单号", "<>", "S1,S3,S5", false), "[订单].[单号]")));
+            Assert.Equal(new[] { "S2", "S4" }, r.Nos(r.Bi.GetDataByCondition(r.OrderBE, SimpleQuery.GetFilter("订单", "单号", "not like", "1,3,5", false), "[订单].[单号]")));
 
             r.SetUser("bob", new RoleRight { BizEntityID = r.OrderBE, UserSecurity = true }, "002");
             r.Add("B1", a, 1);
             Assert.Equal(new[] { "B1" }, r.Nos(r.Bi.GetData(r.OrderBE)));
             r.SetUser("admin", new RoleRight { BizEntityID = r.OrderBE, OrgSecurity = true });
             Assert.Equal(5, r.Bi.GetData(r.OrderBE).Tables[0].Rows.Count);
+            r.Add("[急]6", a, 600);
+            DataColumn no = new DataColumnManager().GetByName("订单", "单号");
+            Assert.Single(r.Bi.GetDataByCondition(r.OrderBE, SimpleQuery.GetFilter(no, "[订单].[单号]", "=", "[急]6"), "").Tables[0].Rows);
         }
 
         [Fact]
