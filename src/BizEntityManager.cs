@@ -72,13 +72,11 @@ namespace Pelleren.Business
 
         /// <summary>
         /// Same body as the explicit ITreeManager implementation below; this one serves callers
-        /// holding a BizEntityManager. Both cast be with as, so if be does not implement
-        /// ITreeManager&lt;BizEntity&gt; the cast yields null and the call throws
-        /// NullReferenceException.
+        /// holding a BizEntityManager.
         /// </summary>
         public IList<BizEntity> GetChild(DataTable dt, string id)
         {
-            return (be as ITreeManager<BizEntity>).GetChild(dt, id);
+            return be.GetChild(dt, id);
 
         }
 
@@ -124,23 +122,19 @@ namespace Pelleren.Business
         /// </summary>
         IList<BizEntity> ITreeManager<BizEntity>.GetChild(DataTable dt, string id)
         {
-            return (be as ITreeManager<BizEntity>).GetChild(dt, id);
+            return be.GetChild(dt, id);
         }
 
 
-        /// <summary>
-        /// Tree members go through be's ITreeManager&lt;BizEntity&gt; implementation, not through
-        /// IBizEntityManager.
-        /// </summary>
         public bool HasChild(string id)
         {
-            return (be as ITreeManager<BizEntity>).HasChild(id);
+            return be.HasChild(id);
         }
 
 
         public BizEntity GetParent(BizEntity t)
         {
-            return (be as ITreeManager<BizEntity>).GetParent(t);
+            return be.GetParent(t);
         }
 
 
@@ -223,7 +217,7 @@ namespace Pelleren.Business
 
         public void PasteNode(string fromID, string toID)
         {
-            (be as ITreeManager<BizEntity>).PasteNode(fromID, toID);
+            be.PasteNode(fromID, toID);
   
         }
 

@@ -113,23 +113,19 @@ namespace  Pelleren.Business
         #region ITreeManager<Bizflow> 成员
 
 
-        /// <summary>
-        /// The cast requires the backend to implement ITreeManager&lt;Bizflow&gt;; otherwise it
-        /// throws InvalidCastException.
-        /// </summary>
         public IList<Bizflow> GetChild(DataTable dt, string id)
         {
-            return ((ITreeManager<Bizflow>)(this.wf)).GetChild(dt, id);
+            return this.wf.GetChild(dt, id);
         }
 
         public bool HasChild(string id)
         {
-            return ((ITreeManager<Bizflow>)(this.wf)).HasChild(id);
+            return this.wf.HasChild(id);
         }
 
         public Bizflow GetParent(Bizflow t)
         {
-            return ((ITreeManager<Bizflow>)(this.wf)).GetParent(t);
+            return this.wf.GetParent(t);
         }
 
         public bool SaveXoml(string xoml, string id)
@@ -139,7 +135,7 @@ namespace  Pelleren.Business
 
         public string NewID(string id)
         {
-            return ((ITreeManager<Bizflow>)this.wf).NewID(id);
+            return this.wf.NewID(id);
         }
 
         /// <summary>

@@ -106,12 +106,12 @@ namespace Pelleren.Business
         /// <returns>节点集合</returns>
         IList<DataEntity> GetChild(DataTable dt, string id)
         {
-            return ((ITreeManager<DataEntity>)de).GetChild(dt, id);
+            return de.GetChild(dt, id);
         }
 
         IList<DataEntity> ITreeManager<DataEntity>.GetChild(DataTable dt, string id)
         {
-            return ((ITreeManager<DataEntity>)de).GetChild(dt, id);
+            return de.GetChild(dt, id);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Pelleren.Business
         /// <returns>是否有子节点</returns>
         public bool HasChild(string id)
         {
-            return ((ITreeManager<DataEntity>)de).HasChild(id);
+            return de.HasChild(id);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace Pelleren.Business
         /// <returns>主节点</returns>
         public DataEntity GetParent(DataEntity t)
         {
-            return ((ITreeManager<DataEntity>)de).GetParent(t);
+            return de.GetParent(t);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Pelleren.Business
         /// <returns>下一个数据实体的ID</returns>
         public string NewID(string id)
         {
-            return ((ITreeManager<DataEntity>)de).NewID(id);
+            return de.NewID(id);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Pelleren.Business
         /// <param name="toID">目标节点</param>
         public void PasteNode(string fromID, string toID)
         {
-            ((ITreeManager<DataEntity>)de).PasteNode(fromID,toID);
+            de.PasteNode(fromID,toID);
         }
         #endregion
 

@@ -87,24 +87,19 @@ namespace  Pelleren.Business
 
         #region ITreeManager<Workflow> 成员
 
-        /// <summary>
-        /// The explicit cast routes the tree members through the backend's ITreeManager
-        /// implementation; the backend must implement that interface or this cast throws
-        /// InvalidCastException.
-        /// </summary>
         public IList<Workflow> GetChild(DataTable dt, string id)
         {
-            return ((ITreeManager<Workflow>)(this.wf)).GetChild(dt, id);
+            return this.wf.GetChild(dt, id);
         }
 
         public bool HasChild(string id)
         {
-            return ((ITreeManager<Workflow>)(this.wf)).HasChild(id);
+            return this.wf.HasChild(id);
         }
 
         public Workflow GetParent(Workflow t)
         {
-            return ((ITreeManager<Workflow>)(this.wf)).GetParent(t);
+            return this.wf.GetParent(t);
         }
 
         public bool SaveXoml(string xoml, string id)
@@ -114,7 +109,7 @@ namespace  Pelleren.Business
 
         public string NewID(string id)
         {
-            return ((ITreeManager<Workflow>)this.wf).NewID(id);
+            return this.wf.NewID(id);
         }
 
         /// <summary>
