@@ -9,49 +9,49 @@ namespace Pelleren.Business
     /// </summary>
     public class BizflowActionManager
     {
-        private IBizflowActionManager wa = BusinessFactory.CreateBizflowActionManager();
+        private IBizflowActionManager ba = BusinessFactory.CreateBizflowActionManager();
         public bool Insert(BizflowAction BizflowAction)
         {
-            return wa.Insert(BizflowAction);
+            return ba.Insert(BizflowAction);
         }
 
         public bool Update(BizflowAction BizflowAction)
         {
-            return wa.Update(BizflowAction);
+            return ba.Update(BizflowAction);
         }
 
         public bool Delete(string id)
         {
-            return wa.Delete(id);
+            return ba.Delete(id);
         }
 
 
 
         public IList<BizflowAction> GetAll(string  BizflowID)
         {
-            return wa.GetAll(BizflowID);
+            return ba.GetAll(BizflowID);
         }
 
         public BizflowAction Get(string id)
         {
-            return wa.Get(id);
+            return ba.Get(id);
         }
         /// <summary>
         /// Lighter lookup than Get; per the note below, the button collection is not loaded.
         /// </summary>
         public BizflowAction GetSimple(string id)
         {
-            return wa.GetSimple(id);
+            return ba.GetSimple(id);
         }
 
         public BizflowAction Get(string BizflowID, string actionName)
         {
-            return wa.Get(BizflowID, actionName);
+            return ba.Get(BizflowID, actionName);
         }
         //获得简单工作流对象，暂不获得按钮集合用于策略处理时
         public BizflowAction GetSimple(string BizflowID, string actionName)
         {
-            return wa.GetSimple(BizflowID, actionName);
+            return ba.GetSimple(BizflowID, actionName);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Pelleren.Business
         /// </summary>
         public string CheckAdd(BizflowAction BizflowAction)
         {
-            return wa.CheckAdd(BizflowAction);
+            return ba.CheckAdd(BizflowAction);
         }
 
         /// <summary>
@@ -69,12 +69,12 @@ namespace Pelleren.Business
         /// </summary>
         public string CheckUpdate(BizflowAction BizflowAction, string originalName)
         {
-            return wa.CheckUpdate(BizflowAction, originalName);
+            return ba.CheckUpdate(BizflowAction, originalName);
         }
 
         public string CheckDelete(string id)
         {
-            return wa.CheckDelete(id);
+            return ba.CheckDelete(id);
         }
 
         /// <summary>
@@ -83,12 +83,12 @@ namespace Pelleren.Business
         /// </summary>
         public bool Delete(string BizflowID, string actionName)
         {
-            return wa.Delete(BizflowID, actionName);
+            return ba.Delete(BizflowID, actionName);
         }
 
         public string CheckDelete(string BizflowID, string actionName)
         {
-            return wa.CheckDelete(BizflowID, actionName);
+            return ba.CheckDelete(BizflowID, actionName);
         }
     }
 }

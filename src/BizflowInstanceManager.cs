@@ -11,25 +11,25 @@ namespace Pelleren.Business
     /// </summary>
     public class BizflowInstanceManager
     {
-        private IBizflowInstanceManager wi = BusinessFactory.CreateBizflowInstanceManager();
+        private IBizflowInstanceManager bi = BusinessFactory.CreateBizflowInstanceManager();
         /// <summary>
         /// Set before user-dependent calls such as GetBizflowState with processBySelf or
         /// ProcessAction.
         /// </summary>
         public void SetContext(CurrentContext Context)
         {
-            this.wi.SetContext(Context);
+            this.bi.SetContext(Context);
         }
 
 
         public bool BizIsUseBizflow(string bizEntityID)
         {
-            return wi.BizIsUseBizflow(bizEntityID);
+            return bi.BizIsUseBizflow(bizEntityID);
         }
 
         public BizflowActionState GetBizflowState(string bizflowID, string bizEntityID, string keyValue)
         {
-            return wi.GetBizflowState(bizflowID, bizEntityID, keyValue);
+            return bi.GetBizflowState(bizflowID, bizEntityID, keyValue);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public DataSet GetBizflowStates(string bizflowID, string bizEntityID, string keyValues)
         {
-            return wi.GetBizflowStates(bizflowID, bizEntityID, keyValues);
+            return bi.GetBizflowStates(bizflowID, bizEntityID, keyValues);
         }
 
         /// <summary>
@@ -54,26 +54,26 @@ namespace Pelleren.Business
         /// <returns></returns>
         public BizflowActionState GetBizflowState(string bizflowID, string bizEntityID, string keyValue, out bool processBySelf)
         {
-            return wi.GetBizflowState(bizflowID, bizEntityID, keyValue, out processBySelf);
+            return bi.GetBizflowState(bizflowID, bizEntityID, keyValue, out processBySelf);
         }
 
         public BizflowInstance GetBizflowInstance(string bizflowID, string bizEntityID, string keyValue)
         {
-            return wi.GetBizflowInstance(bizflowID, bizEntityID, keyValue);
+            return bi.GetBizflowInstance(bizflowID, bizEntityID, keyValue);
         }
 
 
 
         public BizflowInstance GetBizflowInstance(string bizflowInstanceID)
         {
-            return wi.GetBizflowInstance(bizflowInstanceID);
+            return bi.GetBizflowInstance(bizflowInstanceID);
         }
 
 
         #region 获得工作流状态BizflowState
         public BizflowState GetBizflowState(string bizflowInstanceID)
         {
-            return wi.GetBizflowState(bizflowInstanceID);
+            return bi.GetBizflowState(bizflowInstanceID);
         }
         #endregion
 
@@ -83,38 +83,38 @@ namespace Pelleren.Business
 
         public IList<ProcessingBizflow> GetAllProcessingBizflow()
         {
-            return wi.GetAllProcessingBizflow();
+            return bi.GetAllProcessingBizflow();
         }
         #endregion
 
         #region 获得所有正在处理的ProcessingBizflowAction
         public IList<ProcessingBizflowAction> GetAllProcessingBizflowAction()
         {
-            return wi.GetAllProcessingBizflowAction();
+            return bi.GetAllProcessingBizflowAction();
         }
 
         #endregion
 
         public IList<ProcessingBizflow> GetAllProcessingBizflow(int count)
         {
-            return wi.GetAllProcessingBizflow(count);
+            return bi.GetAllProcessingBizflow(count);
         }
 
         public IList<ProcessingBizflow> GetAllProcessingBizflow(string condition)
         {
-            return wi.GetAllProcessingBizflow(condition);
+            return bi.GetAllProcessingBizflow(condition);
         }
 
 
         #region 检查所有正在处理的流程看流程是否结束
         public void CheckProcessingBizflow()
         {
-            wi.CheckProcessingBizflow();
+            bi.CheckProcessingBizflow();
         }
         #endregion
         public ProcessingBizflow GetProcessingBizflow(string id)
         {
-            return wi.GetProcessingBizflow(id);
+            return bi.GetProcessingBizflow(id);
         }
 
 
@@ -153,7 +153,7 @@ namespace Pelleren.Business
 
         public bool RowHasCommitted(string bizEntityID, string keyValue)
         {
-            return wi.RowHasCommitted(bizEntityID, keyValue);
+            return bi.RowHasCommitted(bizEntityID, keyValue);
         }
 
 
@@ -163,7 +163,7 @@ namespace Pelleren.Business
 
         public bool CommitRow(string bizEntityID, string keyValue, Bizflow bizflow)
         {
-            return wi.CommitRow(bizEntityID, keyValue, bizflow);
+            return bi.CommitRow(bizEntityID, keyValue, bizflow);
         }
         /// <summary>
         /// actionName selects the step to start from; the three-argument overload leaves that
@@ -171,13 +171,13 @@ namespace Pelleren.Business
         /// </summary>
         public bool CommitRow(string bizEntityID, string keyValue, Bizflow bizflow,string actionName)
         {
-            return wi.CommitRow(bizEntityID,  keyValue,  bizflow,  actionName);
+            return bi.CommitRow(bizEntityID,  keyValue,  bizflow,  actionName);
         }
 
 
         public bool CommitRowToAction(string bizEntityID, string keyValue, Bizflow bizflow,string actionName)
         {
-            return wi.CommitRowToAction(bizEntityID, keyValue, bizflow, actionName);
+            return bi.CommitRowToAction(bizEntityID, keyValue, bizflow, actionName);
         }
         #endregion
 
@@ -188,7 +188,7 @@ namespace Pelleren.Business
         public BizflowState ProcessAction(ProcessingBizflow processingBizflow, BizflowActionState BizflowActionState, string result,string bizEntityID,string rowID)
         {
           
-            return wi.ProcessAction(processingBizflow,  BizflowActionState,  result,  bizEntityID,  rowID);
+            return bi.ProcessAction(processingBizflow,  BizflowActionState,  result,  bizEntityID,  rowID);
         }
         /// <summary>
         /// returnToAction names the step to send the process back to; the shorter overload omits
@@ -197,13 +197,13 @@ namespace Pelleren.Business
         public BizflowState ProcessAction(ProcessingBizflow processingBizflow, BizflowActionState BizflowActionState, string result, string bizEntityID, string rowID,string returnToAction)
         {
 
-            return wi.ProcessAction(processingBizflow, BizflowActionState, result, bizEntityID, rowID,returnToAction);
+            return bi.ProcessAction(processingBizflow, BizflowActionState, result, bizEntityID, rowID,returnToAction);
         }
 
 
         public void UpdateBizflowMessage(string bizflowID,string bizflowInstanceID,string bizEntityID, string rowID)
         {
-            wi.UpdateBizflowMessage(bizflowID, bizflowInstanceID, bizEntityID, rowID);
+            bi.UpdateBizflowMessage(bizflowID, bizflowInstanceID, bizEntityID, rowID);
         }
 
 
@@ -212,14 +212,14 @@ namespace Pelleren.Business
         #region 挂起业务流程
         public bool SuspendBizflow(string BizflowInstanceID)
         {
-            return wi.SuspendBizflow(BizflowInstanceID);
+            return bi.SuspendBizflow(BizflowInstanceID);
         }
         #endregion
 
         #region 继续业务流程
         public bool UnSuspendBizflow(string BizflowInstanceID)
         {
-            return wi.UnSuspendBizflow(BizflowInstanceID);
+            return bi.UnSuspendBizflow(BizflowInstanceID);
         }
 
         #endregion
@@ -227,7 +227,7 @@ namespace Pelleren.Business
 
         public IList<ProcessingBizflow> GetAllProcessedBizflow()
         {
-            return wi.GetAllProcessedBizflow();
+            return bi.GetAllProcessedBizflow();
         }
 
         /// <summary>
@@ -235,18 +235,18 @@ namespace Pelleren.Business
         /// </summary>
         public DataSet GetProccessed(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return wi.GetProccessed(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return bi.GetProccessed(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
         }
 
         public BizflowInstanceDetail GetBizflowInstanceDetail(string id)
         {
-            return wi.GetBizflowInstanceDetail(id);
+            return bi.GetBizflowInstanceDetail(id);
         }
 
 
         public string UnProcessAction(ProcessingBizflow processingBizflow, string bizEntityID, string rowID)
         {
-            return wi.UnProcessAction(processingBizflow, bizEntityID,rowID);
+            return bi.UnProcessAction(processingBizflow, bizEntityID,rowID);
         }
         /// <summary>
         /// 发送催办信息
@@ -254,7 +254,7 @@ namespace Pelleren.Business
         /// <param name="BizflowHurryInfo"></param>
         public void SendHurryInfo(BizflowHurryInfo BizflowHurryInfo)
         {
-            wi.SendHurryInfo(BizflowHurryInfo);
+            bi.SendHurryInfo(BizflowHurryInfo);
            
         }
 
@@ -264,7 +264,7 @@ namespace Pelleren.Business
         /// </summary>
         public void SendHurryInfo(BizflowHurryInfo BizflowHurryInfo, List<User> users)
         {
-            wi.SendHurryInfo(BizflowHurryInfo,  users);
+            bi.SendHurryInfo(BizflowHurryInfo,  users);
 
         }
 
@@ -274,7 +274,7 @@ namespace Pelleren.Business
         /// <param name="BizflowInstanceID"></param>
         public List<BizflowHurryInfo> GetHurryInfo(string BizflowInstanceID)
         {
-            return wi.GetHurryInfo(BizflowInstanceID);
+            return bi.GetHurryInfo(BizflowInstanceID);
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public BizflowState processBizflow(string bizEntityID, string rowID, out string instanceID)
         {
-            return wi.processBizflow(bizEntityID, rowID, out   instanceID);
+            return bi.processBizflow(bizEntityID, rowID, out   instanceID);
         }
         /// <summary>
         ///  通过业务实体工作流自动转向
@@ -299,7 +299,7 @@ namespace Pelleren.Business
             // The instance ID out value is discarded; use the other overload when the caller needs
             // it.
             string instanceID;
-            return wi.processBizflow(bizEntityID, rowID, out   instanceID);
+            return bi.processBizflow(bizEntityID, rowID, out   instanceID);
         }
 
         /// <summary>
@@ -311,19 +311,19 @@ namespace Pelleren.Business
         /// <returns></returns>
         public DataSet GetData(string bizEntityID, string bizflowInstanceID, string bizFilter)
         {
-            return wi.GetData(bizEntityID, bizflowInstanceID, bizFilter);
+            return bi.GetData(bizEntityID, bizflowInstanceID, bizFilter);
         }
 
         public string GetBizFilter(string bizEntityID, string bizflowInstanceID, string bizFilter)
         {
-            return wi.GetBizFilter(bizEntityID, bizflowInstanceID, bizFilter);
+            return bi.GetBizFilter(bizEntityID, bizflowInstanceID, bizFilter);
         }
 
 
 
         public object GetBizflowActionInputValue(string bizflowInstanceId, string bizEntityID, string dataColumnID)
         {
-            return wi.GetBizflowActionInputValue(bizflowInstanceId, bizEntityID, dataColumnID);
+            return bi.GetBizflowActionInputValue(bizflowInstanceId, bizEntityID, dataColumnID);
            }
        
      
@@ -334,7 +334,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public bool BizflowHasInstance(string bizflowid)
         {
-            return wi.BizflowHasInstance( bizflowid);
+            return bi.BizflowHasInstance( bizflowid);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace Pelleren.Business
         {
             // Returns a message string describing whether completeCondition is met for pb, rather
             // than a bool.
-            return wi.CheckCompleteCondition( completeCondition,  pb);
+            return bi.CheckCompleteCondition( completeCondition,  pb);
         }
 
 
@@ -358,7 +358,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public DataSet GetActionStatistics(string bizflowName)
         {
-            return wi.GetActionStatistics(bizflowName);
+            return bi.GetActionStatistics(bizflowName);
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public DataSet GetBizflowInstance(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return wi.GetBizflowInstance( bizEntityID,  condition,  orderby,  pageSize,  currentPage, out  totalRecord, out  realRecord);
+            return bi.GetBizflowInstance( bizEntityID,  condition,  orderby,  pageSize,  currentPage, out  totalRecord, out  realRecord);
                
         }
         /// <summary>
@@ -386,7 +386,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public bool InsertBizflowMessage(string bizflowInstanceID,string content,string userid)
         {
-            return wi.InsertBizflowMessage(bizflowInstanceID, content,userid);
+            return bi.InsertBizflowMessage(bizflowInstanceID, content,userid);
         }
         /// <summary>
         /// 删除工作流的讨论信息
@@ -395,7 +395,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public bool DeleteBizflowMessage(string id)
         {
-            return wi.DeleteBizflowMessage(id);
+            return bi.DeleteBizflowMessage(id);
         }
 
 
@@ -406,7 +406,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public DataSet GetBizflowMessage(string bizflowInstanceID)
         {
-            return wi.GetBizflowMessage(bizflowInstanceID);
+            return bi.GetBizflowMessage(bizflowInstanceID);
         }
 
 
@@ -416,32 +416,32 @@ namespace Pelleren.Business
         /// <param name="id">工作流实例ID</param>
         public bool DeleteBizflowInstance(string id)
         {
-            return wi.DeleteBizflowInstance(id);
+            return bi.DeleteBizflowInstance(id);
         }
 
 
         public void UpdateBizflowInstanceDetail(string id, string bizEntityID, string rowID)
         {
-            wi.UpdateBizflowInstanceDetail(id, bizEntityID, rowID);
+            bi.UpdateBizflowInstanceDetail(id, bizEntityID, rowID);
         }
 
 
         public void UpdateBizflowOperator(string id, string operatorID)
         {
 
-            wi.UpdateBizflowOperator(id, operatorID);
+            bi.UpdateBizflowOperator(id, operatorID);
         }
 
         public void SetBizflowComplete(string bizEntityID, string rowID)
         {
-            wi.SetBizflowComplete(bizEntityID, rowID);
+            bi.SetBizflowComplete(bizEntityID, rowID);
         }
         /// <summary>
         /// bizflowid restricts completion to one bizflow when a row is bound to several.
         /// </summary>
         public void SetBizflowComplete(string bizEntityID, string rowID,string bizflowid)
         {
-            wi.SetBizflowComplete(bizEntityID, rowID,bizflowid);
+            bi.SetBizflowComplete(bizEntityID, rowID,bizflowid);
         }
 
         #region 获得业务流程结果
@@ -451,42 +451,42 @@ namespace Pelleren.Business
         /// <param name="bizflowInstanceID">业务流程实例ID</param>
         public string GetBizflowResult(string bizflowInstanceID)
         {
-            return wi.GetBizflowResult(bizflowInstanceID);
+            return bi.GetBizflowResult(bizflowInstanceID);
         }
 
         #endregion
 
         public string GetMessage(string bizflowInstanceID)
         {
-            return wi.GetMessage(bizflowInstanceID);
+            return bi.GetMessage(bizflowInstanceID);
         }
 
         public string GetBizflowInstanceID(string bizflowID, string bizEntityID, string keyValue)
         {
-            return wi.GetBizflowInstanceID(bizflowID, bizEntityID, keyValue);
+            return bi.GetBizflowInstanceID(bizflowID, bizEntityID, keyValue);
         }
 
 
         public void AbortBizflowIntance(string id)
         {
-            wi.AbortBizflowIntance(id);
+            bi.AbortBizflowIntance(id);
         }
 
 
         public void SetProcessing(string detailID)
         {
-            wi.SetProcessing(detailID);
+            bi.SetProcessing(detailID);
         }
 
 
         public void DeleteAction(string detailID)
         {
-            wi.DeleteAction(detailID);
+            bi.DeleteAction(detailID);
         }
 
         public void SetProcessingStatus(string detailID, string status)
         {
-            wi.SetProcessingStatus(detailID, status);
+            bi.SetProcessingStatus(detailID, status);
         }
     }
 }

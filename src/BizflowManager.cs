@@ -10,42 +10,42 @@ namespace  Pelleren.Business
     /// </summary>
     public class BizflowManager : ITreeManager<Bizflow>
     {
-        private IBizflowManager wf = BusinessFactory.CreateBizflowManager();        
+        private IBizflowManager bf = BusinessFactory.CreateBizflowManager();        
 
 
         public string Insert(Bizflow Bizflow, string parentID)
         {
-            return this.wf.Insert(Bizflow, parentID);
+            return this.bf.Insert(Bizflow, parentID);
         }
 
         public bool Update(Bizflow Bizflow)
         {
-            return this.wf.Update(Bizflow);
+            return this.bf.Update(Bizflow);
         }
 
         public bool Delete(string id)
         {
-            return this.wf.Delete(id);
+            return this.bf.Delete(id);
         }
 
         public bool Copy(string originalID, string distID)
         {
-            return this.wf.Copy(originalID, distID);
+            return this.bf.Copy(originalID, distID);
         }
 
         public IList<Bizflow> GetAll()
         {
-            return this.wf.GetAll();
+            return this.bf.GetAll();
         }
 
         public DataTable GetAllView()
         {
-            return this.wf.GetAllView();
+            return this.bf.GetAllView();
         }
 
         public Bizflow Get(string id)
         {
-            return this.wf.Get(id);
+            return this.bf.Get(id);
         }
 
         /// <summary>
@@ -54,32 +54,32 @@ namespace  Pelleren.Business
         /// </summary>
         public Bizflow GetBizflowFromBizEntity(string bizEntityID)
         {
-            return this.wf.GetBizflowFromBizEntity(bizEntityID);
+            return this.bf.GetBizflowFromBizEntity(bizEntityID);
         }
 
         public List<Bizflow> GetBizflowsFromBizEntity(string bizEntityID)
         {
-            return this.wf.GetBizflowsFromBizEntity(bizEntityID);
+            return this.bf.GetBizflowsFromBizEntity(bizEntityID);
         }
 
         public string CheckAdd(Bizflow Bizflow)
         {
-            return this.wf.CheckAdd(Bizflow);
+            return this.bf.CheckAdd(Bizflow);
         }
 
         public string CheckUpdate(Bizflow Bizflow)
         {
-            return this.wf.CheckUpdate(Bizflow);
+            return this.bf.CheckUpdate(Bizflow);
         }
 
         public string CheckDelete(string id)
         {
-            return this.wf.CheckDelete(id);
+            return this.bf.CheckDelete(id);
         }
 
         public IList<BizEntity> GetAllBizEntity(string bizflowID)
         {
-            return wf.GetAllBizEntity(bizflowID);
+            return bf.GetAllBizEntity(bizflowID);
         }
 
 
@@ -89,7 +89,7 @@ namespace  Pelleren.Business
         /// </summary>
         public BizflowAction GetFirstAction(Bizflow bizflow)
         {
-            return wf.GetFirstAction(bizflow);
+            return bf.GetFirstAction(bizflow);
         }
         /// <summary>
         /// bizEntityID is passed because the auto-complete decision for the first step is evaluated
@@ -97,45 +97,45 @@ namespace  Pelleren.Business
         /// </summary>
         public bool FirstActionAutoComplete(Bizflow bizflow, string bizEntityID)
         {
-            return this.wf.FirstActionAutoComplete( bizflow,  bizEntityID);
+            return this.bf.FirstActionAutoComplete( bizflow,  bizEntityID);
         }
 
 
         public BizflowAction GetLastAction(Bizflow bizflow)
         {
-            return this.wf.GetLastAction(bizflow);
+            return this.bf.GetLastAction(bizflow);
         }
 
         public string GetFirstActionID(Bizflow bizflow)
         {
-            return this.wf.GetFirstActionID(bizflow);
+            return this.bf.GetFirstActionID(bizflow);
         }
         #region ITreeManager<Bizflow> 成员
 
 
         public IList<Bizflow> GetChild(DataTable dt, string id)
         {
-            return this.wf.GetChild(dt, id);
+            return this.bf.GetChild(dt, id);
         }
 
         public bool HasChild(string id)
         {
-            return this.wf.HasChild(id);
+            return this.bf.HasChild(id);
         }
 
         public Bizflow GetParent(Bizflow t)
         {
-            return this.wf.GetParent(t);
+            return this.bf.GetParent(t);
         }
 
         public bool SaveXoml(string xoml, string id)
         {
-            return this.wf.SaveXoml(xoml, id);
+            return this.bf.SaveXoml(xoml, id);
         }
 
         public string NewID(string id)
         {
-            return this.wf.NewID(id);
+            return this.bf.NewID(id);
         }
 
         /// <summary>

@@ -9,16 +9,16 @@ namespace Pelleren.Business
     /// </summary>
     public class BizflowRightManager
     {
-        private IBizflowRightManager wf = BusinessFactory.CreateBizflowRightManager();
+        private IBizflowRightManager bf = BusinessFactory.CreateBizflowRightManager();
        
         public IList<BizflowRight> GetAll(string BizflowID)
         {
-            return wf.GetAll(BizflowID);
+            return bf.GetAll(BizflowID);
         }
 
         public bool Insert(BizflowRight wr)
         {
-            return wf.Insert(wr);
+            return bf.Insert(wr);
         }
         /// <summary>
         /// 当前用户是否是指定工作流的所有者
@@ -27,7 +27,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public bool IsOwner(string id)
         {
-            return wf.IsOwner(id);
+            return bf.IsOwner(id);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public bool IsViewer(string id)
         {
-            return wf.IsViewer(id);
+            return bf.IsViewer(id);
         }
     }
 }

@@ -8,36 +8,36 @@ namespace Pelleren.Business
 	/// </summary>
 	public class OfficeflowActionManager
 	{
-		private IOfficeflowActionManager wa = BusinessFactory.CreateOfficeflowActionManager();
+		private IOfficeflowActionManager oa = BusinessFactory.CreateOfficeflowActionManager();
 
 		public bool Insert(OfficeflowAction officeflowAction)
 		{
-			return this.wa.Insert(officeflowAction);
+			return this.oa.Insert(officeflowAction);
 		}
 
 		public bool Update(OfficeflowAction officeflowAction)
 		{
-			return this.wa.Update(officeflowAction);
+			return this.oa.Update(officeflowAction);
 		}
 
 		public bool Delete(string id)
 		{
-			return this.wa.Delete(id);
+			return this.oa.Delete(id);
 		}
 
 		public IList<OfficeflowAction> GetAll(string BizflowID)
 		{
-			return this.wa.GetAll(BizflowID);
+			return this.oa.GetAll(BizflowID);
 		}
 
 		public OfficeflowAction Get(string id)
 		{
-			return this.wa.Get(id);
+			return this.oa.Get(id);
 		}
 
         public OfficeflowAction Get(string BizflowID, string actionName)
 		{
-			return this.wa.Get(BizflowID, actionName);
+			return this.oa.Get(BizflowID, actionName);
 		}
 
 		/// <summary>
@@ -46,17 +46,17 @@ namespace Pelleren.Business
 		/// </summary>
 		public string CheckAdd(OfficeflowAction officeflowAction)
 		{
-			return this.wa.CheckAdd(officeflowAction);
+			return this.oa.CheckAdd(officeflowAction);
 		}
 
 		public string CheckUpdate(OfficeflowAction officeflowAction)
 		{
-			return this.wa.CheckUpdate(officeflowAction);
+			return this.oa.CheckUpdate(officeflowAction);
 		}
 
 		public string CheckDelete(string id)
 		{
-			return this.wa.CheckDelete(id);
+			return this.oa.CheckDelete(id);
 		}
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Pelleren.Business
         /// </summary>
         public bool Delete(string officeflowID, string actionName)
 		{
-			return this.wa.Delete(officeflowID, actionName);
+			return this.oa.Delete(officeflowID, actionName);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Pelleren.Business
 	/// </summary>
 	public class OfficeflowInstanceManager
 	{
-		private IOfficeflowInstanceManager wi = BusinessFactory.CreateOfficeflowInstanceManager();
+		private IOfficeflowInstanceManager oi = BusinessFactory.CreateOfficeflowInstanceManager();
 
 		/// <summary>
 		/// The context is handed straight to the data layer, so set it before any call that depends
@@ -18,77 +18,77 @@ namespace Pelleren.Business
 		/// </summary>
 		public void SetContext(CurrentContext Context)
 		{
-			this.wi.SetContext(Context);
+			this.oi.SetContext(Context);
 		}
 
 		public Officeflow GetOfficeflowInstance(string id)
 		{
-			return this.wi.GetOfficeflowInstance(id);
+			return this.oi.GetOfficeflowInstance(id);
 		}
 
 		public OfficeflowInstanceDetail GetOfficeflowInstanceDetail(string id)
 		{
-			return this.wi.GetOfficeflowInstanceDetail(id);
+			return this.oi.GetOfficeflowInstanceDetail(id);
 		}
 
 		public IList<ProcessingOfficeflow> GetAllProcessingOfficeflow()
 		{
-			return this.wi.GetAllProcessingOfficeflow();
+			return this.oi.GetAllProcessingOfficeflow();
 		}
 
 		public IList<ProcessingOfficeflow> GetAllProcessingOfficeflow(string condition)
 		{
-			return this.wi.GetAllProcessingOfficeflow(condition);
+			return this.oi.GetAllProcessingOfficeflow(condition);
 		}
 
 		public ProcessingOfficeflow GetProcessingOfficeflow(string id)
 		{
-			return this.wi.GetProcessingOfficeflow(id);
+			return this.oi.GetProcessingOfficeflow(id);
 		}
 
 		public void CheckProcessingOfficeflow()
 		{
-			this.wi.CheckProcessingOfficeflow();
+			this.oi.CheckProcessingOfficeflow();
 		}
 
 		public IList<ProcessingOfficeflow> GetAllProcessedOfficeflow()
 		{
-			return this.wi.GetAllProcessedOfficeflow();
+			return this.oi.GetAllProcessedOfficeflow();
 		}
 
 		public bool Commit(string officeflowID)
 		{
-			return this.wi.Commit(officeflowID);
+			return this.oi.Commit(officeflowID);
 		}
 
 		public bool ProcessAction(OfficeflowInstanceDetail detail, string returnToAction)
 		{
-			return this.wi.ProcessAction(detail, returnToAction);
+			return this.oi.ProcessAction(detail, returnToAction);
 		}
 
 		public bool SuspendOfficeflow(string officeflowID)
 		{
-			return this.wi.SuspendOfficeflow(officeflowID);
+			return this.oi.SuspendOfficeflow(officeflowID);
 		}
 
 		public bool UnSuspendOfficeflow(string officeflowID)
 		{
-			return this.wi.UnSuspendOfficeflow(officeflowID);
+			return this.oi.UnSuspendOfficeflow(officeflowID);
 		}
 
 		public bool UnProcessAction(OfficeflowInstanceDetail detail)
 		{
-			return this.wi.UnProcessAction(detail);
+			return this.oi.UnProcessAction(detail);
 		}
 
 		public void SendHurryInfo(OfficeflowHurryInfo officeflowHurryInfo)
 		{
-			this.wi.SendHurryInfo(officeflowHurryInfo);
+			this.oi.SendHurryInfo(officeflowHurryInfo);
 		}
 
 		public List<OfficeflowHurryInfo> GetHurryInfo(string officeflowID)
 		{
-			return this.wi.GetHurryInfo(officeflowID);
+			return this.oi.GetHurryInfo(officeflowID);
 		}
 
 		/// <summary>
@@ -122,32 +122,32 @@ namespace Pelleren.Business
 		{
             // All paged queries share one pattern: pageSize and currentPage select the page, and
             // totalRecord and realRecord come back as out values.
-            return wi.GetProccessing(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetProccessing(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
 		}
 
         public DataSet GetProccessed(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
 		{
-            return wi.GetProccessed(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetProccessed(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
 		}
 
         public DataSet GetUnCommited(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
 		{
-            return wi.GetUnCommited(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetUnCommited(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
 		}
 
         public DataSet GetCommited(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
 		{
-            return wi.GetCommited(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetCommited(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
 		}
 
         public DataSet GetAllProccessing(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
 		{
-            return wi.GetAllProccessing(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetAllProccessing(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
 		}
 
         public DataSet GetAll(string bizEntityID, string condition, string orderby, int pageSize, int currentPage, out int totalRecord, out int realRecord)
         {
-            return wi.GetAll(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
+            return oi.GetAll(bizEntityID, condition, orderby, pageSize, currentPage, out totalRecord, out realRecord);
         }
 
 		/// <summary>
@@ -155,29 +155,29 @@ namespace Pelleren.Business
 		/// </summary>
 		public bool Save(OfficeflowInstanceDetail detail)
 		{
-			return this.wi.Save(detail);
+			return this.oi.Save(detail);
 		}
 		#endregion
 
 		#region 附件管理
 		public bool InsertAttach(OfficeflowAttach attach)
 		{
-			return this.wi.InsertAttach(attach);
+			return this.oi.InsertAttach(attach);
 		}
 
 		public bool DeleteAttach(string id)
 		{
-			return this.wi.DeleteAttach(id);
+			return this.oi.DeleteAttach(id);
 		}
 
 		public List<OfficeflowAttach> GetAllAttach(string officeflowID)
 		{
-			return this.wi.GetAllAttach(officeflowID);
+			return this.oi.GetAllAttach(officeflowID);
 		}
 
 		public OfficeflowAttach GetAttach(string id)
 		{
-			return this.wi.GetAttach(id);
+			return this.oi.GetAttach(id);
 		}
 		#endregion
         #region 获取工作流条件绑定的部分
@@ -186,7 +186,7 @@ namespace Pelleren.Business
         /// </summary>
         public string GetCondition(string condition)
         {
-            return this.wi.GetCondition(condition);
+            return this.oi.GetCondition(condition);
         }
         #endregion
 
@@ -194,12 +194,12 @@ namespace Pelleren.Business
 		public Dictionary<string, string> GetOfficeflow(string bizEntityID, string keyValue)
 		{
            
-			return wi.GetOfficeflow(bizEntityID,keyValue);
+			return oi.GetOfficeflow(bizEntityID,keyValue);
 		}
 
 		public void SetProcessingStatus(string detailID, string status)
 		{
-			wi.SetProcessingStatus(detailID, status);
+			oi.SetProcessingStatus(detailID, status);
 		}
 	}
 }

@@ -7,11 +7,11 @@ namespace Pelleren.Business
     public class RefDocManager : IRefDocManager
     {
         private CurrentContext Context = new CurrentContext();
-        private IRefDocManager t = BusinessFactory.CreateRefDocManager();
+        private IRefDocManager rd = BusinessFactory.CreateRefDocManager();
         public void SetContext(CurrentContext Context)
         {
             this.Context = Context;
-            t.SetContext(Context);
+            rd.SetContext(Context);
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public IList<RefDoc> GetRefDocFrom(string tobeid)
         {
-            return t.GetRefDocFrom(tobeid);
+            return rd.GetRefDocFrom(tobeid);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public IList<RefDoc> GetRefDocTo(string frombeid)
         {
-            return t.GetRefDocTo(frombeid);
+            return rd.GetRefDocTo(frombeid);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public RefDocData ExecRefDocFrom(string frombeid, string id, string tobeid)
         {
-            return t.ExecRefDocFrom(frombeid, id, tobeid);
+            return rd.ExecRefDocFrom(frombeid, id, tobeid);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Pelleren.Business
         /// <obsolete>请使用GetRefDocTo(string frombeid, string id)替代</obsolete>
         public RefDocQueryResult RefDocQuery(string beid, string id)
         {
-            return t.RefDocQuery(beid, id);
+            return rd.RefDocQuery(beid, id);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Pelleren.Business
         /// <returns></returns>
         public IList<RefDoc> GetRefDocTo(string frombeid, string id)
         {
-            return t.GetRefDocTo(frombeid, id);
+            return rd.GetRefDocTo(frombeid, id);
         }
     }
 }

@@ -11,41 +11,41 @@ namespace Pelleren.Business
     public class TriggerManager : ITriggerManager
     {
         private CurrentContext Context = new CurrentContext();
-        private ITriggerManager t = BusinessFactory.CreateTriggerManager();
+        private ITriggerManager tm = BusinessFactory.CreateTriggerManager();
         public void SetContext(CurrentContext Context)
         {
             this.Context = Context;
-            t.SetContext(Context);
+            tm.SetContext(Context);
         }
 
         public Trigger Get(string id)
         {
-            return t.Get(id);
+            return tm.Get(id);
         }
 
         public IList<Trigger> GetTriggers(string beid)
         {
-            return t.GetTriggers(beid);
+            return tm.GetTriggers(beid);
         }
 
         public string BeforeSave(string beid, string id, IList<DataColumn> list, List<List<List<DataColumn>>> listMultiTable)
         {
-            return t.BeforeSave(beid, id, list, listMultiTable);
+            return tm.BeforeSave(beid, id, list, listMultiTable);
         }
 
         public string AfterSave(string beid, string id)
         {
-            return t.AfterSave(beid, id);
+            return tm.AfterSave(beid, id);
         }
 
         public string BeforeDelete(string beid, string id)
         {
-            return t.BeforeDelete(beid, id);
+            return tm.BeforeDelete(beid, id);
         }
 
         public string BeforeDelete(string beid, string id, string deid, string rowid)
         {
-            return t.BeforeDelete(beid, id, deid, rowid);
+            return tm.BeforeDelete(beid, id, deid, rowid);
         }
 
         /// <summary>
@@ -58,94 +58,94 @@ namespace Pelleren.Business
         {
             if (TriggerTiming == "ButtonOnList")
             {
-                t.BeforeLoad(beid);
+                tm.BeforeLoad(beid);
             }
-            return t.GetTriggers(beid, TriggerTiming);
+            return tm.GetTriggers(beid, TriggerTiming);
         }
 
         public bool ExecuteSql(string sql)
         {
-            return t.ExecuteSql(sql);
+            return tm.ExecuteSql(sql);
         }
 
         public string AfterDelete(string beid, string id)
         {
-            return t.AfterDelete(beid, id);
+            return tm.AfterDelete(beid, id);
         }
 
         public string BeforeCommit(string beid, string id)
         {
-            return t.BeforeCommit(beid, id);
+            return tm.BeforeCommit(beid, id);
         }
 
         public string AfterCommit(string beid, string id)
         {
-            return t.AfterCommit(beid, id);
+            return tm.AfterCommit(beid, id);
         }
 
         public string BeforeApprove(string beid, string id)
         {
-            return t.BeforeApprove(beid, id);
+            return tm.BeforeApprove(beid, id);
         }
 
         public string AfterApprove(string beid, string id)
         {
-            return t.AfterApprove(beid, id);
+            return tm.AfterApprove(beid, id);
         }
 
         public string BeforeCancelApprove(string beid, string id)
         {
-            return t.BeforeCancelApprove(beid, id);
+            return tm.BeforeCancelApprove(beid, id);
         }
 
         public string AfterCancelApprove(string beid, string id)
         {
-            return t.AfterCancelApprove(beid, id);
+            return tm.AfterCancelApprove(beid, id);
         }
 
         public string BeforePrint(string beid, string id)
         {
-            return t.BeforePrint(beid, id);
+            return tm.BeforePrint(beid, id);
         }
 
         public string AfterPrint(string beid, string id)
         {
-            return t.AfterPrint(beid, id);
+            return tm.AfterPrint(beid, id);
         }
 
         public string BeforeImport(string beid, List<DataColumn> list)
         {
-            return t.BeforeImport(beid, list);
+            return tm.BeforeImport(beid, list);
         }
 
         public string AfterImport(string beid, string id)
         {
-            return t.AfterImport(beid, id);
+            return tm.AfterImport(beid, id);
         }
 
         public string AfterFlow(string beid, string id)
         {
-            return t.AfterFlow(beid, id);
+            return tm.AfterFlow(beid, id);
         }
 
         public string AfterAbortFlow(string beid, string id)
         {
-            return t.AfterAbortFlow(beid, id);
+            return tm.AfterAbortFlow(beid, id);
         }
 
         public string AfterReturnFlow(string beid, string id)
         {
-            return t.AfterReturnFlow(beid, id);
+            return tm.AfterReturnFlow(beid, id);
         }
 
         public string BeforeLoad(string beid)
         {
-            return t.BeforeLoad(beid);
+            return tm.BeforeLoad(beid);
         }
 
         public string BeforeRefresh(string beid)
         {
-            return t.BeforeRefresh(beid);
+            return tm.BeforeRefresh(beid);
         }
 
         /// <summary>
@@ -154,13 +154,13 @@ namespace Pelleren.Business
         /// <param name="sql"></param>
         public string ExecuteWithException(string sql)
         {
-            return t.ExecuteWithException(sql);
+            return tm.ExecuteWithException(sql);
         }
 
 
         public string ExecuteWithException(string sql, out string ret)
         {
-            return t.ExecuteWithException(sql, out ret);
+            return tm.ExecuteWithException(sql, out ret);
         }
     }
 }
