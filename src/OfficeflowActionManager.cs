@@ -4,7 +4,7 @@ using Pelleren.DataAccess;
 namespace Pelleren.Business
 {
 	/// <summary>
-	/// Forwards workflow step (action) operations unchanged to the data-access manager.
+	/// Forwards officeflow step (action) operations unchanged to the data-access manager.
 	/// </summary>
 	public class OfficeflowActionManager
 	{
@@ -25,9 +25,9 @@ namespace Pelleren.Business
 			return this.oa.Delete(id);
 		}
 
-		public IList<OfficeflowAction> GetAll(string BizflowID)
+		public IList<OfficeflowAction> GetAll(string officeflowID)
 		{
-			return this.oa.GetAll(BizflowID);
+			return this.oa.GetAll(officeflowID);
 		}
 
 		public OfficeflowAction Get(string id)
@@ -35,9 +35,9 @@ namespace Pelleren.Business
 			return this.oa.Get(id);
 		}
 
-        public OfficeflowAction Get(string BizflowID, string actionName)
+        public OfficeflowAction Get(string officeflowID, string actionName)
 		{
-			return this.oa.Get(BizflowID, actionName);
+			return this.oa.Get(officeflowID, actionName);
 		}
 
 		/// <summary>
@@ -60,7 +60,7 @@ namespace Pelleren.Business
 		}
 
         /// <summary>
-        /// Deletes a step by workflow ID and action name, as opposed to Delete(id), which deletes
+        /// Deletes a step by officeflow ID and action name, as opposed to Delete(id), which deletes
         /// by the step's own ID.
         /// </summary>
         public bool Delete(string officeflowID, string actionName)

@@ -5,7 +5,7 @@ using Pelleren.DataAccess;
 namespace Pelleren.Business
 {
 	/// <summary>
-	/// Facade over workflow instances, their detail rows, reminders and attachments; every call
+	/// Facade over officeflow instances, their detail rows, reminders and attachments; every call
 	/// except GetOfficeflowActionState is forwarded.
 	/// </summary>
 	public class OfficeflowInstanceManager

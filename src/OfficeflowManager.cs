@@ -4,7 +4,7 @@ using Pelleren.DataAccess;
 namespace Pelleren.Business
 {
 	/// <summary>
-	/// Forwards workflow definition operations to the data-access manager.
+	/// Forwards officeflow definition operations to the data-access manager.
 	/// </summary>
 	public class OfficeflowManager
 	{
