@@ -55,15 +55,15 @@ namespace Pelleren.Business
         /// </summary>
         public IList<BizColumn> GetAllForRight(string bizDataID)
         {
-            IList<BizColumn> l = bc.GetAll(bizDataID);
-            for(int i=l.Count-1;i>=0;i--)
+            IList<BizColumn> bizColumns = bc.GetAll(bizDataID);
+            for(int i=bizColumns.Count-1;i>=0;i--)
             { 
-                if( !(bc.ColumnHasRight(l[i].ID,l[i].DataColumnID)))
+                if( !(bc.ColumnHasRight(bizColumns[i].ID,bizColumns[i].DataColumnID)))
                 {
-                    l.RemoveAt(i);
+                    bizColumns.RemoveAt(i);
                 }
             }
-            return l;
+            return bizColumns;
         }
 
 

@@ -45,15 +45,15 @@ namespace Pelleren.Business
         /// </summary>
         public IList<BizData> GetAllSub(string bizEntityID)
         {
-            IList<BizData> l = bd.GetAll(bizEntityID);
-            for(int i=l.Count-1;i>=0;i--)
+            IList<BizData> bizDatas = bd.GetAll(bizEntityID);
+            for(int i=bizDatas.Count-1;i>=0;i--)
             { 
-                if(l[i].IsPrimary)
+                if(bizDatas[i].IsPrimary)
                 {
-                    l.RemoveAt(i);
+                    bizDatas.RemoveAt(i);
                 }
             }
-            return l;
+            return bizDatas;
         }
 
         public BizData Get(string id)

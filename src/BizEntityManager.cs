@@ -90,17 +90,16 @@ namespace Pelleren.Business
         /// </summary>
         public IList<BizEntity> GetAllEntity()
         {
-            IList<BizEntity> l = new List<BizEntity>();
-            l = be.GetAll();
+            IList<BizEntity> bizEntities = be.GetAll();
             // Going from the end keeps the indexes of unvisited items stable after each RemoveAt.
-            for (int i = l.Count - 1; i >= 0; i--)
+            for (int i = bizEntities.Count - 1; i >= 0; i--)
             {
-                if (l[i].EntityClass == EntityClasses.Folder)
+                if (bizEntities[i].EntityClass == EntityClasses.Folder)
                 {
-                    l.RemoveAt(i);
+                    bizEntities.RemoveAt(i);
                 }
             }
-            return l;
+            return bizEntities;
         }
 
         public BizEntity Get(string id)

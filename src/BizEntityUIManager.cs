@@ -83,35 +83,33 @@ namespace Pelleren.Business
         {
             Type type = obj.GetType();   //得到该对象的类型  
             //得到该类型所约定的所有公共属性，这些属性将成为属性列表类的属性。
-            PropertyInfo[] Arr = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            PropertyInfo[] properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
             // One slot per public instance property, in GetProperties order; skipped or
             // non-serializable properties leave their slot null, so UnListStream can match values
             // back by position.
-            object[] o = new object[Arr.GetLength(0)];
-            int p = 0; int Ignore = 0; int ReadOnly = 0;
+            object[] values = new object[properties.GetLength(0)];
+            int index = 0;
 
-            foreach (System.Reflection.PropertyInfo pi in Arr)
+            foreach (System.Reflection.PropertyInfo pi in properties)
             {
                 // Properties with no TypeDescriptor entry, plus the named grid and scrolling
                 // properties, are skipped but still take a slot. This list must match the one in
                 // UnListStream, or every later value lands on the wrong property.
                 if (TypeDescriptor.GetProperties(obj)[pi.Name] == null || pi.Name == "Cursor" || pi.Name == "ColumnCount" || pi.Name == "RowCount" || pi.Name == "FirstDisplayedScrollingRowIndex" || pi.Name == "FirstDisplayedScrollingColumnIndex" || pi.Name == "AutoScroll")//不需要XML序列化的属性，序列化时未做区分将导致出错
                 {
-                    ReadOnly++; p++;
+                    index++;
                 }
                 else
                 {
-                    AttributeCollection attributes = TypeDescriptor.GetProperties(obj)[pi.Name].Attributes;
-                    ReadOnlyAttribute myAttr = (ReadOnlyAttribute)attributes[typeof(ReadOnlyAttribute)];
                     // A null value is kept (as null). A value whose runtime type is not
                     // serializable is dropped and its slot stays null.
                     if (pi.GetValue(obj, null) == null || pi.GetValue(obj, null).GetType().IsSerializable)
-                        o.SetValue(pi.GetValue(obj, null), p++);
+                        values.SetValue(pi.GetValue(obj, null), index++);
                     else //不能序列化的属性，捕获出来
-                    { Ignore = Ignore + 1; p++; }
+                        index++;
                 }
             }
-            return o;
+            return values;
         }
 
         /// <summary>  
@@ -123,14 +121,14 @@ namespace Pelleren.Business
         {
             Type type = obj.GetType();   //得到该对象的类型  
             //得到该类型所约定的所有公共属性，这些属性将成为属性列表类的属性。
-            PropertyInfo[] Arr = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            PropertyInfo[] properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
             // The value array must line up with the property list position by position: every
             // public instance property takes one slot, so a skipped property still advances the
             // index.
             Int32 i = 0;//数组<_value>与属性列表按位置一一对应，跳过的属性也要占一个位置
-            object o = null;
+            object value = null;
             PropertyDescriptorCollection props = TypeDescriptor.GetProperties(obj);
-            foreach (PropertyInfo pi in Arr)
+            foreach (PropertyInfo pi in properties)
             {
                 // Same skip list as ListStream. Each entry still advances the index to keep the
                 // positions in step.
@@ -145,10 +143,10 @@ namespace Pelleren.Business
                 {
                     AttributeCollection attributes = TypeDescriptor.GetProperties(obj)[pi.Name].Attributes;
                     ReadOnlyAttribute myAttr = (ReadOnlyAttribute)attributes[typeof(ReadOnlyAttribute)];
-                    o = pi.GetValue(obj, null);
+                    value = pi.GetValue(obj, null);
                     // Checks the control's current value, not the stored one, and also skips
                     // read-only properties. Both branches advance the index by exactly one.
-                    if ((o == null || o.GetType().IsSerializable) && !myAttr.IsReadOnly)//仅恢复可序列化且非只读的属性
+                    if ((value == null || value.GetType().IsSerializable) && !myAttr.IsReadOnly)//仅恢复可序列化且非只读的属性
                         pi.SetValue(obj, _value[i++], null);
                     else
                         i = i + 1;

@@ -989,15 +989,12 @@ namespace Pelleren.Business
 		{
 			try
 			{
-				// imfmt is read but not applied to the result, which is a fresh Bitmap in its own
-				// format.
-				System.Drawing.Imaging.ImageFormat imfmt = sourceImage.RawFormat;
 				// The canvas is always exactly targetWidth x targetHeight, whatever the source
 				// size. Only the drawn area inside it varies.
-				Bitmap b = new Bitmap(targetWidth, targetHeight);
+				Bitmap bitmap = new Bitmap(targetWidth, targetHeight);
 
-				Graphics g = Graphics.FromImage(b);
-				g.Clear(Color.Transparent);
+				Graphics graphics = Graphics.FromImage(bitmap);
+				graphics.Clear(Color.Transparent);
 
 				//按比例缩放           
 				int targetX, targetY, targetW, targetH;
@@ -1041,14 +1038,14 @@ namespace Pelleren.Business
 				// x=40, y=0, and the margins keep the transparent fill.
 				targetX = (targetWidth - targetW) / 2;
 				targetY = (targetHeight - targetH) / 2;
-				g.DrawImage(sourceImage, targetX, targetY, targetW, targetH);
-				g.Dispose();
+				graphics.DrawImage(sourceImage, targetX, targetY, targetW, targetH);
+				graphics.Dispose();
 				// The source image is disposed here, so a caller must not use the image it passed
 				// in after this call returns. On the failure path the source is not disposed, and
 				// null is returned.
 				sourceImage.Dispose();
 
-				return b;
+				return bitmap;
 
 			}
 			catch

@@ -70,7 +70,7 @@ namespace Pelleren.Business
             // orders depend on where the code runs. Any parse failure becomes false.
             try
             {
-                DateTime dt = DateTime.Parse(s);
+                DateTime.Parse(s);
                 return true;
             }
             catch

@@ -251,7 +251,6 @@ namespace Pelleren.Business
         public static DataColumn GetDataEntityRefColumn()
         {
             DataColumn dcRef = new DataColumn();
-            dcRef.RsEntity = "";
             dcRef.RsEntity = "000010";
             dcRef.RsEntityCode = "Base_DataEntity";
             dcRef.RsEntityName = "数据实体";

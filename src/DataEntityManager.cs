@@ -68,8 +68,7 @@ namespace Pelleren.Business
         /// <returns>数据实体集合</returns>
         public IList<DataEntity> GetAllEntity()
         {
-            IList<DataEntity> lstDe = new List<DataEntity>();
-            lstDe = de.GetAll();
+            IList<DataEntity> lstDe = de.GetAll();
             for (int i = lstDe.Count - 1; i >= 0; i--)
             {
                 if (lstDe[i].EntityClass == EntityClasses.BusinessEntity)

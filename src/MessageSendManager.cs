@@ -121,10 +121,9 @@ namespace Pelleren.Business
 		{
 			DataColumnManager dcmanager = new DataColumnManager();
 			BizInstance biz = new BizInstance();
-			IList<DataColumn> colList = new List<DataColumn>();
 			// Gets every column defined for the entity; columns not matched below keep whatever
 			// Value GetAll gave them.
-			colList = dcmanager.GetAll("000018");
+			IList<DataColumn> colList = dcmanager.GetAll("000018");
 			foreach (DataColumn col in colList)
 			{
 				// Codes are matched ignoring case, so "mobile" and "MOBILE" both count. If the

@@ -71,7 +71,6 @@ namespace Pelleren.Business
 			{
 				return x.Name.CompareTo(y.Name);
 			});
-			list1 = slist;
 
 			return list1;
 		}

@@ -26,7 +26,6 @@ namespace Pelleren.Business
             dt.Columns.Add("Name");
 
             DataColumnManager dcm = new DataColumnManager();
-            BizInstance bi = new BizInstance();
 
             IList<DataColumn> list = dcm.GetAll(dataEntityID);
 
@@ -260,7 +259,6 @@ namespace Pelleren.Business
         /// <returns></returns>
         public static DataTable GetColumnQueryValue(string dataEntityName, string columnName)
         {
-            IList<string> paraValues = new List<string>();
             DataColumnManager dcm = new DataColumnManager();
 
             string colID = dcm.GetColumnIDByName(dataEntityName, columnName);
@@ -295,7 +293,6 @@ namespace Pelleren.Business
         /// <returns>DataColumn</returns>
         public static DataColumn GetDataColumn(string dataEntityName, string columnName)
         {
-            IList<string> paraValues = new List<string>();
             DataColumnManager dcm = new DataColumnManager();
             string colID = dcm.GetColumnIDByName(dataEntityName, columnName);
             return dcm.Get(colID);
@@ -304,9 +301,6 @@ namespace Pelleren.Business
         public static string GetFilter(string dataEntityName, string columnName, string relation, string findValue, bool findByText)
         {
             string filter = "";
-
-            DataColumnManager dcm = new DataColumnManager();
-            BizInstance bi = new BizInstance();
 
             DataColumn dc = GetDataColumn(dataEntityName, columnName);
             if (dc == null)
@@ -325,7 +319,6 @@ namespace Pelleren.Business
                 case DataTypes.VarChar:
                     if (findByText && dc.RsEntity != "" && !dc.RsMultiSelect)
                     {
-                        DataEntityManager bem = new DataEntityManager();
                         if (relation.IndexOf("like") >= 0)
                             filter = "[" + dc.Name + "_" + dc.RsEntityName + "].[" + dc.RsDisplayColumnCode + "] " + relation + " '%" + findValue + "%'";
                         else
@@ -421,7 +414,6 @@ namespace Pelleren.Business
         public static string GetFilter(DataColumn dc, string columnName, string relation, string findValue)
         {
             string filter = "";
-            BizInstance bi = new BizInstance();
 
             if (dc == null)
                 return null;
