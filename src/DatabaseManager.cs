@@ -37,8 +37,8 @@ namespace Pelleren.Business
         public bool BackupDatabase(string fileName)
         {
             ConnectionPara conn = GetConnectionPara(); 
-            string doMainName = System.Net.Dns.GetHostName();
-            if (doMainName.Equals(conn.ServerName, StringComparison.OrdinalIgnoreCase))
+            string domainName = System.Net.Dns.GetHostName();
+            if (domainName.Equals(conn.ServerName, StringComparison.OrdinalIgnoreCase))
             {
                 return dm.BackupDatabase(fileName);
             }
@@ -189,10 +189,10 @@ namespace Pelleren.Business
             if(xmlNode.Count == 5)
             {
                 XmlNode root = xml.SelectSingleNode("configuration/appSettings");
-                XmlElement newMark = xml.CreateElement("add");
-                newMark.SetAttribute("key", "Port");
-                newMark.SetAttribute("value", "");
-                root.AppendChild(newMark);
+                XmlElement portNode = xml.CreateElement("add");
+                portNode.SetAttribute("key", "Port");
+                portNode.SetAttribute("value", "");
+                root.AppendChild(portNode);
                 xmlNode = xml.SelectNodes("configuration/appSettings/add");             
             }
             xmlNode[5].Attributes["value"].Value = conn.Port.ToString();

@@ -123,12 +123,12 @@ namespace Pelleren.Business
         {
             int length = 51200 * 10;
             int len = (file.Length - file.Offset) <= length ? (int)(file.Length - file.Offset) : length;
-            FileStream sysFileToUpLoadReadStream = new FileStream(file.ServerPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            sysFileToUpLoadReadStream.Position = file.Offset;
+            FileStream sysFileToDownloadReadStream = new FileStream(file.ServerPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            sysFileToDownloadReadStream.Position = file.Offset;
             file.Data = new byte[len];
-            sysFileToUpLoadReadStream.Read(file.Data, 0, len);
-            file.Length = sysFileToUpLoadReadStream.Length;
-            sysFileToUpLoadReadStream.Close();
+            sysFileToDownloadReadStream.Read(file.Data, 0, len);
+            file.Length = sysFileToDownloadReadStream.Length;
+            sysFileToDownloadReadStream.Close();
             return file;
         }
 

@@ -20,10 +20,10 @@ namespace Pelleren.Business
             Context.LoginDate = DateTime.Now;
             Context.LoginName = Context.UserName;
             //取得当前用户的角色信息
-            RoleRightManager roleRightManger = new RoleRightManager();
-            Context.RoleList = roleRightManger.GetUserRole(Context.UserID);
-            Context.SysRight = roleRightManger.GetUserSysRight(Context.UserID);
-            Context.AccreditRole = roleRightManger.GetUserRoleFromAccredit(Context.UserID);//将当前用户委托的角色信息
+            RoleRightManager roleRightManager = new RoleRightManager();
+            Context.RoleList = roleRightManager.GetUserRole(Context.UserID);
+            Context.SysRight = roleRightManager.GetUserSysRight(Context.UserID);
+            Context.AccreditRole = roleRightManager.GetUserRoleFromAccredit(Context.UserID);//将当前用户委托的角色信息
             //当前角色的权限信息
             List<RoleRight> rrs = new List<RoleRight>();
             Dictionary<string,RoleRight> drrs = new Dictionary<string, RoleRight>() ;
@@ -31,7 +31,7 @@ namespace Pelleren.Business
             foreach (Role role in Context.RoleList)
             {
   
-                IList<RoleRight> lstRR = roleRightManger.GetAll(role.RoleID);
+                IList<RoleRight> lstRR = roleRightManager.GetAll(role.RoleID);
                 foreach (RoleRight rr in lstRR)
                 {
                     if (!drrs.ContainsKey(rr.BizEntityID) && (rr.AllowAdd||rr.AllowEdit||rr.AllowDelete||rr.AllowRead))
@@ -70,20 +70,20 @@ namespace Pelleren.Business
                 rrs.Add(pair.Value);
             Context.Right = rrs;
             //当前用户的被委托的信息
-            Context.AccreditUser = roleRightManger.GetAllUserAccredit(Context.UserID);
+            Context.AccreditUser = roleRightManager.GetAllUserAccredit(Context.UserID);
             //当前用户委托的被委托的信息
-            Context.AccreditFromUser = roleRightManger.GetAllFromUserAccredit(Context.UserID);
+            Context.AccreditFromUser = roleRightManager.GetAllFromUserAccredit(Context.UserID);
             //当前用户的数据权限
             Context.RoleDataRight = null;
             foreach (Role role in Context.RoleList )
             {
                 if(Context.RoleDataRight==null||Context.RoleDataRight.Count==0)
                 {
-                    Context.RoleDataRight = roleRightManger.GetAllDataRight(role.RoleID);
+                    Context.RoleDataRight = roleRightManager.GetAllDataRight(role.RoleID);
                 }
                 else
                 {
-                    IList<RoleDataRight> lstRDR = roleRightManger.GetAllDataRight(role.RoleID);
+                    IList<RoleDataRight> lstRDR = roleRightManager.GetAllDataRight(role.RoleID);
                     foreach (RoleDataRight rdr in lstRDR)
                     {
                         bool found = false;
