@@ -158,11 +158,11 @@ namespace Pelleren.Business
             xml.Load(configFileName);
             XmlNodeList xmlNode = xml.SelectNodes("configuration/appSettings/add");
             ConnectionPara conn = new ConnectionPara();
-            conn.DatabaseType = xmlNode[0].Attributes["value"].Value.ToString();
-            conn.ServerName = xmlNode[1].Attributes["value"].Value.ToString();
-            conn.DatabaseName = xmlNode[2].Attributes["value"].Value.ToString();
-            conn.UserName = xmlNode[3].Attributes["value"].Value.ToString();
-            string password = xmlNode[4].Attributes["value"].Value.ToString();
+            conn.DatabaseType = xmlNode[0].Attributes["value"].Value;
+            conn.ServerName = xmlNode[1].Attributes["value"].Value;
+            conn.DatabaseName = xmlNode[2].Attributes["value"].Value;
+            conn.UserName = xmlNode[3].Attributes["value"].Value;
+            string password = xmlNode[4].Attributes["value"].Value;
             password = crypt.Decrypto(password);
             conn.Password = password;
             if (xmlNode.Count > 5 && xmlNode[5].Attributes["value"].Value != "") conn.Port = int.Parse(xmlNode[5].Attributes["value"].Value);
